@@ -15,7 +15,7 @@ namespace DASY
         private readonly Action _stop;
         private readonly Func<double> _getProgress;
 
-        public ProcessExecutor(Func<T> execute, Action stop, Func<double> getProgress, Func<string> getStatus, string initialStatus)
+        public ProcessExecutor(Func<T> execute, Action stop = null, Func<double> getProgress = null, Func<string> status = null, string message = null)
         {
             // Only execute is checked. The stop, progress and status delegates are passed to the
             // form as given.
@@ -23,9 +23,9 @@ namespace DASY
 
             _execute = execute;
             _stop = stop;
-            _getStatus = getStatus;
+            _getStatus = status;
             _getProgress = getProgress;
-            _initialStatus = initialStatus;
+            _initialStatus = message;
         }
 
         public T Execute()

@@ -99,12 +99,12 @@ namespace DASY
 		/// <summary>
 		/// Only a missing node yields the default; a present empty one yields an empty string.
 		/// </summary>
-		public static string GetString(XElement element, string @default)
+		public static string GetString(this XElement element, string @default)
 		{
 			return element != null ? element.Value : @default;
 		}
 
-		public static string GetString(XAttribute attribute, string @default)
+		public static string GetString(this XAttribute attribute, string @default)
 		{
 			return attribute != null ? attribute.Value : @default;
 		}
@@ -136,7 +136,7 @@ namespace DASY
 		/// False when the node is missing or its text does not parse; a missing node leaves result
 		/// 0.
 		/// </summary>
-		public static bool TryGetInt(XElement element, out int result)
+		public static bool TryGetInt(this XElement element, out int result)
 		{
 			result = 0;
 
@@ -150,7 +150,7 @@ namespace DASY
 			return true;
 		}
 
-		public static bool TryGetInt(XAttribute attribute, out int result)
+		public static bool TryGetInt(this XAttribute attribute, out int result)
 		{
 			result = 0;
 
@@ -215,7 +215,7 @@ namespace DASY
 		/// <summary>
 		/// bool.TryParse accepts "true"/"false" in any case, not "1" or "0".
 		/// </summary>
-		public static bool TryGetBool(XAttribute attribute, out bool result)
+		public static bool TryGetBool(this XAttribute attribute, out bool result)
 		{
 			result = false;
 
@@ -229,7 +229,7 @@ namespace DASY
 			return true;
 		}
 
-		public static bool TryGetBool(XElement element, out bool result)
+		public static bool TryGetBool(this XElement element, out bool result)
 		{
 			result = false;
 
@@ -243,7 +243,7 @@ namespace DASY
 			return true;
 		}
 
-		public static bool GetBool(XElement element, bool @default)
+		public static bool GetBool(this XElement element, bool @default)
 		{
 			string str = GetString(element, string.Empty);
 			bool value;
@@ -253,7 +253,7 @@ namespace DASY
 			return value;
 		}
 
-		public static bool GetBool(XAttribute attribute, bool @default)
+		public static bool GetBool(this XAttribute attribute, bool @default)
 		{
 			string str = GetString(attribute, string.Empty);
 			bool value;
@@ -266,7 +266,7 @@ namespace DASY
 		/// <summary>
 		/// A present element counts even when empty; Value joins all descendant text.
 		/// </summary>
-		public static bool TryGetString(XElement element, out string value)
+		public static bool TryGetString(this XElement element, out string value)
 		{
 			value = null;
 
@@ -278,7 +278,7 @@ namespace DASY
 			return true;
 		}
 
-		public static bool TryGetString(XAttribute attribute, out string value)
+		public static bool TryGetString(this XAttribute attribute, out string value)
 		{
 			value = null;
 

@@ -74,7 +74,7 @@ namespace Excel
             {
                 if (form.ShowDialog() != System.Windows.Forms.DialogResult.OK)
                 {
-                    return Block.BlockEditResult.Cancelled;
+                    return Block.BlockEditResult.ModelNotModified;
                 }
 
                 this.excelFile.FullPath = form.ExcelFile;
@@ -104,7 +104,7 @@ namespace Excel
                     if (!this.LeftParameters.Any())
                     {
                         Global.Error("Input parameters", "Excel block has no input parameters to build response surface.", true, true);
-                        return Block.BlockEditResult.RestartNeeded;
+                        return Block.BlockEditResult.ModelModified;
                     }
 
                     // The helper receives Compute, so generating the surface can run the workbook
@@ -115,14 +115,14 @@ namespace Excel
                     if (rs == null)
                     {
                         Global.Error("Response surface", "Block was updated, but response surface will not be used.", true, true);
-                        return Block.BlockEditResult.RestartNeeded;
+                        return Block.BlockEditResult.ModelModified;
                     }
 
                     this.UseResponseSurface = true;
                     this.ResponseSurface = rs;
                 }
 
-                return Block.BlockEditResult.RestartNeeded;
+                return Block.BlockEditResult.ModelModified;
             }
         }
 

@@ -416,7 +416,7 @@ namespace Excel
 		{
 			if (e.Column == 3)
 			{
-				e.FieldType = MyListView.FieldType.Combobox;
+				e.FieldType = MyListView.FieldType.ComboBox;
 				e.FieldItems = new string[]
 				{
 					"Write",

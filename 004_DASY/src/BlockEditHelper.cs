@@ -18,12 +18,12 @@ namespace DASY
     {
         public static bool Edit(Block block)
         {
-            // The block chooses first: CustomEdit counts as changed with no dialog, ShowDialog
+            // The block chooses first: ModelModified counts as changed with no dialog, NotHandled
             // asks for a type-specific form, and any other result leaves the block untouched.
             var result = block.Edit();
 
-            bool update = (result == Block.BlockEditResult.CustomEdit);
-            if (result == Block.BlockEditResult.ShowDialog)
+            bool update = (result == Block.BlockEditResult.ModelModified);
+            if (result == Block.BlockEditResult.NotHandled)
             {
                 Form dialog = null;
 

@@ -8,8 +8,6 @@ using DASY.Connections;
 using DASY.Expressions;
 using DASY.Models;
 using DASY.Parameters;
-using DASY.UI.Tabs;
-using DASY.Visitors;
 using System.Xml.Linq;
 
 #endregion

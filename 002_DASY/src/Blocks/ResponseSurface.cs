@@ -515,7 +515,7 @@ namespace DASY.Blocks
                 }
 
                 // Each result is the weighted sum over the cell corners using the weights above.
-                result = _results.Select((p, j) => new {Parameter = p, Value = neighbourPoints.Sum((point, i) => point.Item2[j]*norms[i])}).ToDictionary(p => p.Parameter, p => p.Value);
+                result = _results.Select((p, j) => new {Parameter = p, Value = neighbourPoints.Select((point, i) => point.Item2[j]*norms[i]).Sum()}).ToDictionary(p => p.Parameter, p => p.Value);
                 return null;
             }
 

@@ -86,7 +86,7 @@ namespace DASY.UI {
 
                 if (o.IsList) {
                     e.FieldItems = o.ValuesList.ToArray();
-                    e.FieldType = MyListView.FieldType.Combobox;
+                    e.FieldType = MyListView.FieldType.ComboBox;
                 }
             } else {
                 e.FieldType = MyListView.FieldType.None;

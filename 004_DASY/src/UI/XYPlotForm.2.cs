@@ -347,7 +347,7 @@ namespace DASY.UI
                 e.FieldType = DASY.UI.Controls.MyListView.FieldType.None;
                 return;
             }
-            e.FieldType = DASY.UI.Controls.MyListView.FieldType.List;
+            e.FieldType = DASY.UI.Controls.MyListView.FieldType.ComboBox;
             e.FieldItems = plotTypes;
         }
 

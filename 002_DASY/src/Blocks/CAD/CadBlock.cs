@@ -128,7 +128,7 @@ namespace DASY.Blocks.CAD
             // The file holds only a yes/no flag, so the OnlyLastComputation default cannot be
             // restored from XML; it loads as NotUseCache.
             bool useCacheValue = blockElement.Element("useCache").GetBool(false);
-            useCache = useCacheValue ? CacheModes.UseCache : CacheModes.NotUseCache;
+            useCache = useCacheValue ? CacheModes.UseCache : CacheModes.DoNotUseCache;
             return true;
         }
 

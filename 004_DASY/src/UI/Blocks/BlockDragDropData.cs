@@ -1,6 +1,15 @@
 namespace DASY.UI.Blocks
 {
     /// <summary>
+    /// What a drag carries: BlockFromLibrary drags a block type (Data is its Type) from a block
+    /// library onto a model view.
+    /// </summary>
+    internal enum DragDropType
+    {
+        BlockFromLibrary
+    }
+
+    /// <summary>
     /// Immutable payload for a block drag-and-drop: the kind of drag and the object being dragged.
     /// </summary>
     internal class BlockDragDropData

@@ -7,13 +7,10 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using DASY.Blocks;
-using DASY.Blocks.Math;
-using DASY.ComputerModel;
 using DASY.Blocks.Sequence;
 using DASY.Parameters;
 using DASY.UI.Parameters;
 using DASY.UI.Controls;
-using DASY.UI.ResponseSurfaceModeling;
 
 namespace DASY.UI.Blocks
 {

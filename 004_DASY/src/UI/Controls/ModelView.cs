@@ -653,7 +653,7 @@ namespace DASY.UI.Controls
 			if (drgevent.Data.GetDataPresent(typeof(BlockDragDropData)))
 			{
 				BlockDragDropData data = (BlockDragDropData)drgevent.Data.GetData(typeof(BlockDragDropData));
-				if (data != null && data.Type == BlockDragDropData.DragDropType.BlockType)
+				if (data != null && data.Type == DragDropType.BlockFromLibrary)
 				{
 					Block block;
 					try
@@ -699,7 +699,7 @@ namespace DASY.UI.Controls
 			if (drgevent.Data.GetDataPresent(typeof(BlockDragDropData)))
 			{
 				BlockDragDropData data = (BlockDragDropData)drgevent.Data.GetData(typeof(BlockDragDropData));
-				if (data != null && data.Type == BlockDragDropData.DragDropType.BlockType)
+				if (data != null && data.Type == DragDropType.BlockFromLibrary)
 				{
 					drgevent.Effect = DragDropEffects.Copy;
 				}

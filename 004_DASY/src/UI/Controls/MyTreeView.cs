@@ -28,7 +28,9 @@ namespace DASY.UI.Controls {
         public MyTreeView() {
             // Reading Handle here creates the window early so the Explorer theme applies from the
             // start.
-            SetWindowTheme(this.Handle, "explorer", null);
+            // uxtheme exists on Windows only; elsewhere the default look stays.
+            try { SetWindowTheme(this.Handle, "explorer", null); }
+            catch (DllNotFoundException) { }
             this.TreeViewNodeSorter = new MyNodeSorter();
             // Setting Sorted after the sorter makes nodes sort with MyNodeSorter.
             this.Sorted = true;

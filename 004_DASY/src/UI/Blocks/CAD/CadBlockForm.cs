@@ -30,7 +30,7 @@ namespace DASY.UI.Blocks.CAD
 
             ignoreUpdateErrorsCheckBox.Checked = this.cadBlock.IgnoreUpdateErrors;
             // Only the Use cache mode shows as checked.
-            useCacheCheckBox.Checked = this.cadBlock.UseCache == CadBlock.CacheModes.Use;
+            useCacheCheckBox.Checked = this.cadBlock.UseCache == CadBlock.CacheModes.UseCache;
             useResponseSurfaceCheckBox.Checked = this.cadBlock.UseResponseSurface;
 
             // Initialize mass properties controls
