@@ -207,8 +207,9 @@ namespace DASY.UI.Parameters
             foreach (ListViewItem item in parametersListView.Items)
             {
                 // Only the rows currently shown are read. Statuses of parameters outside the
-                // current view keep their stored value.
-                modelHelper.ParameterStatus[(Parameter)item.Tag] = item.Checked;
+                // current view keep their stored value. A parameter bound to a constant stays
+                // known even where the list ignores the NewValue set in ItemCheck (Mono).
+                modelHelper.ParameterStatus[(Parameter)item.Tag] = item.Checked || ((Parameter)item.Tag).Constant != null;
             }
         }
 
@@ -294,9 +295,8 @@ namespace DASY.UI.Parameters
                     allParameters.Add(block, list);
                 }
 
-                // Sorting into known and unknown uses IsKnown on the copy, not the check states in
-                // ParameterStatus.
-                if (parameter.IsKnown) list.Item1.Add(parameter);
+                // Sorting into known and unknown follows the check states, as the list shows them.
+                if (modelHelper.ParameterStatus[parameter]) list.Item1.Add(parameter);
                 else list.Item2.Add(parameter);
             }
 
