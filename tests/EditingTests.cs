@@ -1,0 +1,234 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DASY.Blocks;
+using DASY.Blocks.InputOutputFiles;
+using DASY.Connections;
+using DASY.Models;
+using DASY.Parameters;
+using DASY.Solver;
+using DASY.UI;
+using DASY.UI.Blocks;
+using DASY.UI.Controls;
+using DASY.UI.Parameters;
+using Xunit;
+
+namespace DASY.Tests
+{
+    public class EditingTests
+    {
+        private static T Get<T>(object form, string field)
+        {
+            return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        }
+
+        private static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
+        }
+
+        private static void ClickOk(Form form)
+        {
+            Call(form, "okButton_Click", null, EventArgs.Empty);
+        }
+
+        /// <summary>
+        /// Runs the action on the next modal dialog of type T (with the title, if given) once it is
+        /// shown.
+        /// </summary>
+        private static void OnDialog<T>(Action<T> action, string title = null) where T : Form
+        {
+            EventHandler idle = null;
+            idle = (sender, args) =>
+            {
+                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
+                if (form == null)
+                    return;
+                Application.Idle -= idle;
+                action(form);
+            };
+            Application.Idle += idle;
+        }
+
+        [Fact]
+        public void RelationsDialogOkReplacesRelationsAndParameters()
+        {
+            Model model = CoreTests.BuildModel();
+            var block = (RelationsBlock)model.Blocks[0];
+            OnDialog<RelationsBlockDialog>(d =>
+            {
+                Get<TextBox>(d, "relationsTextBox").Text = "// doubled\ny = 3*z";
+                ClickOk(d);
+            });
+
+            Assert.True(BlockEditHelper.Edit(block));
+            Assert.Equal(new[] { "// doubled", "y = 3*z" }, block.Relations);
+            Assert.Single(block.Expressions);
+            Assert.Equal("z", block.LeftParameters.Single().Name);
+            Assert.Equal("y", block.RightParameters.Single().Name);
+            Assert.Same(block, block.LeftParameters[0].Block);
+        }
+
+        [Fact]
+        public void SplitterDialogRemovesOutputAndItsConnectionEnd()
+        {
+            var model = new Model();
+            RelationsBlock target = CoreTests.AddRelations(model, new[] { "w" }, new[] { "z" }, "z = w*w");
+            var splitter = new SplitterBlock { ParentModel = model };
+            model.Blocks.Add(splitter);
+            var connection = new Connection();
+            connection.SetBegin(splitter.RightParameters[1], splitter);
+            connection.SetEnd(target.LeftParameters[0], target);
+            model.Connections.Add(connection);
+            OnDialog<SplitterBlockDialog>(d =>
+            {
+                Get<NumericUpDown>(d, "outputsNumericUpDown").Value = 1;
+                ClickOk(d);
+            });
+
+            Assert.True(BlockEditHelper.Edit(splitter));
+            Assert.Equal(1, splitter.NumberOfOutputs);
+            Assert.Null(connection.BeginParameter);
+            Assert.Same(target.LeftParameters[0], connection.EndParameter);
+        }
+
+        [Fact]
+        public void ParametersManagerOkWritesValueAndLimitsThatTheSolverUses()
+        {
+            Model model = CoreTests.BuildModel();
+            Parameter x = model.Blocks[0].LeftParameters[0];
+            using (var form = new ParametersManagerForm(model))
+            {
+                form.Show();
+                Get<CheckBox>(form, "showParametersFromAllBlocksCheckBox").Checked = true;
+                var list = Get<MyListView>(form, "parametersListView");
+                OnDialog<SetParameterValueDialog>(d =>
+                {
+                    Get<TextBox>(d, "valueTextBox").Text = "5";
+                    ClickOk(d);
+                });
+                list.StartEdit(list.Items.Cast<ListViewItem>().Single(i => i.Text == "x"), 1);
+                OnDialog<SetParameterLimitsDialog>(d =>
+                {
+                    d.HasLimits = true;
+                    Get<TextBox>(d, "minValueTextBox").Text = "1";
+                    Get<TextBox>(d, "maxValueTextBox").Text = "6";
+                    ClickOk(d);
+                });
+                list.StartEdit(list.Items.Cast<ListViewItem>().Single(i => i.Text == "x"), 3);
+                ClickOk(form);
+                Assert.Equal(DialogResult.OK, form.DialogResult);
+            }
+
+            Assert.True(x.HasLimits);
+            Assert.Equal(new[] { 1.0, 6.0 }, new[] { x.MinValue, x.MaxValue });
+            SolverAlgorithmBase solver = SolverAlgorithmBase.PrepareSolver(model);
+            Assert.False(solver.Solve(true).Error);
+            Assert.Equal(11, solver.ParameterValues.Single(p => p.Key.Name == "y").Value, 3);
+        }
+
+        [Fact]
+        public void ParameterBoundToConstantStaysKnownWhenUnchecked()
+        {
+            Model model = CoreTests.BuildModel();
+            Parameter x = model.Blocks[0].LeftParameters[0];
+            model.Constants.Add(new Constant { Name = "g", Value = 9.81 });
+            x.Constant = model.Constants[0];
+            using (var form = new ParametersManagerForm(model))
+            {
+                form.Show();
+                Get<CheckBox>(form, "showParametersFromAllBlocksCheckBox").Checked = true;
+                var list = Get<MyListView>(form, "parametersListView");
+                OnDialog<Form>(d => d.Close(), "Constant parameter");
+                list.Items.Cast<ListViewItem>().Single(i => i.Text == "x").Checked = false;
+                ClickOk(form);
+            }
+
+            Assert.True(x.IsKnown);
+        }
+
+        [Fact]
+        public void RenameFromModelViewRenamesBlockAndMarksModel()
+        {
+            Model model = CoreTests.BuildModel();
+            Block block = model.Blocks[0];
+            model.Modified = false;
+            var view = new ModelView(model);
+            Get<List<Block>>(view, "selectedBlocks").Add(block);
+            OnDialog<RenameBlockDialog>(d =>
+            {
+                Get<TextBox>(d, "nameTextBox").Text = "Pump";
+                ClickOk(d);
+            });
+
+            Call(view, "RenameBlock");
+            Assert.Equal("Pump", block.Name);
+            Assert.True(model.Modified);
+        }
+
+        [Fact]
+        public void UpdatePathsFindsMissingFileInListedDirectory()
+        {
+            string directory = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(directory);
+            File.WriteAllText(Path.Combine(directory, "in.txt"), "");
+            var model = new Model();
+            var block = new InputOutputFilesBlock { ParentModel = model };
+            model.Blocks.Add(block);
+            var file = new InputFile { FullPath = Path.Combine(Path.GetTempPath(), "missing", "in.txt") };
+            block.InputFiles.Add(file);
+            // Answers every message box and gives the directories dialog the directory.
+            EventHandler idle = (sender, args) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
+                {
+                    if (form is DirectoriesListDialog)
+                        Get<ListBox>(form, "directoriesListBox").Items.Add(directory);
+                    form.DialogResult = form.Text == "Some files were not found" ? DialogResult.Yes : DialogResult.OK;
+                }
+            };
+            Application.Idle += idle;
+            try
+            {
+                new ModelView(model).UpdateFullPaths(new Block[] { block });
+            }
+            finally
+            {
+                Application.Idle -= idle;
+                Directory.Delete(directory, true);
+            }
+
+            Assert.Equal(Path.Combine(directory, "in.txt"), file.FullPath);
+        }
+
+        [Fact]
+        public void ListViewEditCancelledByHandlerKeepsOldText()
+        {
+            using (var form = new Form())
+            {
+                var list = new MyListView { View = View.Details, EditInPlace = true };
+                list.Columns.Add("Name", 100);
+                ListViewItem item = list.Items.Add("old");
+                form.Controls.Add(list);
+                form.Show();
+                string newValue = null;
+                list.AfterFieldEdit += (sender, e) =>
+                {
+                    newValue = e.NewValue;
+                    e.Cancel = true;
+                };
+
+                list.StartEdit(item, 0);
+                list.Controls.OfType<TextBox>().Single().Text = "new";
+                list.EndEdit(true);
+
+                Assert.Equal("new", newValue);
+                Assert.Equal("old", item.Text);
+                Assert.Empty(list.Controls.OfType<TextBox>());
+            }
+        }
+    }
+}
