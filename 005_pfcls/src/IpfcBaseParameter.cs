@@ -11,5 +11,9 @@ namespace pfcls
         /// back to apply.
         /// </summary>
         IpfcParamValue Value { [return: MarshalAs(UnmanagedType.Interface)] get; [param: In, MarshalAs(UnmanagedType.Interface)] set; }
+        /// <summary>
+        /// True when a relation computes the value, so the value can be read but not set.
+        /// </summary>
+        bool IsRelationDriven { get; }
     }
 }

@@ -1,0 +1,12 @@
+namespace pfcls
+{
+    using System;
+
+    public interface CpfcVector3D
+    {
+        /// <summary>
+        /// Index 0, 1, 2 gives x, y, z.
+        /// </summary>
+        double Item(int Index);
+    }
+}
