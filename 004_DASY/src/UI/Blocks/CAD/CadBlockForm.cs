@@ -7,6 +7,7 @@ using System.IO;
 using System.Windows.Forms;
 using System.Diagnostics.CodeAnalysis;
 
+using DASY.Blocks;
 using DASY.Blocks.CAD;
 using DASY.Parameters;
 
@@ -385,6 +386,81 @@ namespace DASY.UI.Blocks.CAD
                     return;
                 fileTextBox.Text = fileName;
             }
+        }
+
+        private void okButton_Click(object sender, EventArgs e)
+        {
+            if (selectedCadSystem == null || string.IsNullOrEmpty(fileTextBox.Text))
+            {
+                Helper.Information("CAD Model", "Select CAD system and open CAD model.");
+                return;
+            }
+
+            var enabledMass = massPropertiesControls.Where(t => t.Item2.Checked && t.Item1.Available).ToList();
+            if (enabledMass.Any(t => !Global.CheckParameterName(t.Item3.Text, true)))
+                return;
+
+            // Parameters already in the block are kept by name, so their connections stay.
+            List<Parameter> blockParameters = cadBlock.Parameters.ToList();
+            Func<string, string, string, double, Tuple<Parameter, double>> getParameter = (name, units, description, value) =>
+                Tuple.Create(blockParameters.FirstOrDefault(p => p.Name.ToUpper().Equals(name.ToUpper())) ??
+                             new Parameter(name) {Units = units, Description = description}, value);
+            Func<ListView, List<Tuple<Parameter, double>>> fromListView = listView => listView.Items.Cast<ListViewItem>().
+                Select(i => (CadParameter) i.Tag).Select(p => getParameter(p.Name, p.Units, p.Description, p.Value)).ToList();
+            List<Tuple<Parameter, double>> inputParameters = fromListView(inputDasyParametersListView);
+            List<Tuple<Parameter, double>> outputParameters = fromListView(outputDasyParametersListView);
+            outputParameters.AddRange(enabledMass.Select(t => getParameter(t.Item3.Text, string.Empty, string.Empty, 0.0)));
+
+            string[] duplicate = inputParameters.Concat(outputParameters).GroupBy(t => t.Item1.Name.ToUpper()).
+                Where(g => g.Count() > 1).Select(g => g.First().Item1.Name).ToArray();
+            if (duplicate.Any())
+            {
+                Helper.Information("Parameters", string.Format("Duplicate parameters:\n\n{0}", string.Join(", ", duplicate)));
+                return;
+            }
+
+            // The block's mass properties change only at the end, so a cancelled response surface
+            // leaves them as they were.
+            var massProperties = (CadMassProperties) cadBlock.MassProperties.Clone();
+            foreach (KeyValuePair<CadMassProperties.MassPropertyType, CadMassProperty> p in cadBlock.MassProperties)
+            {
+                Tuple<CadMassProperty, CheckBox, TextBox> t = massPropertiesControls.First(c => c.Item1 == p.Value);
+                massProperties[p.Key].Enabled = enabledMass.Contains(t);
+                massProperties[p.Key].Parameter = t.Item3.Text;
+            }
+
+            if (useResponseSurfaceCheckBox.Checked)
+            {
+                // The surface is sampled from the dialog's choices, not the block's saved state.
+                string fileName = fileTextBox.Text;
+                CadSystem cadSystem = selectedCadSystem;
+                bool ignoreUpdateErrors = ignoreUpdateErrorsCheckBox.Checked;
+                List<Parameter> outputs = outputParameters.Select(t => t.Item1).ToList();
+                var helper = new ResponseSurfaceHelper(inputParameters.Select(t => t.Item1).ToList(), outputs,
+                    cadBlock.ResponseSurface, delegate(Dictionary<Parameter, double> variables, out Dictionary<Parameter, double> results)
+                    {
+                        results = outputs.ToDictionary(p => p, p => 0.0);
+                        var model = new CadModel(fileName, cadSystem);
+                        return model.Update(variables, results, massProperties, ignoreUpdateErrors) ? null : model.LastError;
+                    });
+                ResponseSurface responseSurface = helper.GenerateResponseSurface();
+                if (responseSurface == null)
+                    return;
+                cadBlock.ResponseSurface = responseSurface;
+            }
+            else
+                cadBlock.ResponseSurface = null;
+            cadBlock.UseResponseSurface = useResponseSurfaceCheckBox.Checked;
+
+            cadBlock.CadSystem = selectedCadSystem;
+            cadBlock.ModelFile.FullPath = fileTextBox.Text;
+            cadBlock.IgnoreUpdateErrors = ignoreUpdateErrorsCheckBox.Checked;
+            cadBlock.UseCache = useCacheCheckBox.Checked ? CadBlock.CacheModes.UseCache : CadBlock.CacheModes.DoNotUseCache;
+            cadBlock.MassProperties = massProperties;
+            cadBlock.UpdateParameters(inputParameters.ToDictionary(t => t.Item1, t => t.Item2),
+                                      outputParameters.ToDictionary(t => t.Item1, t => t.Item2), false);
+
+            DialogResult = DialogResult.OK;
         }
 
         private void outputDasyParametersListView_Resize(object sender, EventArgs e)
