@@ -112,6 +112,8 @@ namespace DASY.UI.Controls
             if (column == 0 && Columns.Count > 0)
                 bounds.Width = Columns[0].Width;
             editor.Bounds = bounds;
+            // Enter and Escape end the edit here instead of pressing the dialog's buttons.
+            editor.PreviewKeyDown += (sender, args) => args.IsInputKey = args.KeyCode == Keys.Enter || args.KeyCode == Keys.Escape;
             editor.KeyDown += EditorKeyDown;
             editor.LostFocus += (sender, args) => EndEdit(true);
             Controls.Add(editor);
