@@ -37,6 +37,7 @@ namespace DASY
 
             // CAD systems are registered before Settings is first touched: its static constructor
             // reads CadSystem.CadSystems.
+            CadSystem.GetInstance(typeof(CreoCadSystem));
 
             Global.NotificationHandler = Helper.NotificationHandler;
             Global.QuestionHandler = Helper.YesNoQuestion;
