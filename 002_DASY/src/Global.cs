@@ -46,7 +46,8 @@ namespace DASY
                     new BlockType("Input/Output Files", typeof(InputOutputFilesBlock), false),
                     new BlockType("CAD Model", typeof(CadBlock), false),
                     new BlockType("Sequence", typeof(SequenceBlock), false),
-                    new BlockType("Component", typeof(ComponentBlock), false)
+                    new BlockType("Component", typeof(ComponentBlock), false),
+                    new BlockType("Excel", typeof(global::Excel.Excel), true)
                 })
                 BlockTypes.Add(blockType.Name, blockType);
         }

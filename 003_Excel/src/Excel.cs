@@ -216,14 +216,16 @@ namespace Excel
             try
             {
                 // Sheets are released here, but the dictionary is cleared only on the next open.
+                // The stand-in for Excel hands out plain objects, which ReleaseComObject refuses,
+                // so only COM objects are released.
                 foreach (_Worksheet sheet in this.sheetObjects.Values)
                 {
-                    Marshal.ReleaseComObject(sheet);
+                    if (Marshal.IsComObject(sheet)) Marshal.ReleaseComObject(sheet);
                 }
 
                 if (this.sheets != null)
                 {
-                    Marshal.ReleaseComObject(this.sheets);
+                    if (Marshal.IsComObject(this.sheets)) Marshal.ReleaseComObject(this.sheets);
                     this.sheets = null;
                 }
 
@@ -236,7 +238,7 @@ namespace Excel
                         try
                         {
                             ((_Workbook)workbook).Close(Missing.Value, Missing.Value, Missing.Value);
-                            Marshal.ReleaseComObject(workbook);
+                            if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                         }
                         catch
                         {
@@ -248,13 +250,13 @@ namespace Excel
 
                 if (this.wb != null)
                 {
-                    Marshal.ReleaseComObject(this.wb);
+                    if (Marshal.IsComObject(this.wb)) Marshal.ReleaseComObject(this.wb);
                     this.wb = null;
                 }
 
                 if (this.books != null)
                 {
-                    Marshal.ReleaseComObject(this.books);
+                    if (Marshal.IsComObject(this.books)) Marshal.ReleaseComObject(this.books);
                     this.books = null;
                 }
 
@@ -263,7 +265,7 @@ namespace Excel
                     // Alerts are turned off so that Quit does not stop to show a prompt.
                     application.DisplayAlerts = false;
                     application.Quit();
-                    Marshal.ReleaseComObject(application);
+                    if (Marshal.IsComObject(application)) Marshal.ReleaseComObject(application);
                     application = null;
                     quitExcel = false;
                 }

@@ -71,7 +71,7 @@ namespace Excel
 					Worksheet = int.Parse(lvi.SubItems[0].Text),
 					Cell = lvi.SubItems[1].Text,
 					Parameter = lvi.SubItems[2].Text,
-					Type = ((lvi.SubItems[3].Text == "Write") ? ExcelCellType.Write : ExcelCellType.Read)
+					Type = (int)((lvi.SubItems[3].Text == "Write") ? ExcelCellType.Write : ExcelCellType.Read)
 				}).ToArray<ExcelCell>();
 			}
 			set
@@ -89,7 +89,7 @@ namespace Excel
 						c.Worksheet.ToString(CultureInfo.InvariantCulture),
 						c.Cell,
 						c.Parameter,
-						(c.Type == ExcelCellType.Write) ? "Write" : "Read"
+						(c.Type == (int)ExcelCellType.Write) ? "Write" : "Read"
 					})).ToArray<ListViewItem>());
 				}
 				this.cellsListView.EndUpdate();
@@ -351,14 +351,18 @@ namespace Excel
 						}
 					}
 					// COM objects are released in reverse order of acquisition, then collected, so
-					// that the hidden Excel instance can exit.
+					// that the hidden Excel instance can exit. The stand-in for Excel hands out
+					// plain objects, which ReleaseComObject refuses, so it releases only COM ones.
 					workbook.Close(false, Missing.Value, Missing.Value);
 					application.Quit();
-					Marshal.ReleaseComObject(worksheet);
-					Marshal.ReleaseComObject(sheets);
-					Marshal.ReleaseComObject(workbook);
-					Marshal.ReleaseComObject(workbooks);
-					Marshal.ReleaseComObject(application);
+					if (Marshal.IsComObject(application))
+					{
+						Marshal.ReleaseComObject(worksheet);
+						Marshal.ReleaseComObject(sheets);
+						Marshal.ReleaseComObject(workbook);
+						Marshal.ReleaseComObject(workbooks);
+						Marshal.ReleaseComObject(application);
+					}
 					GC.Collect();
 				}
 				catch (Exception ex)
