@@ -55,9 +55,9 @@ namespace Excel
             // 
             // rangeTextBox
             // 
-            this.rangeTextBox.Location = new System.Drawing.Point(128, 8);
+            this.rangeTextBox.Location = new System.Drawing.Point(136, 8);
             this.rangeTextBox.Name = "rangeTextBox";
-            this.rangeTextBox.Size = new System.Drawing.Size(120, 20);
+            this.rangeTextBox.Size = new System.Drawing.Size(112, 20);
             this.rangeTextBox.TabIndex = 1;
             // 
             // sheetLabel
@@ -71,11 +71,11 @@ namespace Excel
             // 
             // sheetNumericUpDown
             // 
-            this.sheetNumericUpDown.Location = new System.Drawing.Point(128, 34);
+            this.sheetNumericUpDown.Location = new System.Drawing.Point(136, 34);
             this.sheetNumericUpDown.Minimum = new decimal(new int[] { 1, 0, 0, 0 });
             this.sheetNumericUpDown.Maximum = new decimal(new int[] { 255, 0, 0, 0 });
             this.sheetNumericUpDown.Name = "sheetNumericUpDown";
-            this.sheetNumericUpDown.Size = new System.Drawing.Size(120, 20);
+            this.sheetNumericUpDown.Size = new System.Drawing.Size(112, 20);
             this.sheetNumericUpDown.TabIndex = 3;
             this.sheetNumericUpDown.Value = new decimal(new int[] { 1, 0, 0, 0 });
             // 
@@ -92,9 +92,9 @@ namespace Excel
             // 
             this.typeComboBox.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             this.typeComboBox.Items.AddRange(new object[] { "Write", "Read" });
-            this.typeComboBox.Location = new System.Drawing.Point(128, 60);
+            this.typeComboBox.Location = new System.Drawing.Point(136, 60);
             this.typeComboBox.Name = "typeComboBox";
-            this.typeComboBox.Size = new System.Drawing.Size(120, 21);
+            this.typeComboBox.Size = new System.Drawing.Size(112, 21);
             this.typeComboBox.TabIndex = 5;
             this.typeComboBox.SelectedIndex = 0;
             // 
@@ -119,9 +119,9 @@ namespace Excel
             // 
             // parameterNamesColumnTextBox
             // 
-            this.parameterNamesColumnTextBox.Location = new System.Drawing.Point(128, 112);
+            this.parameterNamesColumnTextBox.Location = new System.Drawing.Point(136, 112);
             this.parameterNamesColumnTextBox.Name = "parameterNamesColumnTextBox";
-            this.parameterNamesColumnTextBox.Size = new System.Drawing.Size(120, 20);
+            this.parameterNamesColumnTextBox.Size = new System.Drawing.Size(112, 20);
             this.parameterNamesColumnTextBox.TabIndex = 8;
             // 
             // okButton

@@ -9,6 +9,11 @@ namespace Excel
     public partial class Excel
     {
         /// <summary>
+        /// The file the open workbook was read from.
+        /// </summary>
+        private string openedFile;
+
+        /// <summary>
         /// Writes each input into its cell, lets the workbook recalculate and reads each output
         /// from its cell. The workbook is opened on the first computation and stays open until
         /// Finish. A cell that holds no number gives NaN when AllowNaN is set, an error otherwise.
@@ -17,11 +22,19 @@ namespace Excel
         {
             results = new Dictionary<Parameter, double>();
 
+            // A file chosen in the settings after the workbook was opened is opened anew.
+            if (this.openedFile != this.excelFile.FullPath)
+            {
+                this.wb = null;
+            }
+
             string error = this.OpenExcelFile();
             if (error != null)
             {
                 return error;
             }
+
+            this.openedFile = this.excelFile.FullPath;
 
             try
             {
