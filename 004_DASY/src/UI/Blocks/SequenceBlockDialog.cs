@@ -198,6 +198,61 @@ namespace DASY.UI.Blocks
             }
         }
 
+        private void okButton_Click(object sender, EventArgs e)
+        {
+            // The edited clones become the block's steps, in the order of the list.
+            block.Steps.Clear();
+            foreach (ListViewItem lvi in stepsListView.Items)
+            {
+                block.Steps.Add((SequenceStep)lvi.Tag);
+            }
+
+            // Each chosen input and output of a step becomes a block parameter with the same name
+            // and UID, because Compute finds the step's parameter by UID. A block parameter whose
+            // UID is still chosen is kept, with its connections.
+            var inputParameters = new Dictionary<Parameter, double>();
+            var outputParameters = new Dictionary<Parameter, double>();
+            foreach (var step in block.Steps)
+            {
+                foreach (var p in step.Method.Model.GetParametersFromAllExpressions().SkipDummy())
+                {
+                    var blockParameter = new Parameter(p.Name) { UID = p.UID, Units = p.Units, Description = p.Description };
+                    if (step.Method.InputParameters.Contains(p.UID))
+                    {
+                        inputParameters.Add(blockParameter, 0.0);
+                    }
+                    else if (step.Method.OutputParameters.Contains(p.UID))
+                    {
+                        outputParameters.Add(blockParameter, 0.0);
+                    }
+                }
+            }
+            block.UpdateParameters(inputParameters, outputParameters, false);
+
+            // The surface is built from the block as updated above, and the old one is offered
+            // to the helper, which keeps it when the ranges are unchanged. Without a surface the
+            // block computes its steps.
+            var oldResponseSurface = block.ResponseSurface;
+            block.UseResponseSurface = false;
+            block.ResponseSurface = null;
+            if (useResponseSurfaceCheckBox.Checked)
+            {
+                var helper = new ResponseSurfaceHelper(block.LeftParameters, block.RightParameters, oldResponseSurface, block.Compute);
+                var responseSurface = helper.GenerateResponseSurface();
+                if (responseSurface == null)
+                {
+                    Global.Error("Response surface", "Block was updated, but response surface will not be used.", true, true);
+                }
+                else
+                {
+                    block.ResponseSurface = responseSurface;
+                    block.UseResponseSurface = true;
+                }
+            }
+
+            DialogResult = DialogResult.OK;
+        }
+
         private void parametersManagerButton_Click(object sender, EventArgs e)
         {
             using (var form = new ParametersManagerForm(selectedStep.Method.Model))
