@@ -198,10 +198,10 @@ namespace DASY.Blocks.InputOutputFiles {
                 int searchStringStart = 0;
                 if (!string.IsNullOrEmpty(SearchString)) {
                     // With an empty SearchString or an Occurrence of 0 the position stays 0, so
-                    // lines are counted from the top of the text. Each later search begins past
-                    // the previous match, so occurrences never overlap.
+                    // lines are counted from the top of the text. The first search begins at the
+                    // top and each later one past the previous match, so occurrences never overlap.
                     for (int i = 0; i < Occurrence; i++) {
-                        int tmpStart = text.IndexOf(SearchString, searchStringStart + SearchString.Length,
+                        int tmpStart = text.IndexOf(SearchString, searchStringStart + (i > 0 ? SearchString.Length : 0),
                             StringComparison.OrdinalIgnoreCase);
                         if (tmpStart == -1) {
                             string error = string.Format("Can not find {0}th occurrence of string \"{1}\".", Occurrence,

@@ -89,7 +89,7 @@ namespace DASY.UI.Blocks.InputOutputFiles
             this.textLabel.Name = "textLabel";
             this.textLabel.Size = new System.Drawing.Size(200, 13);
             this.textLabel.TabIndex = 3;
-            this.textLabel.Text = "Text (the selected parameter\'s value is marked):";
+            this.textLabel.Text = "Text (the selected parameter's value is highlighted):";
             // 
             // textTextBox
             // 

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
@@ -155,21 +154,17 @@ namespace DASY.UI.Blocks.InputOutputFiles
 
         private void parametersListView_SelectedIndexChanged(object sender, EventArgs e)
         {
-            // The value read by the selected row is marked in the text.
-            textTextBox.BeginUpdate();
-            textTextBox.SelectAll();
-            textTextBox.SelectionBackColor = textTextBox.BackColor;
+            // The value read by the selected row is selected in the text, which keeps showing its
+            // selection.
             var lvi = parametersListView.SelectedItems.Cast<ListViewItem>().FirstOrDefault();
             var desc = lvi != null ? DescFromItem(lvi, false) : null;
             int start = 0, length = 0;
-            if (desc != null && desc.GetParameterValuePos(textTextBox.Text, out start, out length) == null)
+            if (desc == null || desc.GetParameterValuePos(textTextBox.Text, out start, out length) != null)
             {
-                textTextBox.Select(start, length);
-                textTextBox.SelectionBackColor = Color.Yellow;
-                textTextBox.ScrollToCaret();
+                start = length = 0;
             }
-            textTextBox.Select(start, 0);
-            textTextBox.EndUpdate();
+            textTextBox.Select(start, length);
+            textTextBox.ScrollToCaret();
         }
 
         private void removeButton_Click(object sender, EventArgs e)
