@@ -39,11 +39,19 @@ namespace DASY
             // reads CadSystem.CadSystems.
             CadSystem.GetInstance(typeof(CreoCadSystem));
 
-            Global.NotificationHandler = Helper.NotificationHandler;
-            Global.QuestionHandler = Helper.YesNoQuestion;
+            // Solvers and blocks notify from worker threads; message boxes are shown on the
+            // window's thread.
+            Global.NotificationHandler = (type, title, text, writeToLog, show) =>
+                OnWindowThread(() => { Helper.NotificationHandler(type, title, text, writeToLog, show); return true; });
+            Global.QuestionHandler = (title, text) => OnWindowThread(() => Helper.YesNoQuestion(title, text));
             Global.UpdateGuiHandler = MainForm.UpdateGui;
 
             Settings.Load();
+        }
+
+        private static bool OnWindowThread(Func<bool> call)
+        {
+            return MainForm.InvokeRequired ? (bool) MainForm.Invoke(call) : call();
         }
 
         internal static void Finish()
