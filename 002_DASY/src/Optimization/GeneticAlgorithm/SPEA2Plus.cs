@@ -85,7 +85,7 @@ namespace DASY.Optimization.GeneticAlgorithm
                 var vv = result.GetVariableValues(Variables).Select((v, i) => new Tuple<Parameter, double>(Variables[i], v)).ToArray();
                 var resObjs = result.Objectives.Select((v, i) => new Tuple<Parameter, double>(Objectives[i].Parameter, v)).ToArray();
                 var resConstrs = result.Constraints.Select((v, i) => new Tuple<Parameter, double>(Constraints[i].Parameter, v)).ToArray();
-                Results[index] = new OptimizationResult(vv, resObjs, resConstrs);
+                Results[index] = new OptimizationResult(vv, resObjs, resConstrs, result.Parameters);
             }
             return Results;
         }
@@ -138,7 +138,7 @@ namespace DASY.Optimization.GeneticAlgorithm
                 archive = archiveObjectives.Concat(archiveVariables).Distinct().ToList();
 
                 /* If user requested to stop or we reached maximum number of generations, stop */
-                if (Stop)
+                if (CancellationTokenSource.IsCancellationRequested)
                 {
                     stopReason = "Stopped by user.";
                     break;
