@@ -5,7 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml.Linq;
 
-namespace DASY
+// An older copy of DASY.Optimization.OptimizationOptions, which the algorithms and OptimizationForm
+// use; kept in its own namespace so the bare name in namespace DASY binds to that one.
+namespace DASY.Legacy
 {
     /// <summary>
     /// Holds the settings of one optimization run and reads and writes them as an XML file. The
