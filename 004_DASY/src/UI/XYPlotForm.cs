@@ -540,11 +540,10 @@ namespace DASY.UI
     #endregion
     #region Data
 
-    public class DataSet
+    // Built on XYPlotForm's data set, so DataPointMouseEventArgs takes it as it is.
+    public class DataSet : XYPlotForm.DataSet
     {
-      public string Name { get; set; }
-      public PlotType PlotType { get; set; }
-      public IList<double> Points { get; set; }
+      public new PlotType PlotType { get; set; }
     }
 
     public enum PlotType
