@@ -35,6 +35,41 @@ namespace DASY
         #endregion // Initialization
         #region Methods
         /// <summary>
+        /// Model > Optimize: asks for the set-up in OptimizationForm, runs the algorithm behind the
+        /// progress window (Stop ends it after the current step and keeps what was found), saves
+        /// the results and lets the user pick the solution to write into the model.
+        /// </summary>
+        public void Optimize(OptimizationAlgorithmBase algorithm)
+        {
+            OptimizationOptions options;
+            using (var form = new UI.Optimization.OptimizationForm(_model, algorithm))
+            {
+                // No options means the model could not be prepared; that error is already shown.
+                if (form.OptimizationOptions == null || form.ShowDialog() != DialogResult.OK)
+                {
+                    return;
+                }
+                options = form.OptimizationOptions;
+            }
+            _algorithm = algorithm;
+            _algorithm.Model = _model;
+            var executor = new ProcessExecutor<bool>(() => _algorithm.Optimize(options), _algorithm.StopOptimization, OnGetProgress, OnGetStatus, "Starting optimization ...");
+            if (!executor.Execute())
+            {
+                Global.Error("Optimization", "Optimization is aborted due to an error. See the log for details.", true, true);
+                return;
+            }
+            OptimizationResult[] solutions = _algorithm.GetResults();
+            if (solutions.Length == 0)
+            {
+                Global.Information("Optimization", "Optimization found no feasible solutions.", true, true);
+                return;
+            }
+            Global.Log(string.Format("Optimization found {0} solution(s).", solutions.Length));
+            Save(options.Objectives, solutions);
+            ChooseSolution(options.Objectives.ToList(), solutions);
+        }
+        /// <summary>
         /// Any failure (cancelled dialog, bad XML, missing element, an objective or result that
         /// fails to parse, empty collections) returns before the plot opens, so the model is only
         /// changed when a full, non-empty result set has loaded.
