@@ -12,6 +12,9 @@ using System.Linq;
 
 namespace System.Windows.Forms.DataVisualization.Charting
 {
+    // Inside System.Windows a bare Point would be WindowsBase's.
+    using Point = System.Drawing.Point;
+
     public enum ChartDashStyle { NotSet, Solid }
 
     public enum ChartElementType { Nothing, DataPoint }
@@ -315,7 +318,10 @@ namespace System.Windows.Forms.DataVisualization.Charting
         {
             base.OnMouseDown(e);
             if (e.Button == MouseButtons.Left && ChartAreas.Count > 0 && ChartAreas[0].CursorX.IsUserSelectionEnabled && PlotArea.Contains(e.Location))
+            {
                 _selectionStart = e.Location;
+                _selection = Rectangle.Empty;
+            }
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
