@@ -87,7 +87,7 @@ namespace DASY
 			{
 				string
 					message = result.Iterations > 0 ? string.Format("Solution is done in {0} iterations.", result.Iterations) : "Solution is done without iterations.",
-					messageAddon = string.IsNullOrEmpty(result.Message) ? string.Empty : string.Format(".\nSolver message: {0}", result.Message),
+					messageAddon = string.IsNullOrEmpty(result.Message) ? string.Empty : string.Format("\nSolver message: {0}", result.Message),
 					question = result.Iterations > 1 ? "\n\nDo you want to see solution convergence process?" : string.Empty;
 				Global.Log(string.IsNullOrEmpty(result.Message) ? message : string.Format("{0} Solver message: {1}", message, result.Message));
 
