@@ -30,9 +30,9 @@ namespace DASY.UI.Optimization {
             this.questionLabel.AutoSize = true;
             this.questionLabel.Location = new System.Drawing.Point(12, 15);
             this.questionLabel.Name = "questionLabel";
-            this.questionLabel.Size = new System.Drawing.Size(226, 13);
+            this.questionLabel.Size = new System.Drawing.Size(183, 13);
             this.questionLabel.TabIndex = 0;
-            this.questionLabel.Text = "Should the objective be minimized or maximized?";
+            this.questionLabel.Text = "Minimize or maximize this objective?";
             // 
             // minimizeButton
             // 
