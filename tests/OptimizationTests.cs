@@ -5,8 +5,6 @@ using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
-using DASY.Blocks;
-using DASY.Expressions;
 using DASY.Models;
 using DASY.Optimization;
 using DASY.Optimization.GeneticAlgorithm;
@@ -20,26 +18,6 @@ namespace DASY.Tests
     public class OptimizationTests
     {
         const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
-        /// <summary>A model of one relations block, as the relations dialog leaves it.</summary>
-        static Model BuildModel(params string[] relations)
-        {
-            var model = new Model();
-            var block = new RelationsBlock { ParentModel = model };
-            var parser = new Parser(null);
-            foreach (string relation in relations)
-            {
-                block.Relations.Add(relation);
-                block.Expressions.Add(parser.Parse(relation));
-            }
-            foreach (Parameter p in block.Expressions.SelectMany(e => e.GetParameters()).Distinct())
-            {
-                p.Block = block;
-                block.LeftParameters.Add(p);
-            }
-            model.Blocks.Add(block);
-            return model;
-        }
 
         static Parameter Get(Model model, string name)
         {
@@ -122,7 +100,8 @@ namespace DASY.Tests
         [Fact]
         public void Solve_WritesSolutionAndOffersConvergencePlot()
         {
-            Model model = BuildModel("z^3 + z = c");
+            var model = new Model();
+            CoreTests.AddRelations(model, new[] { "c" }, new[] { "z" }, "z^3 + z = c");
             Parameter c = Get(model, "c");
             c.IsKnown = true;
             model.TrySetParameterValue(c, 10);
@@ -148,7 +127,8 @@ namespace DASY.Tests
         [InlineData(typeof(SPEA2Plus))]
         public void Optimize_SavesFeasibleNonDominatedSetAndAppliesPickedSolution(Type algorithmType)
         {
-            Model model = BuildModel("f1 = x^2 + y", "f2 = (x - 2)^2 + y", "g = x + y");
+            var model = new Model();
+            CoreTests.AddRelations(model, new[] { "x", "y" }, new[] { "f1", "f2", "g" }, "f1 = x^2 + y", "f2 = (x - 2)^2 + y", "g = x + y");
             Parameter x = Get(model, "x"), y = Get(model, "y"), g = Get(model, "g");
             foreach (Parameter p in new[] { x, y })
             {
