@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DASY.Blocks;
 using DASY.Blocks.InputOutputFiles;
@@ -14,82 +13,12 @@ using DASY.UI.Blocks.InputOutputFiles;
 using DASY.UI.Controls;
 using DASY.UI.Parameters;
 using Xunit;
+using static DASY.Tests.Dialogs;
 
 namespace DASY.Tests
 {
     public class BlocksTests
     {
-        /// <summary>
-        /// Answers the program's modal dialogs in turn: each step runs on the next shown form of its
-        /// type. A step may open the next dialog itself, so each step is watched for by a timer of
-        /// its own (a timer does not tick again while its own tick runs). A failing step cancels
-        /// its form, and its exception is thrown again at the end.
-        /// </summary>
-        static IDisposable Drive(params Tuple<Type, Action<Form>>[] steps)
-        {
-            var timers = new List<Timer>();
-            Exception failure = null;
-            Action<int> watch = null;
-            watch = next =>
-            {
-                var timer = new Timer { Interval = 50 };
-                timers.Add(timer);
-                timer.Tick += (s, e) =>
-                {
-                    Form form = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType() == steps[next].Item1);
-                    if (form == null)
-                        return;
-                    timer.Stop();
-                    if (next + 1 < steps.Length)
-                        watch(next + 1);
-                    try
-                    {
-                        steps[next].Item2(form);
-                    }
-                    catch (Exception ex)
-                    {
-                        failure = failure ?? ex;
-                        form.DialogResult = DialogResult.Cancel;
-                    }
-                };
-                timer.Start();
-            };
-            watch(0);
-            return new Disposer(() =>
-            {
-                timers.ForEach(t => t.Dispose());
-                if (failure != null)
-                    throw new Exception("A dialog step failed", failure);
-            });
-        }
-
-        class Disposer : IDisposable
-        {
-            private readonly Action dispose;
-            public Disposer(Action dispose) { this.dispose = dispose; }
-            public void Dispose() { dispose(); }
-        }
-
-        static Tuple<Type, Action<Form>> On<T>(Action<T> step) where T : Form
-        {
-            return Tuple.Create<Type, Action<Form>>(typeof(T), f => step((T)f));
-        }
-
-        static T Get<T>(object o, string field)
-        {
-            return (T)o.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
-        static object Call(object o, string method, params object[] args)
-        {
-            return o.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
-        }
-
-        static void Ok(Form form)
-        {
-            Call(form, "okButton_Click", null, EventArgs.Empty);
-        }
-
         /// <summary>
         /// Types a cell as the user does: the list's editor opens, takes the text and commits.
         /// </summary>
@@ -106,14 +35,14 @@ namespace DASY.Tests
         /// An input/output files block made in its dialogs: x goes to in.txt, the test's script
         /// writes "y = x*x" to out.txt and a line to runs.log on each run, y is read back.
         /// </summary>
-        static InputOutputFilesBlock EditFilesBlock(Model model, string dir, params Tuple<Type, Action<Form>>[] more)
+        static InputOutputFilesBlock EditFilesBlock(Model model, string dir, params Func<Form, bool>[] more)
         {
             string script = Path.Combine(dir, "square.sh"), input = Path.Combine(dir, "in.txt"), output = Path.Combine(dir, "out.txt");
             File.WriteAllText(script, "awk '{ printf \"y = %.17g\\n\", $1 * $1 }' \"$1\" > \"$2\"\necho run >> \"$3\"\n");
             var block = new InputOutputFilesBlock { ParentModel = model };
             model.Blocks.Add(block);
 
-            using (Drive(new[]
+            Drive(() => Assert.True(BlockEditHelper.Edit(block)), new[]
             {
                 On<InputOutputFilesBlockDialog>(d =>
                 {
@@ -146,10 +75,7 @@ namespace DASY.Tests
                     Get<CheckBox>(d, "deleteCheckBox").Checked = true;
                     Ok(d);
                 })
-            }.Concat(more).ToArray()))
-            {
-                Assert.True(BlockEditHelper.Edit(block));
-            }
+            }.Concat(more).ToArray());
 
             Assert.Equal(new[] { "x" }, block.LeftParameters.Select(p => p.Name));
             Assert.Equal(new[] { "y" }, block.RightParameters.Select(p => p.Name));
@@ -202,8 +128,7 @@ namespace DASY.Tests
             try
             {
                 var model = new Model();
-                // "Yes" to generating the surface.
-                Global.QuestionHandler = (title, text) => true;
+                // Drive answers "yes" to generating the surface.
                 var block = EditFilesBlock(model, dir, On<ResponseSurfaceDefinitionDialog>(d =>
                 {
                     var list = Get<MyListView>(d, "rangesListView");
@@ -212,7 +137,6 @@ namespace DASY.Tests
                     TypeIn(list, list.Items[0], 3, "3");
                     Ok(d);
                 }));
-                Global.QuestionHandler = null;
                 Assert.True(block.UseResponseSurface);
                 Assert.Equal(3, File.ReadAllLines(Path.Combine(dir, "runs.log")).Length);
 
@@ -230,7 +154,6 @@ namespace DASY.Tests
             }
             finally
             {
-                Global.QuestionHandler = null;
                 Directory.Delete(dir, true);
             }
         }
@@ -244,15 +167,14 @@ namespace DASY.Tests
 
             // Steps are added as "second" then "first" and moved; each asks for confirmation and
             // has its input (known) and output chosen in the input/output dialog.
-            var ioSteps = Enumerable.Range(0, 2).Select(i => On<InputOutputParameters>(d =>
-            {
-                var list = Get<MyListView>(d, "parametersListView");
-                foreach (ListViewItem item in list.Items)
-                    TypeIn(list, item, 1, ((Parameter)item.Tag).IsKnown ? "Input" : "Output");
-                Ok(d);
-            }));
-            using (Drive(new[]
-            {
+            Drive(() => Assert.True(BlockEditHelper.Edit(block)),
+                On<InputOutputParameters>(d =>
+                {
+                    var list = Get<MyListView>(d, "parametersListView");
+                    foreach (ListViewItem item in list.Items)
+                        TypeIn(list, item, 1, ((Parameter)item.Tag).IsKnown ? "Input" : "Output");
+                    Ok(d);
+                }),
                 On<SequenceBlockDialog>(d =>
                 {
                     var steps = Get<MyListView>(d, "stepsListView");
@@ -268,11 +190,7 @@ namespace DASY.Tests
                     }
                     Call(d, "upToolStripMenuItem_Click", null, EventArgs.Empty);
                     Ok(d);
-                })
-            }.Concat(ioSteps).ToArray()))
-            {
-                Assert.True(BlockEditHelper.Edit(block));
-            }
+                }));
 
             Assert.Equal(new[] { "first", "second" }, block.Steps.Select(s => s.Method.Model.Name));
             Assert.All(block.Steps, s => Assert.True(s.WaitForUserConfirmation));

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DASY.Blocks;
 using DASY.Blocks.InputOutputFiles;
@@ -15,44 +14,12 @@ using DASY.UI.Blocks;
 using DASY.UI.Controls;
 using DASY.UI.Parameters;
 using Xunit;
+using static DASY.Tests.Dialogs;
 
 namespace DASY.Tests
 {
     public class EditingTests
     {
-        private static T Get<T>(object form, string field)
-        {
-            return (T)form.GetType().GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-        }
-
-        private static void Call(object target, string method, params object[] args)
-        {
-            target.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, args);
-        }
-
-        private static void ClickOk(Form form)
-        {
-            Call(form, "okButton_Click", null, EventArgs.Empty);
-        }
-
-        /// <summary>
-        /// Runs the action on the next modal dialog of type T (with the title, if given) once it is
-        /// shown.
-        /// </summary>
-        private static void OnDialog<T>(Action<T> action, string title = null) where T : Form
-        {
-            EventHandler idle = null;
-            idle = (sender, args) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && (title == null || f.Text == title));
-                if (form == null)
-                    return;
-                Application.Idle -= idle;
-                action(form);
-            };
-            Application.Idle += idle;
-        }
-
         [Fact]
         public void RelationsDialogOkReplacesRelationsAndParameters()
         {
@@ -61,7 +28,7 @@ namespace DASY.Tests
             OnDialog<RelationsBlockDialog>(d =>
             {
                 Get<TextBox>(d, "relationsTextBox").Text = "// doubled\ny = 3*z";
-                ClickOk(d);
+                Ok(d);
             });
 
             Assert.True(BlockEditHelper.Edit(block));
@@ -86,7 +53,7 @@ namespace DASY.Tests
             OnDialog<SplitterBlockDialog>(d =>
             {
                 Get<NumericUpDown>(d, "outputsNumericUpDown").Value = 1;
-                ClickOk(d);
+                Ok(d);
             });
 
             Assert.True(BlockEditHelper.Edit(splitter));
@@ -108,7 +75,7 @@ namespace DASY.Tests
                 OnDialog<SetParameterValueDialog>(d =>
                 {
                     Get<TextBox>(d, "valueTextBox").Text = "5";
-                    ClickOk(d);
+                    Ok(d);
                 });
                 list.StartEdit(list.Items.Cast<ListViewItem>().Single(i => i.Text == "x"), 1);
                 OnDialog<SetParameterLimitsDialog>(d =>
@@ -116,10 +83,10 @@ namespace DASY.Tests
                     d.HasLimits = true;
                     Get<TextBox>(d, "minValueTextBox").Text = "1";
                     Get<TextBox>(d, "maxValueTextBox").Text = "6";
-                    ClickOk(d);
+                    Ok(d);
                 });
                 list.StartEdit(list.Items.Cast<ListViewItem>().Single(i => i.Text == "x"), 3);
-                ClickOk(form);
+                Ok(form);
                 Assert.Equal(DialogResult.OK, form.DialogResult);
             }
 
@@ -144,7 +111,7 @@ namespace DASY.Tests
                 var list = Get<MyListView>(form, "parametersListView");
                 OnDialog<Form>(d => d.Close(), "Constant parameter");
                 list.Items.Cast<ListViewItem>().Single(i => i.Text == "x").Checked = false;
-                ClickOk(form);
+                Ok(form);
             }
 
             Assert.True(x.IsKnown);
@@ -161,7 +128,7 @@ namespace DASY.Tests
             OnDialog<RenameBlockDialog>(d =>
             {
                 Get<TextBox>(d, "nameTextBox").Text = "Pump";
-                ClickOk(d);
+                Ok(d);
             });
 
             Call(view, "RenameBlock");

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using ClosedXML.Excel;
 using DASY.Blocks;
@@ -10,6 +9,7 @@ using DASY.Parameters;
 using DASY.Solver;
 using Excel;
 using Xunit;
+using static DASY.Tests.Dialogs;
 
 namespace DASY.Tests
 {
@@ -37,34 +37,6 @@ namespace DASY.Tests
             return file;
         }
 
-        /// <summary>
-        /// Runs fill on the first open form of type T once the modal loop showing it is idle.
-        /// </summary>
-        private static EventHandler WhenShown<T>(Action<T> fill) where T : Form
-        {
-            EventHandler handler = null;
-            handler = (s, e) =>
-            {
-                T form = Application.OpenForms.OfType<T>().FirstOrDefault();
-                if (form == null)
-                    return;
-                Application.Idle -= handler;
-                fill(form);
-            };
-            Application.Idle += handler;
-            return handler;
-        }
-
-        private static void Click(Form form, string handler)
-        {
-            form.GetType().GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, new object[] { form, EventArgs.Empty });
-        }
-
-        private static T Field<T>(object owner, string name)
-        {
-            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
-        }
-
         [Fact]
         public void ExcelBlockFromLibrarySolvesToWorkbookFormula()
         {
@@ -77,7 +49,7 @@ namespace DASY.Tests
             block.ParentModel = model;
             model.Blocks.Add(block);
 
-            EventHandler fill = WhenShown<ExcelFileSettingsForm>(form =>
+            EventHandler fill = OnDialog<ExcelFileSettingsForm>(form =>
             {
                 form.ExcelFile = book;
                 form.Cells = new[]
@@ -86,7 +58,7 @@ namespace DASY.Tests
                     new ExcelCell { Worksheet = 1, Cell = "B3", Parameter = "y", Type = (int)ExcelCellType.Write },
                     new ExcelCell { Worksheet = 1, Cell = "B4", Parameter = "z", Type = (int)ExcelCellType.Read }
                 };
-                Click(form, "okButton_Click");
+                Ok(form);
             });
             try
             {
@@ -123,17 +95,17 @@ namespace DASY.Tests
             string book = CreateWorkbook();
             using (var form = new ExcelFileSettingsForm { ExcelFile = book })
             {
-                EventHandler fill = WhenShown<AddRangeForm>(addRange =>
+                EventHandler fill = OnDialog<AddRangeForm>(addRange =>
                 {
-                    Field<TextBox>(addRange, "rangeTextBox").Text = "B2:B5";
-                    Field<TextBox>(addRange, "parameterNamesColumnTextBox").Text = "a";
-                    Field<CheckBox>(addRange, "autoresolveCheckBox").Checked = true;
-                    Field<ComboBox>(addRange, "typeComboBox").SelectedIndex = 1;
+                    Get<TextBox>(addRange, "rangeTextBox").Text = "B2:B5";
+                    Get<TextBox>(addRange, "parameterNamesColumnTextBox").Text = "a";
+                    Get<CheckBox>(addRange, "autoresolveCheckBox").Checked = true;
+                    Get<ComboBox>(addRange, "typeComboBox").SelectedIndex = 1;
                     addRange.DialogResult = DialogResult.OK;
                 });
                 try
                 {
-                    Click(form, "addRangeToolStripMenuItem_Click");
+                    Call(form, "addRangeToolStripMenuItem_Click", null, EventArgs.Empty);
 
                     // B5 holds no number, so its row is left out; "x, mm" gives the name x.
                     ExcelCell[] cells = form.Cells.OrderBy(c => c.Cell).ToArray();

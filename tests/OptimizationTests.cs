@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using System.Xml.Linq;
 using DASY.Models;
@@ -12,66 +11,15 @@ using DASY.Parameters;
 using DASY.UI;
 using DASY.UI.Optimization;
 using Xunit;
+using static DASY.Tests.Dialogs;
 
 namespace DASY.Tests
 {
     public class OptimizationTests
     {
-        const BindingFlags Private = BindingFlags.Instance | BindingFlags.NonPublic;
-
         static Parameter Get(Model model, string name)
         {
             return model.GetParametersFromAllExpressions().Single(p => p.Name == name);
-        }
-
-        /// <summary>
-        /// Runs job with "yes" to every question while a timer, ticking inside the modal loops the
-        /// job opens, hands each new window to answer. A window answer does not know (a message
-        /// box, say) fails the test and every window is closed, so nothing blocks.
-        /// </summary>
-        static void Drive(Action job, Func<Form, bool> answer)
-        {
-            var seen = new HashSet<Form>();
-            Exception failure = null;
-            var timer = new Timer { Interval = 50 };
-            timer.Tick += (s, e) =>
-            {
-                if (failure != null)
-                {
-                    foreach (Form open in Application.OpenForms.Cast<Form>().ToList())
-                        open.Close();
-                    return;
-                }
-                // Answered through BeginInvoke, so this tick is over before an answer opens a
-                // modal window of its own (Mono does not tick a timer again inside its handler).
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible && seen.Add(f)).ToList())
-                    form.BeginInvoke((MethodInvoker)(() =>
-                    {
-                        try
-                        {
-                            bool progress = form.GetType().IsGenericType && form.GetType().GetGenericTypeDefinition() == typeof(ProcessForm<>);
-                            if (!(progress || answer(form)))
-                                throw new Exception("Unexpected window: " + form.Text);
-                        }
-                        catch (Exception ex)
-                        {
-                            failure = failure ?? ex;
-                        }
-                    }));
-            };
-            Global.QuestionHandler = (title, text) => true;
-            timer.Start();
-            try
-            {
-                job();
-            }
-            finally
-            {
-                timer.Dispose();
-                Global.QuestionHandler = null;
-            }
-            if (failure != null)
-                throw failure;
         }
 
         /// <summary>Types a path into the (Mono) file dialog the form belongs to and confirms it.</summary>
@@ -88,7 +36,7 @@ namespace DASY.Tests
         /// <summary>Clicks the plot's point of solution index, as a click on the chart does.</summary>
         static void PickSolution(XYPlotForm form, int index)
         {
-            var click = (XYPlotForm.DataPointMouseEventHandler)typeof(XYPlotForm).GetField("DataPointMouseClick", Private).GetValue(form);
+            var click = Get<XYPlotForm.DataPointMouseEventHandler>(form, "DataPointMouseClick");
             click(form.Chart, new DataPointMouseEventArgs(form.Chart, null, null, index, null, null));
         }
 
@@ -106,7 +54,7 @@ namespace DASY.Tests
             c.IsKnown = true;
             model.TrySetParameterValue(c, 10);
 
-            Drive(() => SolutionHelper.Solve(model), form => false);
+            Drive(() => SolutionHelper.Solve(model));
 
             double z;
             Assert.True(model.TryGetParameterValue(Get(model, "z"), out z));
@@ -145,14 +93,15 @@ namespace DASY.Tests
             string dir = Path.Combine(Path.GetTempPath(), "dasy-opt-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string optionsFile = Path.Combine(dir, "options.xml"), resultsFile = Path.Combine(dir, "results.xml");
-            var values = new[] { "0.8", "0.05", "0.9", "20", "20", "12", "12" };
-            new Optimization.OptimizationOptions
+            Func<string[], Dictionary<string, string>> settings = values => algorithm.Options.Select((o, i) => new { o.Name, Value = values[i] }).ToDictionary(o => o.Name, o => o.Value);
+            var options = new Optimization.OptimizationOptions
             {
                 Objectives = new[] { new OptimizationObjective(Get(model, "f1")), new OptimizationObjective(Get(model, "f2")) },
                 Constraints = new[] { new OptimizationConstraint(g) { LimitMax = true } },
                 Variables = new[] { x, y },
-                Options = algorithm.Options.Select((o, i) => new { o.Name, Value = values[i] }).ToDictionary(o => o.Name, o => o.Value),
-            }.Save(optionsFile);
+                Options = settings(new[] { "0.8", "0.05", "0.9", "20", "20", "12", "12" }),
+            };
+            options.Save(optionsFile);
 
             var picked = new List<int>();
             Func<Form, bool> answer = form =>
@@ -160,8 +109,8 @@ namespace DASY.Tests
                 var setup = form as OptimizationForm;
                 if (setup != null)
                 {
-                    typeof(OptimizationForm).GetMethod("loadOptionsButton_Click", Private).Invoke(setup, new object[] { null, EventArgs.Empty });
-                    typeof(OptimizationForm).GetMethod("startButton_Click", Private).Invoke(setup, new object[] { null, EventArgs.Empty });
+                    Call(setup, "loadOptionsButton_Click", null, EventArgs.Empty);
+                    Call(setup, "startButton_Click", null, EventArgs.Empty);
                     return true;
                 }
                 var plot = form as XYPlotForm;
@@ -193,6 +142,17 @@ namespace DASY.Tests
             model.TryGetParameterValue(x, out value);
             Assert.Equal(results[picked[1]].Parameters[x], value);
             Directory.Delete(dir, true);
+
+            // Two solutions and one generation: the feasible ones are often all non-dominated, and
+            // an infeasible one must still rank behind them and not be a result.
+            options.Options = settings(new[] { "0.8", "0.05", "0.9", "2", "2", "1", "12" });
+            for (int run = 0; run < 20; run++)
+            {
+                var small = (OptimizationAlgorithmBase)Activator.CreateInstance(algorithmType);
+                small.Model = model;
+                Assert.True(small.Optimize(options));
+                Assert.All(small.GetResults(), r => Assert.True(r.Constraints[g] <= 1.5, "constraint violated"));
+            }
         }
     }
 }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using DASY.Blocks.CAD;
+using DASY.Models;
 using DASY.UI;
 using DASY.UI.Controls;
 using Xunit;
@@ -12,7 +14,10 @@ namespace DASY.Tests
         public void StartOpensSavedModelAndClosesCleanly()
         {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".DASYModel");
-            CoreTests.BuildModel().SaveAs(file);
+            // A CAD block whose dialog was never opened has no CAD system yet.
+            Model model = CoreTests.BuildModel();
+            model.Blocks.Add(new CadBlock { ParentModel = model });
+            model.SaveAs(file);
             // An existing settings file, so that loading it shows no message.
             File.WriteAllText(Path.Combine(Global.AssemblyDir, "Settings.xml"), "<settings/>");
             try
@@ -22,7 +27,7 @@ namespace DASY.Tests
                 form.Show();
 
                 ModelView view = form.OpenModel(file);
-                Assert.Equal(2, view.RootModel.Blocks.Count);
+                Assert.Equal(3, view.RootModel.Blocks.Count);
                 Assert.False(view.RootModel.Modified);
 
                 form.Close();

@@ -168,7 +168,7 @@ namespace Excel
 
 		private void AddCell(int sheet, string cell, string parameter, ExcelCellType type)
 		{
-			if (this.cellsListView.Items.Cast<ListViewItem>().FirstOrDefault((ListViewItem c) => string.Compare(c.SubItems[0].Text, cell, StringComparison.InvariantCultureIgnoreCase) == 0) != null)
+			if (this.cellsListView.Items.Cast<ListViewItem>().FirstOrDefault((ListViewItem c) => c.SubItems[0].Text == sheet.ToString(CultureInfo.InvariantCulture) && string.Compare(c.SubItems[1].Text, cell, StringComparison.InvariantCultureIgnoreCase) == 0) != null)
 			{
 				MessageBox.Show("Cell " + cell.ToUpper() + " is already added.", "Duplicate cell", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 				return;

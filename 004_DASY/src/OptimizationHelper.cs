@@ -65,7 +65,6 @@ namespace DASY
                 Global.Information("Optimization", "Optimization found no feasible solutions.", true, true);
                 return;
             }
-            Global.Log(string.Format("Optimization found {0} solution(s).", solutions.Length));
             Save(options.Objectives, solutions);
             ChooseSolution(options.Objectives.ToList(), solutions);
         }

@@ -23,8 +23,8 @@ namespace DASY.Blocks.CAD
         public override IList<BaseFile> CheckFullPaths()
         {
             // Only the model file is checked, and the check is delegated to the chosen CAD system;
-            // null means every path passed.
-            if (!CadSystem.CheckFullPath(this.ModelFile.FullPath))
+            // null means every path passed. A block with no CAD system has no model path to check.
+            if (CadSystem != null && !CadSystem.CheckFullPath(this.ModelFile.FullPath))
                 return new BaseFile[] { ModelFile };
             return null;
         }

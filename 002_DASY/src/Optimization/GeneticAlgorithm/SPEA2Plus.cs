@@ -604,9 +604,9 @@ namespace DASY.Optimization.GeneticAlgorithm
             /* If there are constraints, update fitness of all unfeasible solutions */
             if (Constraints.Count > 0)
             {
-                // With no feasible solutions the base is 0, so fitness equals the violation sum
-                // and can still be compared across infeasible solutions.
-                double maxFitness = (feasible.Length > 0) ? feasible.Select(s => s.Fitness).Max() : 0;
+                // The base starts at 1.0, so no infeasible solution passes as a result (Fitness < 1);
+                // with no feasible solutions fitness still compares by the violation sum.
+                double maxFitness = 1.0 + ((feasible.Length > 0) ? feasible.Select(s => s.Fitness).Max() : 0);
                 var infeasible = gs.Where(s => s.ConstraintViolation > 0);
                 foreach (var s in infeasible)
                 {

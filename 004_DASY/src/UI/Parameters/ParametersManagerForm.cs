@@ -295,8 +295,9 @@ namespace DASY.UI.Parameters
                     allParameters.Add(block, list);
                 }
 
-                // Sorting into known and unknown follows the check states, as the list shows them.
-                if (modelHelper.ParameterStatus[parameter]) list.Item1.Add(parameter);
+                // Sorting into known and unknown uses IsKnown on the copy, not the check states in
+                // ParameterStatus.
+                if (parameter.IsKnown) list.Item1.Add(parameter);
                 else list.Item2.Add(parameter);
             }
 

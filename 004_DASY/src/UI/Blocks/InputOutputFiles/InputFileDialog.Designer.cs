@@ -11,8 +11,6 @@ namespace DASY.UI.Blocks.InputOutputFiles
         private Button browseButton;
         private Label textLabel;
         private MyRichTextBox textTextBox;
-        private Label parametersLabel;
-        private ListBox parametersListBox;
         private Button okButton;
         private Button cancelButton;
 
@@ -32,8 +30,6 @@ namespace DASY.UI.Blocks.InputOutputFiles
             this.browseButton = new System.Windows.Forms.Button();
             this.textLabel = new System.Windows.Forms.Label();
             this.textTextBox = new DASY.UI.Controls.MyRichTextBox();
-            this.parametersLabel = new System.Windows.Forms.Label();
-            this.parametersListBox = new System.Windows.Forms.ListBox();
             this.okButton = new System.Windows.Forms.Button();
             this.cancelButton = new System.Windows.Forms.Button();
             this.SuspendLayout();
@@ -86,31 +82,10 @@ namespace DASY.UI.Blocks.InputOutputFiles
             this.textTextBox.Font = new System.Drawing.Font("Courier New", 9F);
             this.textTextBox.Location = new System.Drawing.Point(6, 52);
             this.textTextBox.Name = "textTextBox";
-            this.textTextBox.Size = new System.Drawing.Size(400, 330);
+            this.textTextBox.Size = new System.Drawing.Size(548, 330);
             this.textTextBox.TabIndex = 4;
             this.textTextBox.WordWrap = false;
             this.textTextBox.TextChanged += new System.EventHandler(this.textTextBox_TextChanged);
-            // 
-            // parametersLabel
-            // 
-            this.parametersLabel.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right)));
-            this.parametersLabel.AutoSize = true;
-            this.parametersLabel.Location = new System.Drawing.Point(412, 35);
-            this.parametersLabel.Name = "parametersLabel";
-            this.parametersLabel.Size = new System.Drawing.Size(63, 13);
-            this.parametersLabel.TabIndex = 5;
-            this.parametersLabel.Text = "Parameters:";
-            // 
-            // parametersListBox
-            // 
-            this.parametersListBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom)
-            | System.Windows.Forms.AnchorStyles.Right)));
-            this.parametersListBox.IntegralHeight = false;
-            this.parametersListBox.Location = new System.Drawing.Point(412, 52);
-            this.parametersListBox.Name = "parametersListBox";
-            this.parametersListBox.SelectionMode = System.Windows.Forms.SelectionMode.None;
-            this.parametersListBox.Size = new System.Drawing.Size(142, 330);
-            this.parametersListBox.TabIndex = 6;
             // 
             // okButton
             // 
@@ -118,7 +93,7 @@ namespace DASY.UI.Blocks.InputOutputFiles
             this.okButton.Location = new System.Drawing.Point(398, 389);
             this.okButton.Name = "okButton";
             this.okButton.Size = new System.Drawing.Size(75, 23);
-            this.okButton.TabIndex = 7;
+            this.okButton.TabIndex = 5;
             this.okButton.Text = "OK";
             this.okButton.UseVisualStyleBackColor = true;
             this.okButton.Click += new System.EventHandler(this.okButton_Click);
@@ -130,7 +105,7 @@ namespace DASY.UI.Blocks.InputOutputFiles
             this.cancelButton.Location = new System.Drawing.Point(479, 389);
             this.cancelButton.Name = "cancelButton";
             this.cancelButton.Size = new System.Drawing.Size(75, 23);
-            this.cancelButton.TabIndex = 8;
+            this.cancelButton.TabIndex = 6;
             this.cancelButton.Text = "Cancel";
             this.cancelButton.UseVisualStyleBackColor = true;
             // 
@@ -144,8 +119,6 @@ namespace DASY.UI.Blocks.InputOutputFiles
             this.Controls.Add(this.browseButton);
             this.Controls.Add(this.textLabel);
             this.Controls.Add(this.textTextBox);
-            this.Controls.Add(this.parametersLabel);
-            this.Controls.Add(this.parametersListBox);
             this.Controls.Add(this.okButton);
             this.Controls.Add(this.cancelButton);
             this.MaximizeBox = false;

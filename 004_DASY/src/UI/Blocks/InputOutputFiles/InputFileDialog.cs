@@ -24,7 +24,7 @@ namespace DASY.UI.Blocks.InputOutputFiles
 
             this.inputFile = inputFile;
             pathTextBox.Text = inputFile.FullPath;
-            // Setting the text raises TextChanged, which fills the parameters list.
+            // Setting the text raises TextChanged, which colours the parameters.
             textTextBox.Text = inputFile.Text ?? string.Empty;
         }
 
@@ -78,15 +78,6 @@ namespace DASY.UI.Blocks.InputOutputFiles
             textTextBox.Select(start, length);
             textTextBox.SelectionColor = textTextBox.ForeColor;
             textTextBox.EndUpdate();
-
-            // Each name once, as the file's parameters are: the part before ':' and case ignored.
-            parametersListBox.BeginUpdate();
-            parametersListBox.Items.Clear();
-            parametersListBox.Items.AddRange(matches
-                .Select(m => m.Value.Substring(InputOutputFilesBlock.ParameterBeginSymbols.Length,
-                    m.Length - InputOutputFilesBlock.ParameterBeginSymbols.Length - InputOutputFilesBlock.ParameterEndSymbols.Length).Split(':')[0])
-                .GroupBy(n => n.ToUpper()).Select(g => (object)g.First()).ToArray());
-            parametersListBox.EndUpdate();
 
             highlighting = false;
         }
