@@ -610,8 +610,8 @@ namespace DASY.Optimization.GeneticAlgorithm
                 var infeasible = gs.Where(s => s.ConstraintViolation > 0);
                 foreach (var s in infeasible)
                 {
-                    // Infeasible solutions rank behind every feasible one by starting from the
-                    // worst feasible fitness and adding their total violation.
+                    // Infeasible solutions rank behind every feasible one by starting from one
+                    // above the worst feasible fitness and adding their total violation.
                     s.Fitness = maxFitness + s.ConstraintViolation;
                 }
             }
