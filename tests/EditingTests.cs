@@ -148,23 +148,18 @@ namespace DASY.Tests
             var file = new InputFile { FullPath = Path.Combine(Path.GetTempPath(), "missing", "in.txt") };
             block.InputFiles.Add(file);
             // Answers every message box and gives the directories dialog the directory.
-            EventHandler idle = (sender, args) =>
-            {
-                foreach (Form form in Application.OpenForms.Cast<Form>().Where(f => f.Visible).ToList())
-                {
-                    if (form is DirectoriesListDialog)
-                        Get<ListBox>(form, "directoriesListBox").Items.Add(directory);
-                    form.DialogResult = form.Text == "Some files were not found" ? DialogResult.Yes : DialogResult.OK;
-                }
-            };
-            Application.Idle += idle;
             try
             {
-                new ModelView(model).UpdateFullPaths(new Block[] { block });
+                Drive(() => new ModelView(model).UpdateFullPaths(new Block[] { block }),
+                    On<DirectoriesListDialog>(d =>
+                    {
+                        Get<ListBox>(d, "directoriesListBox").Items.Add(directory);
+                        d.DialogResult = DialogResult.OK;
+                    }),
+                    On<Form>(form => form.DialogResult = form.Text == "Some files were not found" ? DialogResult.Yes : DialogResult.OK));
             }
             finally
             {
-                Application.Idle -= idle;
                 Directory.Delete(directory, true);
             }
 
