@@ -119,5 +119,48 @@ namespace DASY.Tests
                 }
             }
         }
+
+        [Fact]
+        public void AutoresolveThatFailsStillQuitsExcel()
+        {
+            string book = CreateWorkbook();
+            using (var form = new ExcelFileSettingsForm())
+            {
+                try
+                {
+                    // First the workbook has no sheet 2, then the file is missing.
+                    foreach (var input in new[] { Tuple.Create(book, 2), Tuple.Create(book + ".missing.xlsx", 1) })
+                    {
+                        form.ExcelFile = input.Item1;
+                        int running = Microsoft.Office.Interop.Excel.Application.Running, errors = 0;
+                        Drive(() => Call(form, "addRangeToolStripMenuItem_Click", null, EventArgs.Empty),
+                            On<AddRangeForm>(addRange =>
+                            {
+                                Get<TextBox>(addRange, "rangeTextBox").Text = "B2:B4";
+                                Get<NumericUpDown>(addRange, "sheetNumericUpDown").Value = input.Item2;
+                                Get<TextBox>(addRange, "parameterNamesColumnTextBox").Text = "a";
+                                Get<CheckBox>(addRange, "autoresolveCheckBox").Checked = true;
+                                addRange.DialogResult = DialogResult.OK;
+                            }),
+                            box =>
+                            {
+                                if (box.Text != "Error")
+                                    return false;
+                                errors++;
+                                box.Close();
+                                return true;
+                            });
+
+                        Assert.Equal(1, errors);
+                        Assert.Empty(form.Cells);
+                        Assert.Equal(running, Microsoft.Office.Interop.Excel.Application.Running);
+                    }
+                }
+                finally
+                {
+                    File.Delete(book);
+                }
+            }
+        }
     }
 }

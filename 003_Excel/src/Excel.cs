@@ -318,8 +318,10 @@ namespace Excel
                 try
                 {
                     // This tries to attach to an Excel instance that is already running before
-                    // starting a new one. When it attaches, quitExcel keeps its previous value.
+                    // starting a new one. An instance it attaches to is the user's, so it is not
+                    // quit and keeps its calculation mode.
                     application = (Application)Marshal.GetActiveObject(progID: "Excel.Application");
+                    quitExcel = false;
                 }
                 catch
                 {
@@ -368,11 +370,17 @@ namespace Excel
                 {
                     this.books = application.Workbooks;
                     // Link update prompts are turned off only around Open. The user's setting is
-                    // then put back.
+                    // then put back, also when Open fails.
                     bool originalAskToUpdateLinks = application.AskToUpdateLinks;
                     application.AskToUpdateLinks = false;
-                    this.wb = this.books.Open(Filename: this.excelFile.FullPath, UpdateLinks: Missing.Value, ReadOnly: Missing.Value, Format: Missing.Value, Password: Missing.Value, WriteResPassword: Missing.Value, IgnoreReadOnlyRecommended: Missing.Value, Origin: Missing.Value, Delimiter: Missing.Value, Editable: Missing.Value, Notify: Missing.Value, Converter: Missing.Value, AddToMru: Missing.Value, Local: Missing.Value, CorruptLoad: Missing.Value);
-                    application.AskToUpdateLinks = originalAskToUpdateLinks;
+                    try
+                    {
+                        this.wb = this.books.Open(Filename: this.excelFile.FullPath, UpdateLinks: Missing.Value, ReadOnly: Missing.Value, Format: Missing.Value, Password: Missing.Value, WriteResPassword: Missing.Value, IgnoreReadOnlyRecommended: Missing.Value, Origin: Missing.Value, Delimiter: Missing.Value, Editable: Missing.Value, Notify: Missing.Value, Converter: Missing.Value, AddToMru: Missing.Value, Local: Missing.Value, CorruptLoad: Missing.Value);
+                    }
+                    finally
+                    {
+                        application.AskToUpdateLinks = originalAskToUpdateLinks;
+                    }
                     OpenedWorkbooks.Add(this.wb);
                     this.sheets = (Sheets)this.wb.Sheets;
                     // Cached sheets belong to the previously opened workbook. Clearing them keeps

@@ -286,23 +286,28 @@ namespace Excel
 			Dictionary<string, string> dictionary = new Dictionary<string, string>();
 			int num2;
 			int num3;
-			if (!int.TryParse(array[0].Substring(num), out num2) || !int.TryParse(array[1].Substring(num), out num3))
+			if (array[1].Length < num || !int.TryParse(array[0].Substring(num), out num2) || !int.TryParse(array[1].Substring(num), out num3))
 			{
 				return;
 			}
 			if (this.addRangeForm.AutoresolveParameterNames)
 			{
+				ExcelInterop.Application application = null;
+				ExcelInterop.Workbooks workbooks = null;
+				ExcelInterop.Workbook workbook = null;
+				ExcelInterop.Sheets sheets = null;
+				ExcelInterop._Worksheet worksheet = null;
 				try
 				{
-					ExcelInterop.Application application = new ExcelInterop.Application
+					application = new ExcelInterop.Application
 					{
 						Visible = false
 					};
-					ExcelInterop.Workbooks workbooks = application.Workbooks;
-					ExcelInterop.Workbook workbook = workbooks.Open(this.excelFileTextBox.Text, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
-					ExcelInterop.Sheets sheets = workbook.Sheets;
+					workbooks = application.Workbooks;
+					workbook = workbooks.Open(this.excelFileTextBox.Text, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value, Missing.Value);
+					sheets = workbook.Sheets;
 					// The Excel Sheets collection is 1-based, so Sheet 1 is the first worksheet.
-					ExcelInterop._Worksheet worksheet = (ExcelInterop._Worksheet)sheets[this.addRangeForm.Sheet];
+					worksheet = (ExcelInterop._Worksheet)sheets[this.addRangeForm.Sheet];
 					string text2 = this.addRangeForm.ParameterNamesColumn.ToUpper();
 					for (int i = num2; i <= num3; i++)
 					{
@@ -350,20 +355,6 @@ namespace Excel
 							}
 						}
 					}
-					// COM objects are released in reverse order of acquisition, then collected, so
-					// that the hidden Excel instance can exit. The stand-in for Excel hands out
-					// plain objects, which ReleaseComObject refuses, so it releases only COM ones.
-					workbook.Close(false, Missing.Value, Missing.Value);
-					application.Quit();
-					if (Marshal.IsComObject(application))
-					{
-						Marshal.ReleaseComObject(worksheet);
-						Marshal.ReleaseComObject(sheets);
-						Marshal.ReleaseComObject(workbook);
-						Marshal.ReleaseComObject(workbooks);
-						Marshal.ReleaseComObject(application);
-					}
-					GC.Collect();
 				}
 				catch (Exception ex)
 				{
@@ -373,6 +364,30 @@ namespace Excel
 					text4 += ex.Source;
 					MessageBox.Show(text4, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
+				}
+				finally
+				{
+					// Also when reading failed, what was acquired is closed and COM objects are
+					// released in reverse order of acquisition, then collected, so that the hidden
+					// Excel instance can exit. The stand-in for Excel hands out plain objects, which
+					// ReleaseComObject refuses, so it releases only COM ones.
+					if (workbook != null)
+					{
+						workbook.Close(false, Missing.Value, Missing.Value);
+					}
+					if (application != null)
+					{
+						application.Quit();
+						if (Marshal.IsComObject(application))
+						{
+							if (worksheet != null) Marshal.ReleaseComObject(worksheet);
+							if (sheets != null) Marshal.ReleaseComObject(sheets);
+							if (workbook != null) Marshal.ReleaseComObject(workbook);
+							if (workbooks != null) Marshal.ReleaseComObject(workbooks);
+							Marshal.ReleaseComObject(application);
+						}
+					}
+					GC.Collect();
 				}
 			}
 			else
@@ -406,6 +421,7 @@ namespace Excel
 			};
 			if (openFileDialog.ShowDialog() != DialogResult.OK)
 			{
+				openFileDialog.Dispose();
 				return;
 			}
 			this.excelFileTextBox.Text = openFileDialog.FileName;

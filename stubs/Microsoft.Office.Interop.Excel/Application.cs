@@ -8,12 +8,19 @@ namespace Microsoft.Office.Interop.Excel
     public class Application
     {
         private readonly Workbooks workbooks;
+        private bool quit;
 
         public Application()
         {
             this.workbooks = new Workbooks(this);
             this.Calculation = XlCalculation.xlCalculationAutomatic;
+            Running++;
         }
+
+        /// <summary>
+        /// Instances made and not quit: with Excel, the processes that would still be running.
+        /// </summary>
+        public static int Running { get; private set; }
 
         public bool AskToUpdateLinks { get; set; }
 
@@ -56,13 +63,19 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Closes every open workbook without saving it.
+        /// Closes every open workbook without saving it; the instance no longer counts as running.
         /// </summary>
         public void Quit()
         {
             foreach (Workbook workbook in new List<Workbook>(this.workbooks.Opened))
             {
                 workbook.Close(false, null, null);
+            }
+
+            if (!this.quit)
+            {
+                this.quit = true;
+                Running--;
             }
         }
     }
