@@ -9,6 +9,7 @@ using DASY.Optimization;
 using DASY.Optimization.GeneticAlgorithm;
 using DASY.Parameters;
 using DASY.UI;
+using DASY.UI.Controls;
 using DASY.UI.Optimization;
 using Xunit;
 using static DASY.Tests.Dialogs;
@@ -153,6 +154,99 @@ namespace DASY.Tests
                 Assert.True(small.Optimize(options));
                 Assert.All(small.GetResults(), r => Assert.True(r.Constraints[g] <= 1.5, "constraint violated"));
             }
+        }
+
+        /// <summary>
+        /// One variable x in [0; 2] with f1 = x^2 and f2 = (x - 2)^2, which leave no candidate
+        /// dominated, and f3 if given.
+        /// </summary>
+        static Model OneVariable(string f3 = null)
+        {
+            var model = new Model();
+            string[] relations = new[] { "f1 = x^2", "f2 = (x - 2)^2", f3 }.Where(r => r != null).ToArray();
+            CoreTests.AddRelations(model, new[] { "x" }, relations.Select(r => r.Substring(0, 2)).ToArray(), relations);
+            Parameter x = Get(model, "x");
+            x.IsKnown = true;
+            x.HasLimits = true;
+            x.MaxValue = 2;
+            return model;
+        }
+
+        /// <summary>Every parameter but x as an objective, x as the variable, and options as given.</summary>
+        static Optimization.OptimizationOptions OneVariableOptions(Model model, OptimizationAlgorithmBase algorithm, params string[] values)
+        {
+            Parameter x = Get(model, "x");
+            return new Optimization.OptimizationOptions
+            {
+                Objectives = model.GetParametersFromAllExpressions().Where(p => p != x).Select(p => new OptimizationObjective(p)).ToArray(),
+                Constraints = new OptimizationConstraint[0],
+                Variables = new[] { x },
+                Options = algorithm.Options.Select((o, i) => new { o.Name, Value = values[i] }).ToDictionary(o => o.Name, o => o.Value),
+            };
+        }
+
+        /// <summary>Runs the algorithm with population 20 for 5 generations.</summary>
+        static void OptimizeOneVariable(OptimizationAlgorithmBase algorithm, string archiveSize, string f3 = null)
+        {
+            algorithm.Model = OneVariable(f3);
+            Assert.True(algorithm.Optimize(OneVariableOptions(algorithm.Model, algorithm, "0.8", "0.05", "0.9", archiveSize, "20", "5", "12")));
+        }
+
+        /// <summary>
+        /// f3 is NaN for x over about 0.77 (the powers overflow), or the same for every x: the
+        /// archive still fills with non-dominated candidates, none of them NaN.
+        /// </summary>
+        [Theory]
+        [InlineData(typeof(SPEA2), "f3 = x*10^(400*x)/10^(400*x)")]
+        [InlineData(typeof(SPEA2Plus), "f3 = x*10^(400*x)/10^(400*x)")]
+        [InlineData(typeof(SPEA2Plus), "f3 = x - x")]
+        public void Optimize_NaNOrEqualObjectiveValuesStillGiveResults(Type algorithmType, string f3)
+        {
+            var algorithm = (OptimizationAlgorithmBase)Activator.CreateInstance(algorithmType);
+            OptimizeOneVariable(algorithm, "10", f3);
+
+            OptimizationResult[] results = algorithm.GetResults();
+            Assert.True(results.Length >= 10, results.Length + " results");
+            Assert.All(results, r => Assert.DoesNotContain(r.Objectives.Values, double.IsNaN));
+        }
+
+        [Fact]
+        public void SPEA2Plus_ArchivesKeepArchiveSizeNotPopulationSize()
+        {
+            var algorithm = new SPEA2Plus();
+            OptimizeOneVariable(algorithm, "5");
+
+            Assert.Equal(5, Get<List<Genome>>(algorithm, "archiveObjectives").Count);
+            Assert.Equal(5, Get<List<Genome>>(algorithm, "archiveVariables").Count);
+        }
+
+        /// <summary>
+        /// Loading the same options file twice leaves each objective and variable once, so
+        /// unticking a variable clears it.
+        /// </summary>
+        [Fact]
+        public void OptimizationForm_LoadingOptionsTwiceHoldsEachOnce()
+        {
+            Model model = OneVariable();
+            Parameter x = Get(model, "x");
+            var algorithm = new SPEA2();
+            string optionsFile = Path.Combine(Path.GetTempPath(), "dasy-opt-" + Guid.NewGuid().ToString("N") + ".xml");
+            OneVariableOptions(model, algorithm, algorithm.Options.Select(o => o.Value).ToArray()).Save(optionsFile);
+
+            using (var form = new OptimizationForm(model, algorithm))
+            {
+                Drive(() =>
+                {
+                    Call(form, "loadOptionsButton_Click", null, EventArgs.Empty);
+                    Call(form, "loadOptionsButton_Click", null, EventArgs.Empty);
+                }, f => AnswerFileDialog(f, d => optionsFile));
+                Assert.Equal(2, Get<List<OptimizationObjective>>(form, "objectives").Count);
+
+                int row = Get<MyListView>(form, "parametersListView").Items.Cast<ListViewItem>().Single(i => i.Tag == x).Index;
+                Call(form, "parametersListView_ItemCheck", null, new ItemCheckEventArgs(row, CheckState.Unchecked, CheckState.Checked));
+                Assert.DoesNotContain(x, Get<List<Parameter>>(form, "variables"));
+            }
+            File.Delete(optionsFile);
         }
     }
 }

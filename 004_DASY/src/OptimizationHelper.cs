@@ -280,6 +280,7 @@ namespace DASY
                 }
             };
             _form.ShowDialog();
+            _form.Dispose();
         }
         /// <summary>
         /// Writes the same layout Load reads: root "optimizationResults" holding

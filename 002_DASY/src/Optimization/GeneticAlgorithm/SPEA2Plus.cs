@@ -322,17 +322,17 @@ namespace DASY.Optimization.GeneticAlgorithm
                                                .ToList();
 
             /* If archive size is too low, insert missing solutions */
-            if (newArchive.Count < PopulationSize)
+            if (newArchive.Count < ArchiveSize)
             {
                 IEnumerable<int> toInsert = allSolutions.Select((genome, index) => new { genome, index })
                                                         .Where(gi => gi.genome.Fitness >= 1)
                                                         .OrderBy(gi => gi.genome.Fitness)
                                                         .Select(g => g.index)
-                                                        .Take(PopulationSize - newArchive.Count);
+                                                        .Take(ArchiveSize - newArchive.Count);
                 newArchive.AddRange(toInsert);
             }
             /* If archive size is too big, remove solutions with minimal distance to another solution in objective space */
-            else if (newArchive.Count > PopulationSize)
+            else if (newArchive.Count > ArchiveSize)
             {
                 /* Calculate space spanned by each objective function and each variable */
                 double[] objSpanSpace = new double[Objectives.Count];
@@ -351,7 +351,7 @@ namespace DASY.Optimization.GeneticAlgorithm
                 }
 
                 /* Remove unneceassary candidates until archive size is correct */
-                while (newArchive.Count > PopulationSize)
+                while (newArchive.Count > ArchiveSize)
                 {
                     // The candidate to remove is the one whose sorted list of neighbour distances
                     // is lexicographically smallest, i.e. the most crowded; ties within 1E-20 move
@@ -401,16 +401,16 @@ namespace DASY.Optimization.GeneticAlgorithm
                                                .ToList();
 
             /* If archive size is too low, insert missing solutions */
-            if (newArchive.Count < PopulationSize)
+            if (newArchive.Count < ArchiveSize)
             {
                 IEnumerable<int> toInsert = allSolutions.Select((genome, index) => new { genome, index })
                                                         .Where(gi => gi.genome.Fitness >= 1)
                                                         .OrderBy(gi => gi.genome.Fitness)
                                                         .Select(g => g.index)
-                                                        .Take(PopulationSize - newArchive.Count);
+                                                        .Take(ArchiveSize - newArchive.Count);
                 newArchive.AddRange(toInsert);
             }
-            else if (newArchive.Count > PopulationSize)
+            else if (newArchive.Count > ArchiveSize)
             {
                 double[] spacesPerVariable = new double[Variables.Count];
                 for (int i = 0; i < Variables.Count; ++i)
@@ -446,7 +446,7 @@ namespace DASY.Optimization.GeneticAlgorithm
                 }
 
                 /* Remove unneceassary candidates until archive size is correct */
-                while (newArchive.Count > PopulationSize)
+                while (newArchive.Count > ArchiveSize)
                 {
                     // Truncation works the same way as in UpdateArchiveObjectives, but on
                     // distances in normalized variable space.
@@ -491,24 +491,30 @@ namespace DASY.Optimization.GeneticAlgorithm
             if (gs.Any(genome => !UpdateObjectivesAndConstraints(genome)))
                 return false;
 
-            /* If no constraints, all solutions are always feasible */
+            /* If no constraints, there is no violation to sum */
             if (Constraints.Count > 0)
             {
                 foreach (var s in gs)
                     s.ConstraintViolation = s.ConstraintViolations.Sum();
             }
 
-            /* Take only feasible solutions and their real indexes */
-            Genome[] feasible = gs.Where(s => !(s.ConstraintViolation > 0)).ToArray();
+            /* Take only feasible solutions (no violation, no NaN objective) and their real indexes */
+            Genome[] feasible = gs.Where(s => s.Feasible).ToArray();
             int[] feasibleIndexes = gs.Select((s, i) => new { Solution = s, Index = i })
-                                      .Where(s => !(s.Solution.ConstraintViolation > 0))
+                                      .Where(s => s.Solution.Feasible)
                                       .Select(s => s.Index)
                                       .ToArray();
 
             /* Calculate space spanned by each objective function */
             double[] spanSpace = new double[Objectives.Count];
             for (int i = 0; i < Objectives.Count; ++i)
-                spanSpace[i] = Math.Abs(gs.Select(s => s.Objectives[i]).Max() - gs.Select(s => s.Objectives[i]).Min());
+            {
+                // NaN values are left out of the range, and a range near zero is replaced by 1.
+                double[] values = gs.Select(s => s.Objectives[i]).Where(v => !double.IsNaN(v)).DefaultIfEmpty().ToArray();
+                spanSpace[i] = Math.Abs(values.Max() - values.Min());
+                if (spanSpace[i] < 1e-20)
+                    spanSpace[i] = 1;
+            }
 
             /* Calculate distance in every dimension of solution space between each solution */
             double[,] distances = new double[gs.Count, gs.Count];
@@ -520,8 +526,7 @@ namespace DASY.Optimization.GeneticAlgorithm
                     for (int t = 0; t < Objectives.Count; ++t)
                     {
                         // Each objective difference is divided by that objective's range over all
-                        // solutions so objectives on different scales weigh equally; a range of
-                        // zero makes this term NaN or infinity.
+                        // solutions so objectives on different scales weigh equally.
                         distance += Math.Pow((gs[i].Objectives[t] - gs[j].Objectives[t]) / spanSpace[t], 2);
                     }
                     distance = Math.Sqrt(distance);
@@ -601,13 +606,13 @@ namespace DASY.Optimization.GeneticAlgorithm
                 }
             }
             
-            /* If there are constraints, update fitness of all unfeasible solutions */
-            if (Constraints.Count > 0)
+            /* Update fitness of all unfeasible solutions */
+            if (gs.Any(s => !s.Feasible))
             {
                 // The base starts at 1.0, so no infeasible solution passes as a result (Fitness < 1);
                 // with no feasible solutions fitness still compares by the violation sum.
                 double maxFitness = 1.0 + ((feasible.Length > 0) ? feasible.Select(s => s.Fitness).Max() : 0);
-                var infeasible = gs.Where(s => s.ConstraintViolation > 0);
+                var infeasible = gs.Where(s => !s.Feasible);
                 foreach (var s in infeasible)
                 {
                     // Infeasible solutions rank behind every feasible one by starting from one

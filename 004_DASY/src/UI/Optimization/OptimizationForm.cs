@@ -613,7 +613,7 @@ namespace DASY.UI.Optimization
         /// <summary>
         /// Merges a saved set-up into the current one. Options found in the file overwrite current
         /// values, and missing ones keep theirs. Objectives, constraints and variables are appended
-        /// to the lists already held.
+        /// to the lists already held, none of them twice.
         /// </summary>
         void loadOptionsButton_Click(object sender, EventArgs e)
         {
@@ -645,17 +645,18 @@ namespace DASY.UI.Optimization
                     this.OptimizationOptions.Options[o.Name] = value;
                 }
             }
-            this.objectives.AddRange(options.Objectives);
+            this.objectives.AddRange(options.Objectives.Where(o => !this.objectives.Any(held => held.Parameter == o.Parameter)));
             foreach (OptimizationConstraint constraint in options.Constraints)
             {
-                // Constraints and variables without limits are dropped with a warning; objectives
-                // are taken without a check.
+                // Constraints and variables without limits are dropped with a warning. No objective,
+                // constraint or variable is added twice, and no parameter is both a constraint and
+                // a variable.
                 if (!constraint.Parameter.HasLimits)
                 {
                     string message = $"Optimization constraint '{constraint.Parameter.Name}' will be ignored because it has no limits.";
                     Global.Warning("Wrong optimization constraint", message, true, true);
                 }
-                else
+                else if (!this.constraints.Any(c => c.Parameter == constraint.Parameter) && !this.variables.Contains(constraint.Parameter))
                 {
                     this.constraints.Add(constraint);
                 }
@@ -667,7 +668,7 @@ namespace DASY.UI.Optimization
                     string message = $"Optimization variable '{variable.Name}' will be ignored because it has no limits.";
                     Global.Warning("Wrong optimization variable", message, true, true);
                 }
-                else
+                else if (!this.variables.Contains(variable) && !this.constraints.Any(c => c.Parameter == variable))
                 {
                     this.variables.Add(variable);
                 }
