@@ -11,6 +11,7 @@ using DASY.Parameters;
 using DASY.Solver;
 using DASY.UI;
 using DASY.UI.Blocks;
+using DASY.UI.Blocks.InputOutputFiles;
 using DASY.UI.Controls;
 using DASY.UI.Parameters;
 using Xunit;
@@ -37,6 +38,38 @@ namespace DASY.Tests
             Assert.Equal("z", block.LeftParameters.Single().Name);
             Assert.Equal("y", block.RightParameters.Single().Name);
             Assert.Same(block, block.LeftParameters[0].Block);
+        }
+
+        [Fact]
+        public void RelationsDialogOffersNoEditOfAParameterName()
+        {
+            Model model = CoreTests.BuildModel();
+            using (var dialog = new RelationsBlockDialog((RelationsBlock)model.Blocks[0]))
+            {
+                dialog.Show();
+                var right = Get<MyListView>(dialog, "rightParametersListView");
+                right.StartEdit(right.Items[0], 0);
+                Assert.Empty(right.Controls.OfType<TextBox>());
+            }
+        }
+
+        [Fact]
+        public void FilesDialogOkSharesOneParameterOfANameInTwoInputFiles()
+        {
+            var model = new Model();
+            var block = new InputOutputFilesBlock { ParentModel = model };
+            model.Blocks.Add(block);
+            Drive(() => Assert.True(BlockEditHelper.Edit(block)), On<InputOutputFilesBlockDialog>(d =>
+            {
+                var inputs = Get<ListView>(d, "inputFilesListView");
+                foreach (string name in new[] { "a.txt", "b.txt" })
+                    inputs.Items.Add((ListViewItem)Call(d, "ListViewItemFromFile", new InputFile { FullPath = name, Text = "<%a%>" }));
+                Ok(d);
+            }));
+
+            Parameter a = block.LeftParameters.Single();
+            Assert.Equal("a", a.Name);
+            Assert.All(block.InputFiles, f => Assert.Same(a, f.Parameters.Single()));
         }
 
         [Fact]
@@ -95,6 +128,45 @@ namespace DASY.Tests
             SolverAlgorithmBase solver = SolverAlgorithmBase.PrepareSolver(model);
             Assert.False(solver.Solve(true).Error);
             Assert.Equal(11, solver.ParameterValues.Single(p => p.Key.Name == "y").Value, 3);
+        }
+
+        [Fact]
+        public void ParametersExportToALockedFileShowsTheError()
+        {
+            Model model = CoreTests.BuildModel();
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
+            var errors = new List<string>();
+            Global.NotificationHandler = (type, title, text, log, show) => errors.Add(title);
+            try
+            {
+                // Held open without sharing, as a program that locks the file does.
+                using (File.Open(file, FileMode.Create, FileAccess.Write, FileShare.None))
+                using (var form = new ParametersManagerForm(model))
+                {
+                    form.Show();
+                    Get<CheckBox>(form, "showParametersFromAllBlocksCheckBox").Checked = true;
+                    // The file is typed in the save dialog and replacing it is confirmed.
+                    Drive(() => Call(form, "buttonExport_Click", null, EventArgs.Empty), box =>
+                    {
+                        var dialog = box.GetType().GetField("owner", Private)?.GetValue(box) as FileDialog;
+                        if (dialog != null)
+                        {
+                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
+                            ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+                        }
+                        else if (box != form)
+                            box.DialogResult = DialogResult.OK;
+                        return true;
+                    });
+                }
+            }
+            finally
+            {
+                Global.NotificationHandler = null;
+                File.Delete(file);
+            }
+
+            Assert.Equal(new[] { "Export parameters" }, errors);
         }
 
         [Fact]

@@ -1,10 +1,12 @@
 using System;
 using System.IO;
+using System.Windows.Forms;
 using DASY.Blocks.CAD;
 using DASY.Models;
 using DASY.UI;
 using DASY.UI.Controls;
 using Xunit;
+using static DASY.Tests.Dialogs;
 
 namespace DASY.Tests
 {
@@ -40,6 +42,26 @@ namespace DASY.Tests
                 Global.UpdateGuiHandler = null;
                 File.Delete(file);
             }
+        }
+
+        [Fact]
+        public void PlotFormsWithSetsOfNoPointsCloseWithNoDataMessage()
+        {
+            var plot = new XYPlotForm();
+            plot.DataSets.Add(new XYPlotForm.DataSet { Name = "x", Points = new double[0] });
+            var other = new XyPlotForm();
+            other.DataSets.Add(new XyPlotForm.DataSet { Name = "x", Points = new double[0] });
+            foreach (Form form in new Form[] { plot, other })
+                using (form)
+                {
+                    string title = null;
+                    Drive(() => form.ShowDialog(), On<Form>(box =>
+                    {
+                        title = box.Text;
+                        box.DialogResult = DialogResult.OK;
+                    }));
+                    Assert.Equal("XY plot", title);
+                }
         }
     }
 }

@@ -139,6 +139,7 @@ namespace DASY
             var result = dialog.ShowDialog();
             if (result != DialogResult.OK)
             {
+                dialog.Dispose();
                 return null;
             }
 
@@ -157,6 +158,7 @@ namespace DASY
             var result = dialog.ShowDialog();
             if (result != DialogResult.OK)
             {
+                dialog.Dispose();
                 return null;
             }
 

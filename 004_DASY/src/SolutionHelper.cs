@@ -68,7 +68,7 @@ namespace DASY
 				convergence = false;
 			if (result.Error)
 			{
-				Global.Error("Solution is abborted", string.Format("Solution aborted due to error: {0}", result.Message), true, true);
+				Global.Error("Solution is abborted", string.Format("Solution aborted due to error: {0}", result.Message), true, false);
 
 				string
 					question = string.Format("Solution aborted due to error: {0}", result.Message) + (result.Iterations > 0 ? "\n\nDo you want to see solution convergence progress?" : string.Empty);
@@ -80,7 +80,7 @@ namespace DASY
 				}
 				else
 				{
-					Global.Error("Solution is aborted", question, true, true);
+					Global.Error("Solution is aborted", question, false, true);
 				}
 			}
 			else

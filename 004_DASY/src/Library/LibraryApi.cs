@@ -24,7 +24,7 @@ namespace DASY.Library
         public const int AuthenticationErrorCode = 3;
 
         private static readonly string APIUrl =
-            string.Format("http://{0}:{1}/dasy/api.php", Settings.LibraryServer, Settings.LibraryServerPort);
+            string.Format("https://{0}:{1}/dasy/api.php", Settings.LibraryServer, Settings.LibraryServerPort);
         
         private const int Timeout = 120 /*s*/;
 

@@ -33,8 +33,8 @@ namespace DASY.UI
         }
 
         /// <summary>
-        /// Filled by the caller before the form loads. The load handler rejects an empty list and
-        /// sets of unequal length.
+        /// Filled by the caller before the form loads. The load handler rejects an empty list, sets
+        /// with no points and sets of unequal length.
         /// </summary>
         public List<DataSet> DataSets
         {
@@ -240,7 +240,7 @@ namespace DASY.UI
             xComboBox.Items.Clear();
             yListView.Items.Clear();
 
-            if( dataSets.Count == 0 ) {
+            if( dataSets.All( ds => ds.Points.Count == 0 ) ) {
                 Helper.Information( "XY plot", "No data to plot.", false, true );
                 Close();
                 return;

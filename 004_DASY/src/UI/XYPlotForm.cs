@@ -87,8 +87,7 @@ namespace DASY.UI
             .ToList();
 
       _dataSetsY.AddRange(checkedItems.Select(lvi => (DataSet) lvi.Tag));
-      // Min and Max are safe only because Load rejects an empty list of sets; a set with zero
-      // points would still throw here.
+      // Min and Max are safe because Load rejects an empty list of sets and sets with no points.
       var minX = _dataSetX.Points.Min();
       var maxX = _dataSetX.Points.Max();
       var minY = double.NaN;
@@ -188,7 +187,7 @@ namespace DASY.UI
       xComboBox.Items.Clear();
       yListView.Items.Clear();
 
-      if (_dataSets.Count == 0)
+      if (_dataSets.All(ds => ds.Points.Count == 0))
       {
         Helper.Information("XY plot", "No data to plot.");
         Close();

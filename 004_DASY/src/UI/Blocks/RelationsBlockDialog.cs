@@ -276,10 +276,11 @@ namespace DASY.UI.Blocks {
         #endregion // Constructor
 
         /// <summary>
-        /// Only the left list has this handler, so names in the right list stay editable.
+        /// Both lists have this handler: a parameter's name comes from the relations and is not
+        /// changed here, so the name column takes no edit.
         /// </summary>
         private void leftParametersListView_BeforeFieldEdit(object sender, BeforeFieldEditEventArgs e) {
-            // left name column not editable
+            // name column not editable
             if (e.Column == 0) {
                 e.FieldType = MyListView.FieldType.None;
             }
@@ -521,6 +522,7 @@ namespace DASY.UI.Blocks {
             this.rightParametersListView.UseCompatibleStateImageBehavior = false;
             this.rightParametersListView.View = View.Details;
             this.rightParametersListView.AfterFieldEdit += new MyListView.AfterFieldEditEventHandler(this.OnAfterFieldEdit);
+            this.rightParametersListView.BeforeFieldEdit += new MyListView.BeforeFieldEditEventHandler(this.leftParametersListView_BeforeFieldEdit);
             this.rightParametersListView.ItemDrag += new ItemDragEventHandler(this.OnParameterItemDrag);
             this.rightParametersListView.DragDrop += new DragEventHandler(this.OnParameterDragDrop);
             this.rightParametersListView.DragOver += new DragEventHandler(this.OnParameterDragOver);

@@ -99,14 +99,14 @@ namespace DASY.UI.Controls
 
 		/// <summary>
 		/// Stores the selection and a snapshot of every parameter value, so Paste can restore the
-		/// values on the new copies.
+		/// values on the new copies. Returns false when nothing was copied.
 		/// </summary>
-		public void Copy()
+		public bool Copy()
 		{
 			if (selectedBlocks.Count == 0)
 			{
 				Helper.Information("Copy", "Select blocks to copy.", false, true);
-				return;
+				return false;
 			}
 
 			List<Tuple<Parameter, Block, double>> parameters = new List<Tuple<Parameter, Block, double>>();
@@ -119,7 +119,7 @@ namespace DASY.UI.Controls
 					if (Model.TryGetParameterValue(parameter, out parameterValue) == false)
 					{
 						Global.Error("Copy blocks", String.Format("Cannot get value of parameter '{0}' in block '{1}'", parameter.Name, block.Name), true, true);
-						return;
+						return false;
 					}
 					parameters.Add(Tuple.Create(parameter, block, parameterValue));
 				}
@@ -133,6 +133,7 @@ namespace DASY.UI.Controls
 			};
 
 			UpdateCopyCutPaste();
+			return true;
 		}
 
 		public void Cut()
@@ -151,8 +152,9 @@ namespace DASY.UI.Controls
 				return;
 
 			// Copy must run before DeleteSelected, because the delete clears the selection that
-			// Copy reads.
-			Copy();
+			// Copy reads. A copy that fails leaves the blocks in place.
+			if (!Copy())
+				return;
 			// Silent, because the user has just confirmed the cut.
 			DeleteSelected(true);
 		}
@@ -471,10 +473,10 @@ namespace DASY.UI.Controls
 				foreach (KeyValuePair<Parameter, Constant> pair in substitutedConstants)
 				{
 					// This runs after the blocks are in Model, since setting a value needs the
-					// parameter to belong to it. The first failure aborts the rest of the paste,
-					// including Modified and Refresh.
+					// parameter to belong to it. A failure keeps that parameter's constant and
+					// the paste goes on.
 					if (Model.TrySetParameterValue(pair.Key, pair.Value.Value) == false)
-						return;
+						continue;
 					pair.Key.Constant = null;
 				}
 			}
@@ -1195,6 +1197,7 @@ namespace DASY.UI.Controls
 			GetBlockDrawHelper(block).UpdateSize(graphics);
 			block.Location = new Point(block.Location.X - (block.Size.Width - width) / 2, block.Location.Y);
 			GetBlockDrawHelper(block).UpdateSize(graphics);
+			graphics.Dispose();
 			UpdateConnections(block);
 			updating = false;
 			Refresh();

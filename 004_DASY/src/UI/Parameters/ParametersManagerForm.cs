@@ -354,10 +354,9 @@ namespace DASY.UI.Parameters
                     }
                     catch (Exception)
                     {
+                        // The error is shown and the export ends there; the finally block
+                        // disposes the dialog either way.
                         Global.Error("Export parameters", $"Can not save parameters to file: {fileName}", true, true);
-                        // The error is shown and the exception is still rethrown. The finally
-                        // block disposes the dialog either way.
-                        throw;
                     }
                 }
             }
@@ -534,7 +533,7 @@ namespace DASY.UI.Parameters
 
                 // Unchecking a parameter bound to a constant is reverted. Checking it passes
                 // through unchanged, since the new value is already Checked.
-                if (parameter.Constant != null)
+                if (parameter.Constant != null && e.NewValue != CheckState.Checked)
                 {
                     Helper.Information("Constant parameter", "This parameter is assigned a value of constant, so it can not be unknown.", false, true);
                     e.NewValue = CheckState.Checked;

@@ -205,12 +205,13 @@ namespace DASY.UI.Blocks.InputOutputFiles
                     // Names match case-insensitively. Block parameters are searched before ones
                     // already collected, so a name keeps its existing instance and every file
                     // using that name ends up sharing one object. A name found again in a later
-                    // file resolves to the collected instance and is added to the result again.
+                    // file resolves to the collected instance, which is in the result once.
                     Parameter parameter2 = parameters.Concat(parameters2).FirstOrDefault((Parameter p) => p.Name.ToUpper().Equals(name.ToUpper()));
                     if (parameter2 != null)
                     {
                         inputFile.Parameters[i] = parameter2;
-                        parameters2.Add(parameter2);
+                        if (!parameters2.Contains(parameter2))
+                            parameters2.Add(parameter2);
                         // Moving the match out of the block pool means each block parameter is
                         // adopted at most once.
                         parameters.Remove(parameter2);
