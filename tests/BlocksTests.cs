@@ -220,5 +220,70 @@ namespace DASY.Tests
             Assert.Contains("'first'", confirmations[0]);
             Assert.Contains("'second'", confirmations[1]);
         }
+
+        [Fact]
+        public void CopiedBlockOwnsItsParameters()
+        {
+            RelationsBlock block = CoreTests.AddRelations(new Model(), new[] { "x" }, new[] { "y" }, "y = 2*x");
+            Block copy = block.Copy();
+            copy.Name = "copy";
+            Assert.All(copy.Parameters, p => Assert.Equal("copy", p.GetPathToBlock()));
+        }
+
+        [Fact]
+        public void OutputFileMovedToABlockWithoutItsParameterSaysSo()
+        {
+            var file = new OutputFile(null);
+            file.Parameters.Add(new OutputFile.OutputParameterDesc { Name = "y", Parameter = new Parameter("y") });
+            Assert.False(file.ChangeBlock(new InputOutputFilesBlock()));
+        }
+
+        [Fact]
+        public void ResponseSurfaceWithOnePointOnARangeGivesThatPointsValue()
+        {
+            Parameter x = new Parameter("x") { HasLimits = true, MinValue = 0, MaxValue = 2 }, y = new Parameter("y");
+            var surface = new ResponseSurface(new[] { x }, new[] { y }, new[] { 1 }, ResponseSurface.Algorithm.MultiLinear);
+            surface.AddPoint(new[] { 0 }, new[] { 7.0 });
+            Dictionary<Parameter, double> results;
+            Assert.Null(surface.GetValues(new Dictionary<Parameter, double> { { x, 1.5 } }, out results));
+            Assert.Equal(7, results[y]);
+        }
+
+        [Fact]
+        public void ResponseSurfaceIsNotGeneratedWithoutInputs()
+        {
+            ResponseSurface surface = null;
+            Global.ComputeDelegate compute = (Dictionary<Parameter, double> variables, out Dictionary<Parameter, double> results) =>
+            {
+                results = null;
+                return "Not to be run.";
+            };
+            // No window is expected; the definition dialog, if shown, is confirmed.
+            Drive(() => surface = new ResponseSurfaceHelper(new List<Parameter>(), new[] { new Parameter("y") }, null, compute).GenerateResponseSurface(),
+                  On<ResponseSurfaceDefinitionDialog>(Ok));
+            Assert.Null(surface);
+        }
+
+        [Fact]
+        public void SequenceBlockTakesAnOutputTwoStepsHoldFromTheLaterStep()
+        {
+            var block = new SequenceBlock();
+            var relations = new[] { "b = 2*a", "b = a + 10" }.Select(relation =>
+            {
+                var step = new SequenceStep();
+                block.Steps.Add(step);
+                return CoreTests.AddRelations(step.Method.Model, new[] { "a" }, new[] { "b" }, relation);
+            }).ToList();
+            Parameter a = relations[0].LeftParameters[0], b = relations[0].RightParameters[0];
+            relations[1].LeftParameters[0].UID = a.UID;
+            relations[1].RightParameters[0].UID = b.UID;
+            relations.ForEach(r => r.LeftParameters[0].IsKnown = true);
+            block.UpdateParameters(new Dictionary<Parameter, double> { { new Parameter("a") { UID = a.UID }, 0 } },
+                                   new Dictionary<Parameter, double> { { new Parameter("b") { UID = b.UID }, 0 } }, false);
+
+            Dictionary<Parameter, double> results;
+            Assert.Null(block.Compute(new Dictionary<Parameter, double> { { block.LeftParameters[0], 3 } }, out results));
+            Assert.Equal(13, results[block.RightParameters[0]], 6);
+        }
     }
 }

@@ -68,5 +68,15 @@ namespace DASY.Tests
                 Assert.Equal(mode == CustomBlock.CacheModes.UseCache ? 1000 : 1200, second, 9);
             }
         }
+
+        [Fact]
+        public void MassPropertyWithoutParameterNameIsSavedAndLoaded()
+        {
+            var block = new CadBlock();
+            block.MassProperties[CadMassProperties.MassPropertyType.Volume] = new CadMassProperty { Enabled = true };
+            var loaded = new CadMassProperties();
+            Assert.True(loaded.FromXml(block.ToXml().Element("cadMassProperties")));
+            Assert.True(loaded[CadMassProperties.MassPropertyType.Volume].Enabled);
+        }
     }
 }

@@ -177,13 +177,12 @@ namespace DASY.Blocks
         {
             var newBlock = (Block) MemberwiseClone();
             newBlock.LeftParameters = LeftParameters.Select(p => (Parameter) p.Clone()).ToList();
-            // The cloned parameters are pointed at this source block, not at newBlock.
-            // Expressions, by contrast, are moved to newBlock.
+            // The cloned parameters and expressions are pointed at newBlock.
             foreach (Parameter parameter in newBlock.LeftParameters)
-                parameter.Block = this;
+                parameter.Block = newBlock;
             newBlock.RightParameters = RightParameters.Select(p => (Parameter) p.Clone()).ToList();
             foreach (Parameter parameter in newBlock.RightParameters)
-                parameter.Block = this;
+                parameter.Block = newBlock;
             newBlock.expressions = expressions.Select(e => (Expression) e.Clone()).ToList();
             foreach (Expression expression in newBlock.expressions)
                 expression.ChangeBlock(newBlock);

@@ -58,9 +58,9 @@ namespace DASY.Blocks
             this._maxLimits = variables.Select(v => v.MaxValue).ToArray();
             double[] diffs = variablePoints.Select((n, i) => _maxLimits[i] - _minLimits[i]).ToArray();
             // The step is the grid spacing, range / (points - 1). For example, min 0, max 10 and 5
-            // points give a step of 2.5. A variable with zero range gets step 0, and the lookup
-            // code treats that as a fixed dimension.
-            this._steps = variablePoints.Select((n, i) => diffs[i] > 0 ? diffs[i] / (n - 1) : 0d).ToArray();
+            // points give a step of 2.5. A variable with zero range or a single point gets step 0,
+            // and the lookup code treats that as a fixed dimension.
+            this._steps = variablePoints.Select((n, i) => diffs[i] > 0 && n > 1 ? diffs[i] / (n - 1) : 0d).ToArray();
             NumberOfPoints = variablePoints.Aggregate(1, (current, n) => current*n);
             // All points start zeroed. AddPoint must fill each node before evaluation gives
             // meaningful results.
@@ -220,7 +220,7 @@ namespace DASY.Blocks
             Array.Copy(minLimits, responseSurface._minLimits, minLimits.Length);
             Array.Copy(maxLimits, responseSurface._maxLimits, minLimits.Length);
             double[] diffs = index.Select((n, i) => maxLimits[i] - minLimits[i]).ToArray();
-            var steps = index.Select((n, i) => diffs[i] > 0 ? diffs[i] / (n - 1) : 0d).ToArray();
+            var steps = index.Select((n, i) => diffs[i] > 0 && n > 1 ? diffs[i] / (n - 1) : 0d).ToArray();
             Array.Copy(steps, responseSurface._steps, steps.Length);
 
             var pointsOrder = xml.Element("points");

@@ -56,7 +56,7 @@ namespace DASY.Blocks
         public ResponseSurface GenerateResponseSurface()
         {
             // Keeps reopening the dialog until every input has a range with max not below min;
-            // cancelling the dialog returns null.
+            // cancelling the dialog, or having no inputs or outputs, returns null.
             while (true)
             {
                 if (!ShowStepsDialog())
@@ -83,9 +83,9 @@ namespace DASY.Blocks
             double progress = 0f;
             Dictionary<Parameter, double> diffs = _ranges.ToDictionary(r => r.Key, r => r.Value.Item2 - r.Value.Item1);
             // Step is (max - min) / (points - 1); for min 0, max 10 and 5 points it is 2.5, giving
-            // values 0, 2.5, 5, 7.5, 10. A zero-width range gives step 0, so every point uses the
-            // minimum.
-            Dictionary<Parameter, double> steps = _ranges.ToDictionary(r => r.Key, r => diffs[r.Key] > 0 ? (diffs[r.Key]) / (r.Value.Item3 - 1) : 0);
+            // values 0, 2.5, 5, 7.5, 10. A zero-width range or a single point gives step 0, so every
+            // point uses the minimum.
+            Dictionary<Parameter, double> steps = _ranges.ToDictionary(r => r.Key, r => diffs[r.Key] > 0 && r.Value.Item3 > 1 ? (diffs[r.Key]) / (r.Value.Item3 - 1) : 0);
             var executor = new ProcessExecutor<string>(
                 () =>
                 {
@@ -168,10 +168,12 @@ namespace DASY.Blocks
 
         private bool ShowStepsDialog()
         {
-            // Only informs; the dialog is still shown with no inputs.
-            if (_inputParameters.Count == 0)
+            // A surface needs inputs for its grid and outputs for its values; without either this
+            // informs and counts as cancelled.
+            if (_inputParameters.Count == 0 || _outputParameters.Count == 0)
             {
-                Global.Information("Parameters", "There are no input parameters to build response surface.", false, true);
+                Global.Information("Parameters", "There are no input or output parameters to build response surface.", false, true);
+                return false;
             }
             using (var dlg = new ResponseSurfaceDefinitionDialog(_inputParameters, _ranges, _interpolationAlgorithm))
             {

@@ -84,7 +84,7 @@ namespace DASY.Blocks.CAD
         {
             var xResults = new X.XElement("property", 
                                           new X.XAttribute("enabled", Enabled),
-                                          new X.XAttribute("parameter", Parameter));
+                                          new X.XAttribute("parameter", Parameter ?? string.Empty));
             return xResults;
         }
 

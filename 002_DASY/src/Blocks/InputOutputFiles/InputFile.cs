@@ -139,7 +139,16 @@ namespace DASY.Blocks.InputOutputFiles
                 }
                 else
                 {
-                    value = variables[parameter].ToString(format, CultureInfo.InvariantCulture);
+                    try
+                    {
+                        value = variables[parameter].ToString(format, CultureInfo.InvariantCulture);
+                    }
+                    catch (FormatException ex)
+                    {
+                        var errorStr = string.Format("Wrong format \"{0}\" of parameter \"{1}\":\n{2}", format, name, ex.Message);
+                        Global.Error("Write input file", errorStr, true);
+                        return false;
+                    }
                 }
 
                 newText = newText.Replace(match.Value, value);
@@ -222,6 +231,10 @@ namespace DASY.Blocks.InputOutputFiles
                 {
                     Parameters.Clear();
                 }
+            }
+            else
+            {
+                Parameters.Clear();
             }
         }
     }

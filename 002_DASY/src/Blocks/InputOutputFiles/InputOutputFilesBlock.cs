@@ -138,6 +138,8 @@ namespace DASY.Blocks.InputOutputFiles
                     {
                         Global.Information(string.Empty, "===> Command execution finished", true, false);
                     }
+
+                    process.Dispose();
                 }
             }
 

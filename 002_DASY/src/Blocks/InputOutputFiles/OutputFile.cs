@@ -61,10 +61,9 @@ namespace DASY.Blocks.InputOutputFiles {
 
         public bool ChangeBlock(Block parentBlock) {
             block = (CustomBlock) parentBlock;
-            // Rebinds every parameter description to the matching parameter in the new block. The
-            // cast throws if parentBlock is not a CustomBlock.
-            Parameters.ForEach(p => p.ChangeBlock(parentBlock));
-            return true;
+            // Rebinds every parameter description to the matching parameter in the new block and
+            // returns false if one is missing. The cast throws if parentBlock is not a CustomBlock.
+            return Parameters.Select(p => p.ChangeBlock(parentBlock)).ToList().All(changed => changed);
         }
 
         public override object Clone() {

@@ -109,8 +109,8 @@ namespace DASY.Blocks.Sequence
 						message = string.Format("Parameter '{0}' was not found in step '{1} of sequence block '{2}'.", p.Name, step.Method.Model.Name, this.Name);
 						return message;
 					}
-					// Add throws if an earlier step already produced the same output parameter.
-					results.Add(p, value);
+					// A later step that holds the same output parameter overwrites the earlier value.
+					results[p] = value;
 				}
 			}
 
