@@ -2,7 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading;
+using System.Xml.Linq;
 using DASY.Blocks;
+using DASY.Blocks.InputOutputFiles;
 using DASY.Connections;
 using DASY.Expressions;
 using DASY.Models;
@@ -94,6 +97,127 @@ namespace DASY.Tests
             Parameter a = expression.GetParameters().Single(p => p.Name == "a");
             var values = new Dictionary<Parameter, double> { { a, 1 }, { b, 4 }, { c, Math.PI / 2 } };
             Assert.Equal(1 - (4 + 2 - 9), expression.Evaluate(values).Value, 9);
+        }
+
+        [Theory]
+        [InlineData("a = -2^2", -4)]
+        [InlineData("a = -b^2", -9)]
+        [InlineData("a = (-sin(c)^2)", -1)]
+        [InlineData("a = -(b - 1)^2", -4)]
+        public void ParserRaisesBeforeLeadingMinus(string text, double right)
+        {
+            var b = new Parameter("b");
+            var c = new Parameter("c");
+            Expression expression = new Parser(new[] { b, c }).Parse(text);
+
+            Parameter a = expression.GetParameters().Single(p => p.Name == "a");
+            var values = new Dictionary<Parameter, double> { { a, 0 }, { b, 3 }, { c, Math.PI / 2 } };
+            Assert.Equal(-right, expression.Evaluate(values).Value, 9);
+        }
+
+        [Fact]
+        public void SolveRestoresUnknownWrittenOnTheRight()
+        {
+            var model = new Model();
+            AddRelations(model, new[] { "x", "w", "y" }, new string[0], "x + w = 5", "x - w = 1", "x*x = y");
+
+            SolverAlgorithmBase solver = SolverAlgorithmBase.PrepareSolver(model);
+            SolverResult result = solver.Solve(true);
+
+            Assert.False(result.Error, result.Message);
+            Assert.Equal(9, solver.ParameterValues.Single(p => p.Key.Name == "y").Value, 6);
+        }
+
+        [Fact]
+        public void SolveReportsInputThatNothingComputes()
+        {
+            // A files block with no outputs and an input that is neither known nor connected.
+            var model = new Model();
+            var block = new InputOutputFilesBlock { ParentModel = model };
+            block.LeftParameters.Add(new Parameter("a") { Block = block });
+            block.UpdateExpressions();
+            model.Blocks.Add(block);
+
+            SolverAlgorithmBase solver = SolverAlgorithmBase.PrepareSolver(model);
+            SolverResult result = null;
+            var solving = new Thread(() => result = solver.Solve(true)) { IsBackground = true };
+            solving.Start();
+
+            Assert.True(solving.Join(TimeSpan.FromSeconds(30)), "Solve does not return.");
+            Assert.True(result.Error);
+        }
+
+        [Fact]
+        public void SteepestDescentRetriesRunThatHitIterationLimit()
+        {
+            var model = new Model();
+            AddRelations(model, new[] { "x", "w" }, new string[0], "x*w = 6", "x + w = 5");
+            Settings.SolverType = typeof(SteepestDescendSolverAlgorithm);
+            Option limit = Settings.SolversOptionsList[Settings.SolverType][0];
+            string old = limit.Value;
+            limit.Value = "2";
+            try
+            {
+                SolverAlgorithmBase solver = SolverAlgorithmBase.PrepareSolver(model);
+                solver.Solve(true);
+
+                // The start and two iterations, then two more from the new start.
+                Assert.Equal(5, solver.Parameters.Single(p => p.Key.Name == "x").Value.Count);
+            }
+            finally
+            {
+                limit.Value = old;
+                Settings.SolverType = Settings.SolversTypesList[0];
+            }
+        }
+
+        [Fact]
+        public void OldFormatFileWithSharedParameterLoads()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".DASYModel");
+            try
+            {
+                // Format 2.1 keeps each value in its parameter element, once per block sharing it.
+                BuildModel().SaveAs(file);
+                XDocument document = XDocument.Load(file);
+                document.Nodes().OfType<XProcessingInstruction>().Single().Data = "2.1";
+                XElement parameters = document.Root.Element("parameters");
+                XElement x = parameters.Elements("parameter").Single(p => (string)p.Attribute("name") == "x");
+                x.Add(new XElement("value", 3));
+                parameters.Add(new XElement(x));
+                document.Save(file);
+
+                Model model = Model.LoadFromFile(file);
+
+                Assert.Equal(3, model.GetAllParameterValues().Single(p => p.Key.Name == "x").Value);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ProcessReportsFailedJobAndCloses()
+        {
+            var messages = new List<string>();
+            Global.NotificationHandler = (type, title, text, log, show) => messages.Add(text);
+            try
+            {
+                int result = -1;
+                var running = new Thread(() => result = new ProcessExecutor<int>(() => { throw new InvalidOperationException("job failed"); }).Execute())
+                    { IsBackground = true };
+                running.SetApartmentState(ApartmentState.STA);
+                running.Start();
+
+                Assert.True(running.Join(TimeSpan.FromSeconds(30)), "The dialog does not close.");
+                Assert.Equal(0, result);
+                Assert.Contains(messages, m => m.Contains("job failed"));
+            }
+            finally
+            {
+                Global.NotificationHandler = null;
+            }
         }
 
         [Theory]

@@ -66,9 +66,8 @@ namespace DASY
 		}
 
 		/// <summary>
-		/// The format instruction is written only together with a non-empty comment, so a file
-		/// saved without a comment loads in compatibility mode. Returns null on success, otherwise
-		/// an error message.
+		/// The format instruction is written with or without a comment, so no saved file is taken
+		/// for an old one on load. Returns null on success, otherwise an error message.
 		/// </summary>
 		public static string SaveToFile(XElement rootNode, string comment, string fileName)
 		{
@@ -81,6 +80,7 @@ namespace DASY
 					rootNode) :
 				new XDocument(
 					new XDeclaration("1.0", "utf-8", "yes"),
+					new XProcessingInstruction("format", CurrentFormat.ToString(CultureInfo.InvariantCulture)),
 					rootNode);
 
 			// Try to save XML document:

@@ -80,9 +80,12 @@ namespace DASY.Expressions
                   }
                   else
                   {
-                     string message = String.Format("Expression does not contain parameters:\n\n{0}",
-                        expression.OriginalExpression);
-                     Global.Error("Expressions simplification", message, true, true);
+                     if (!silent)
+                     {
+                        string message = String.Format("Expression does not contain parameters:\n\n{0}",
+                           expression.OriginalExpression);
+                        Global.Error("Expressions simplification", message, true, true);
+                     }
 
                      return false;
                   }
@@ -110,10 +113,16 @@ namespace DASY.Expressions
 
                   if (parameterExpression != null && secondExpression != null)
                   {
-                     // Terms holding the dummy parameter are set aside whole and not solved.
+                     Expression expressionToSubstitute = add
+                        ? OperationsFactory.CreateOperation(
+                           '*', new NumberExpression(-1), secondExpression)
+                        : secondExpression;
+
+                     // Terms holding the dummy parameter are set aside and not solved. Like every
+                     // restore expression they are stored as p - value.
                      if (Global.IsDummy(parameterExpression.Parameter))
                      {
-                        restoreExpressions.Add(expression);
+                        restoreExpressions.Add(OperationsFactory.CreateOperation('-', parameterExpression, expressionToSubstitute));
                         simplifiedExpressions.Remove(expression);
                      }
                      else
@@ -121,10 +130,6 @@ namespace DASY.Expressions
                         if (secondExpression is NumberExpression)
                         {
                            simplifiedExpressions.Remove(expression);
-                           Expression expressionToSubstitute = add
-                              ? OperationsFactory.CreateOperation(
-                                 '*', new NumberExpression(-1), secondExpression)
-                              : secondExpression;
 
                            if (!Substitute(ref simplifiedExpressions, parameterExpression,
                               expressionToSubstitute, parameterValues, silent))
@@ -149,7 +154,8 @@ namespace DASY.Expressions
                               .Any(e => e.GetParameters().Contains(parameterExpression.Parameter));
                            if (!containsParameter)
                            {
-                              restoreExpressions.AddRestoreExpression(expression, parameterExpression.Parameter);
+                              restoreExpressions.AddRestoreExpression(OperationsFactory.CreateOperation(
+                                 '-', parameterExpression, expressionToSubstitute), parameterExpression.Parameter);
                               simplifiedExpressions.Remove(expression);
                            }
                         }
@@ -181,8 +187,8 @@ namespace DASY.Expressions
 
       /// <summary>
       /// Returns null on success or an error message. The loop repeats until every restore
-      /// expression is evaluated, each once all unknowns on its right side are known. If a pass
-      /// makes no progress, the loop never ends.
+      /// expression is evaluated, each once all unknowns on its right side are known. A pass that
+      /// makes no progress ends it with an error.
       /// </summary>
       internal static string RestoreExpressions(IEnumerable<Parameter> knownParameters,
          Dictionary<Parameter, double> parameterValues, IEnumerable<Expression> restoreExpressions,
@@ -226,6 +232,13 @@ namespace DASY.Expressions
                   restoredExpressions.Add(expression);
                   known.Add(parameter);
                }
+            }
+
+            // An unknown that no restore expression computes would make every later pass the same.
+            if (restoredExpressions.Count == 0)
+            {
+               return String.Format("Restore expression: Can not compute {0}, it depends on unknown parameters.",
+                  expressions[0].Text);
             }
 
             // Solved entries are removed after the foreach, because changing the list while

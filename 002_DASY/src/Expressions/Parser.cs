@@ -165,6 +165,25 @@ namespace DASY.Expressions
         }
 
         /// <summary>
+        /// '^' binds tighter than a leading minus, so "-2^2" is -(2^2). When the operand from
+        /// start up to end is raised to a power, its minus is not folded into it but becomes a
+        /// factor -1 token; negative is then cleared and the operand's shift is returned, else 0.
+        /// </summary>
+        private Int32 NegatePower(ref String expression, Int32 start, Int32 end, ref Boolean negative)
+        {
+            if (!negative || end >= expression.Length || expression[end] != '^')
+            {
+                return 0;
+            }
+
+            negative = false;
+            var r = GetNextExpressionReplacement();
+            expression = expression.Remove(start - 1, 1).Insert(start - 1, r + "*");
+            expressions.Add(r, new NumberExpression(-1));
+            return r.Length;
+        }
+
+        /// <summary>
         /// Walks right from the operator up to the nearest '}', the mirror of GetLeftOperand.
         /// </summary>
         private String GetRightOperand(String expression, int pos)
@@ -270,6 +289,7 @@ namespace DASY.Expressions
                     // A minus folds into the literal only at the start of the text or right after
                     // '(', so "(-2*x)" negates 2 while "a-2" stays a subtraction.
                     var negativeNumber = start > 0 && newExpression[start - 1] == '-' && (start == 1 || newExpression[start - 2] == '(');
+                    start += NegatePower(ref newExpression, start, start + number.Length, ref negativeNumber);
                     if (negativeNumber)
                     {
                         start--;
@@ -340,6 +360,9 @@ namespace DASY.Expressions
                         // A leading unary minus is kept as a multiplication by -1 around the
                         // function result.
                         var negativeNumber = start > 0 && newExpression[start - 1] == '-' && (start == 1 || newExpression[start - 2] == '(');
+                        var moved = NegatePower(ref newExpression, start, end + 1, ref negativeNumber);
+                        start += moved;
+                        end += moved;
                         if (negativeNumber)
                         {
                             start--;
@@ -398,6 +421,7 @@ namespace DASY.Expressions
                     // Same unary minus rule as for numbers and functions: only at the start of the
                     // text or right after '('.
                     var negativeNumber = start > 0 && newExpression[start - 1] == '-' && (start == 1 || newExpression[start - 2] == '(');
+                    start += NegatePower(ref newExpression, start, start + parName.Length, ref negativeNumber);
                     if (negativeNumber)
                     {
                         start--;
@@ -440,6 +464,9 @@ namespace DASY.Expressions
                 // Here a minus is unary when it follows '(' or any operator, so "a*-(b)" negates
                 // the group.
                 var negativeNumber = start > 0 && expression[start - 1] == '-' && (start == 1 || stopChars.Contains(expression[start - 2]));
+                var moved = NegatePower(ref expression, start, end + 1, ref negativeNumber);
+                start += moved;
+                end += moved;
 
                 Expression operationExpression;
                 var errorMessage = Split(expression.Substring(start + 1, end - start - 1), out operationExpression);

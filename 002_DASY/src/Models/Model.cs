@@ -423,11 +423,10 @@ namespace DASY.Models
 
 			foreach (Connection deepestConnection in mostBottom)
 			{
-				// break, not continue, so the first connection that is not Connected stops the
-				// loop and skips all remaining connections after it.
+				// A connection that is not Connected gives no equation; the ones after it still do.
 				if (!deepestConnection.Connected)
 				{
-					break;
+					continue;
 				}
 				Expression newExpression = OperationsFactory.CreateOperation('-',
 				    new ParameterExpression(deepestConnection.BeginParameter),
@@ -655,9 +654,10 @@ namespace DASY.Models
 					if (formatVersion < 2.2)
 					{
 						double value;
+						// Each element sharing the UID may carry a value; the last one read stays.
 						if (Xml.TryGetDouble(parameterElement.Element("value"), out value))
 						{
-							model.parameterValues.Add(previousParameter, value);
+							model.parameterValues[previousParameter] = value;
 						}
 					}
 				}

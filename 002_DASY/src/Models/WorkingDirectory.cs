@@ -59,11 +59,17 @@ namespace DASY.Models
                 string path = string.IsNullOrEmpty(Path) ? Global.AssemblyDir : Path;
                 string curDir = Directory.GetCurrentDirectory();
                 // GetFullPath resolves against the process-wide current directory, so it is
-                // briefly switched and then restored. Other threads can see the temporary value in
-                // between.
+                // briefly switched and then restored, also when the path does not resolve. Other
+                // threads can see the temporary value in between.
                 Directory.SetCurrentDirectory(Global.AssemblyDir);
-                newPath = System.IO.Path.GetFullPath(path);
-                Directory.SetCurrentDirectory(curDir);
+                try
+                {
+                    newPath = System.IO.Path.GetFullPath(path);
+                }
+                finally
+                {
+                    Directory.SetCurrentDirectory(curDir);
+                }
             }
             return newPath;
         }

@@ -298,6 +298,8 @@ namespace DASY.Solver
             try
             {
                 maxIterationsNumber = Global.ParseInt(options[0].Value);
+                // Solve reads the base copy to retry a run that hit the limit.
+                MaxIterationsNumber = maxIterationsNumber;
                 maxAttempts = Global.ParseInt(options[1].Value);
                 solutionTolerance = Global.ParseDouble(options[2].Value);
                 numericalDifferentiationStep = Global.ParseDouble(options[3].Value);

@@ -50,8 +50,16 @@ namespace DASY.UI
 			// Run process in the new thread:
 			Task.Factory.StartNew(() =>
 				{
-					// Get the result from execute callback:
-					Result = _execute();
+					// Get the result from execute callback. A failure is shown through the main
+					// window and leaves the default result, so the dialog still closes:
+					try
+					{
+						Result = _execute();
+					}
+					catch (Exception exception)
+					{
+						Global.Error("Process error", string.Format("The process stopped with an error:\n\n{0}", exception.Message));
+					}
 
 					// Allow closing current form:
 					_canClose = true;

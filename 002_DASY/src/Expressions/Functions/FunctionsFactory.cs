@@ -194,13 +194,17 @@ namespace DASY.Expressions.Functions
         }
 
         /// <summary>
-        /// The remainder keeps the sign of the dividend, so a negative argument gives a negative
-        /// arg and never matches either pole check. The tolerance of 1e-20 is far below double
-        /// spacing near pi/2, so only an exact bit match counts as a pole.
+        /// The remainder keeps the sign of the dividend, so a negative one is moved up by 2*pi
+        /// before the pole checks. The tolerance of 1e-20 is far below double spacing near pi/2,
+        /// so only an exact bit match counts as a pole.
         /// </summary>
         private static ExpressionResult Tan(FunctionExpression function, IList<ExpressionResult> argResults)
         {
             double arg = argResults[0].Value%(2*Math.PI);
+            if (arg < 0)
+            {
+                arg += 2*Math.PI;
+            }
             ExpressionResult resutl = new ExpressionResult();
             if (Math.Abs(arg - Math.PI / 2) < 1e-20)
             {
