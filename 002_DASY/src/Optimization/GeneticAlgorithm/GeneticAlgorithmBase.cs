@@ -84,6 +84,18 @@ namespace DASY.Optimization.GeneticAlgorithm
 		}
 
 		/// <summary>
+		/// The spread of objective i across the solutions, which scales its distances. For example,
+		/// values from 10 to 30 give a spread of 20, so a difference of 5 contributes 0.25. NaN
+		/// values are left out, and a spread near zero is replaced by 1 to avoid dividing by zero.
+		/// </summary>
+		protected static double ObjectiveSpread(IEnumerable<Genome> solutions, int i)
+		{
+			double[] values = solutions.Select(s => s.Objectives[i]).Where(v => !double.IsNaN(v)).DefaultIfEmpty().ToArray();
+			double spread = Math.Abs(values.Max() - values.Min());
+			return spread < 1e-20 ? 1 : spread;
+		}
+
+		/// <summary>
 		/// Update objective functions and constraints
 		/// </summary>
 		/// <param name="genome">Genome to evaluate</param>

@@ -573,14 +573,8 @@ namespace DASY.Optimization.GeneticAlgorithm
             {
                 if (CancellationTokenSource.IsCancellationRequested)
                     return false;
-                var values = allSolutions.Select(s => s.Objectives[i]).Where(v => !double.IsNaN(v)).DefaultIfEmpty().ToArray();
-                // Each objective is scaled by its spread across the candidates. For example,
-                // values from 10 to 30 give a spread of 20, so a difference of 5 contributes 0.25.
-                // NaN values are left out of the spread. A spread near zero is replaced by 1 to
-                // avoid dividing by zero.
-                maxDiffsInObjectiveSpace[i] = Math.Abs(values.Max() - values.Min());
-                if (maxDiffsInObjectiveSpace[i] < 1e-20)
-                    maxDiffsInObjectiveSpace[i] = 1;
+                // Each objective is scaled by its spread across the candidates.
+                maxDiffsInObjectiveSpace[i] = ObjectiveSpread(allSolutions, i);
             }
 
             var distances = new double[allSolutions.Count, allSolutions.Count];

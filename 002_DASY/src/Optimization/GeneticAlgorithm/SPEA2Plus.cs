@@ -508,13 +508,7 @@ namespace DASY.Optimization.GeneticAlgorithm
             /* Calculate space spanned by each objective function */
             double[] spanSpace = new double[Objectives.Count];
             for (int i = 0; i < Objectives.Count; ++i)
-            {
-                // NaN values are left out of the range, and a range near zero is replaced by 1.
-                double[] values = gs.Select(s => s.Objectives[i]).Where(v => !double.IsNaN(v)).DefaultIfEmpty().ToArray();
-                spanSpace[i] = Math.Abs(values.Max() - values.Min());
-                if (spanSpace[i] < 1e-20)
-                    spanSpace[i] = 1;
-            }
+                spanSpace[i] = ObjectiveSpread(gs, i);
 
             /* Calculate distance in every dimension of solution space between each solution */
             double[,] distances = new double[gs.Count, gs.Count];
