@@ -49,6 +49,17 @@ namespace DASY.Tests
             return idle;
         }
 
+        /// <summary>Types a path into the (Mono) file dialog the form belongs to and confirms it.</summary>
+        internal static bool AnswerFileDialog(Form form, Func<FileDialog, string> path)
+        {
+            var dialog = form.GetType().GetField("owner", Private)?.GetValue(form) as FileDialog;
+            if (dialog == null)
+                return false;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = path(dialog);
+            ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
+            return true;
+        }
+
         /// <summary>An answer for Drive that takes every window of type T.</summary>
         internal static Func<Form, bool> On<T>(Action<T> step) where T : Form
         {

@@ -148,13 +148,7 @@ namespace DASY.Tests
                     // The file is typed in the save dialog and replacing it is confirmed.
                     Drive(() => Call(form, "buttonExport_Click", null, EventArgs.Empty), box =>
                     {
-                        var dialog = box.GetType().GetField("owner", Private)?.GetValue(box) as FileDialog;
-                        if (dialog != null)
-                        {
-                            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = file;
-                            ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
-                        }
-                        else if (box != form)
+                        if (!AnswerFileDialog(box, d => file) && box != form)
                             box.DialogResult = DialogResult.OK;
                         return true;
                     });

@@ -23,15 +23,10 @@ namespace DASY.Tests
             return model.GetParametersFromAllExpressions().Single(p => p.Name == name);
         }
 
-        /// <summary>Types a path into the (Mono) file dialog the form belongs to and confirms it.</summary>
-        static bool AnswerFileDialog(Form form, Func<FileDialog, string> path)
+        /// <summary>The algorithm's options, named in order, with the values given.</summary>
+        static Dictionary<string, string> AlgorithmOptions(OptimizationAlgorithmBase algorithm, params string[] values)
         {
-            var dialog = form.GetType().GetField("owner", Private)?.GetValue(form) as FileDialog;
-            if (dialog == null)
-                return false;
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", Private).GetValue(dialog)).Text = path(dialog);
-            ((Button)typeof(FileDialog).GetField("openSaveButton", Private).GetValue(dialog)).PerformClick();
-            return true;
+            return algorithm.Options.Select((o, i) => new { o.Name, Value = values[i] }).ToDictionary(o => o.Name, o => o.Value);
         }
 
         /// <summary>Clicks the plot's point of solution index, as a click on the chart does.</summary>
@@ -94,13 +89,12 @@ namespace DASY.Tests
             string dir = Path.Combine(Path.GetTempPath(), "dasy-opt-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(dir);
             string optionsFile = Path.Combine(dir, "options.xml"), resultsFile = Path.Combine(dir, "results.xml");
-            Func<string[], Dictionary<string, string>> settings = values => algorithm.Options.Select((o, i) => new { o.Name, Value = values[i] }).ToDictionary(o => o.Name, o => o.Value);
             var options = new Optimization.OptimizationOptions
             {
                 Objectives = new[] { new OptimizationObjective(Get(model, "f1")), new OptimizationObjective(Get(model, "f2")) },
                 Constraints = new[] { new OptimizationConstraint(g) { LimitMax = true } },
                 Variables = new[] { x, y },
-                Options = settings(new[] { "0.8", "0.05", "0.9", "20", "20", "12", "12" }),
+                Options = AlgorithmOptions(algorithm, "0.8", "0.05", "0.9", "20", "20", "12", "12"),
             };
             options.Save(optionsFile);
 
@@ -146,7 +140,7 @@ namespace DASY.Tests
 
             // Two solutions and one generation: the feasible ones are often all non-dominated, and
             // an infeasible one must still rank behind them and not be a result.
-            options.Options = settings(new[] { "0.8", "0.05", "0.9", "2", "2", "1", "12" });
+            options.Options = AlgorithmOptions(algorithm, "0.8", "0.05", "0.9", "2", "2", "1", "12");
             for (int run = 0; run < 20; run++)
             {
                 var small = (OptimizationAlgorithmBase)Activator.CreateInstance(algorithmType);
@@ -181,7 +175,7 @@ namespace DASY.Tests
                 Objectives = model.GetParametersFromAllExpressions().Where(p => p != x).Select(p => new OptimizationObjective(p)).ToArray(),
                 Constraints = new OptimizationConstraint[0],
                 Variables = new[] { x },
-                Options = algorithm.Options.Select((o, i) => new { o.Name, Value = values[i] }).ToDictionary(o => o.Name, o => o.Value),
+                Options = AlgorithmOptions(algorithm, values),
             };
         }
 
