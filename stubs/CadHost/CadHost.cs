@@ -1,4 +1,4 @@
-// Stand-in for the CAD host program behind the 005_pfcls interop interfaces. There is no COM here,
+// Stand-in for the CAD host program behind the pfcls interop interfaces. There is no COM here,
 // so the host runs in-process: CCpfcAsyncConnection.Start makes a session and does not run the
 // command line. A model file is a text file of "name = value [unit]" lines. A value that is not a
 // number is an expression over other parameters (+ - * / ^, parentheses); such parameters are
