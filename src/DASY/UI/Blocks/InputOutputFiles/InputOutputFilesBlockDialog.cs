@@ -380,12 +380,12 @@ namespace DASY.UI.Blocks.InputOutputFiles
             {
                 // The sampling delegate runs the current dialog contents (files, commands,
                 // redirect flag), not the block's saved state.
-                var seperator = new ResponseSurfaceHelper(inputParameters,
+                var helper = new ResponseSurfaceHelper(inputParameters,
                     outputParameters, this.block.ResponseSurface, delegate(Dictionary<Parameter, double> variables, out Dictionary<Parameter, double> results)
                     {
                         return InputOutputFilesBlock.Compute(inputFiles, outputFiles, commandsTextBox.Text, variables, out results, redirectOutputCheckBox.Checked);
                     });
-                var responseSurface = seperator.GenerateResponseSurface();
+                var responseSurface = helper.GenerateResponseSurface();
                 // A null surface keeps the dialog open. Nothing on the block has been changed yet
                 // at this point.
                 if (responseSurface == null)
