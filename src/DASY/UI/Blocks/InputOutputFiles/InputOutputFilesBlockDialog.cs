@@ -194,8 +194,8 @@ namespace DASY.UI.Blocks.InputOutputFiles
             {
                 return lvi.Tag as InputFile;
             }).ToList<InputFile>();
-            List<Parameter> parameters = new List<Parameter>(this.block.Parameters);
-            List<Parameter> parameters2 = new List<Parameter>();
+            List<Parameter> pool = new List<Parameter>(this.block.Parameters);
+            List<Parameter> collected = new List<Parameter>();
             foreach (InputFile inputFile in inputFiles)
             {
                 for (int i = 0; i < inputFile.Parameters.Count; i++)
@@ -206,23 +206,23 @@ namespace DASY.UI.Blocks.InputOutputFiles
                     // already collected, so a name keeps its existing instance and every file
                     // using that name ends up sharing one object. A name found again in a later
                     // file resolves to the collected instance, which is in the result once.
-                    Parameter parameter2 = parameters.Concat(parameters2).FirstOrDefault((Parameter p) => p.Name.ToUpper().Equals(name.ToUpper()));
-                    if (parameter2 != null)
+                    Parameter match = pool.Concat(collected).FirstOrDefault((Parameter p) => p.Name.ToUpper().Equals(name.ToUpper()));
+                    if (match != null)
                     {
-                        inputFile.Parameters[i] = parameter2;
-                        if (!parameters2.Contains(parameter2))
-                            parameters2.Add(parameter2);
+                        inputFile.Parameters[i] = match;
+                        if (!collected.Contains(match))
+                            collected.Add(match);
                         // Moving the match out of the block pool means each block parameter is
                         // adopted at most once.
-                        parameters.Remove(parameter2);
+                        pool.Remove(match);
                     }
                     else
                     {
-                        parameters2.Add(parameter);
+                        collected.Add(parameter);
                     }
                 }
             }
-            return parameters2;
+            return collected;
         }
 
         private ListView GetListView(ToolStripMenuItem menuItem)
@@ -245,28 +245,28 @@ namespace DASY.UI.Blocks.InputOutputFiles
             }).ToList();
             // Input parameters are part of the lookup pool, so an output that shares an input's
             // name resolves to the same instance. The intersection check below catches that case.
-            List<Parameter> parameters = new List<Parameter>(this.block.Parameters.Concat(inputParameters).ToList());
-            List<Parameter> parameters2 = new List<Parameter>();
+            List<Parameter> pool = new List<Parameter>(this.block.Parameters.Concat(inputParameters).ToList());
+            List<Parameter> collected = new List<Parameter>();
             foreach (OutputFile outputFile in outputFiles)
             {
                 foreach (OutputFile.OutputParameterDesc desc in outputFile.Parameters)
                 {
                     Parameter parameter = desc.Parameter;
                     string name = parameter.Name;
-                    Parameter parameter2 = parameters.Concat(parameters2).FirstOrDefault((Parameter p) => p.Name.ToUpper().Equals(name.ToUpper()));
-                    if (parameter2 != null)
+                    Parameter match = pool.Concat(collected).FirstOrDefault((Parameter p) => p.Name.ToUpper().Equals(name.ToUpper()));
+                    if (match != null)
                     {
-                        desc.Parameter = parameter2;
-                        parameters2.Add(parameter2);
-                        parameters.Remove(parameter2);
+                        desc.Parameter = match;
+                        collected.Add(match);
+                        pool.Remove(match);
                     }
                     else
                     {
-                        parameters2.Add(parameter);
+                        collected.Add(parameter);
                     }
                 }
             }
-            return parameters2;
+            return collected;
         }
 
         private void InputOutputFilesBlockDialog_Resize(object sender, EventArgs e)
