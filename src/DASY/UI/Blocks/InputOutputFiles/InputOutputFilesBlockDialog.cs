@@ -279,12 +279,11 @@ namespace DASY.UI.Blocks.InputOutputFiles
 
         private ListViewItem ListViewItemFromFile(BaseFile file)
         {
-            ListViewItem listViewItem = new ListViewItem
+            return new ListViewItem
             {
                 Text = file.FullPath,
                 Tag = file
             };
-            return listViewItem;
         }
 
         private void RemoveFile(ListView listView)
