@@ -138,13 +138,13 @@ namespace DASY.UI.Blocks {
             if (lv == null) {
                 return;
             }
-            ListView.SelectedListViewItemCollection itemz = lv.SelectedItems;
-            if (itemz.Count == 0) {
+            ListView.SelectedListViewItemCollection selectedItems = lv.SelectedItems;
+            if (selectedItems.Count == 0) {
                 return;
             }
             ParameterDragDropData data = new ParameterDragDropData() {
                 ListView = lv,
-                Items = itemz.Cast<ListViewItem>().ToList<ListViewItem>()
+                Items = selectedItems.Cast<ListViewItem>().ToList<ListViewItem>()
             };
             DoDragDrop(data, DragDropEffects.Move);
         }
