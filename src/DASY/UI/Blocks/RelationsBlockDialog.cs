@@ -209,11 +209,11 @@ namespace DASY.UI.Blocks {
             newParameters = newParameters.Distinct().ToList();
             
             // parameters that should be removed
-            IEnumerable<Parameter> removeParameters = parameters.Where(p2 => !newParameters.Contains(p2));
+            IEnumerable<Parameter> removeParameters = parameters.Where(p => !newParameters.Contains(p));
             // parameters that should be added
-            List<Parameter> addParameters = newParameters.Where(p2 => !parameters.Contains(p2)).ToList();
-            foreach (Parameter p2 in addParameters) {
-                p2.Block = block;
+            List<Parameter> addParameters = newParameters.Where(p => !parameters.Contains(p)).ToList();
+            foreach (Parameter p in addParameters) {
+                p.Block = block;
             }
             var leftItems = leftParametersListView.Items.Cast<ListViewItem>().Where(lvi => removeParameters.Contains(lvi.Tag));
             foreach (ListViewItem lvi in leftItems) {
@@ -225,10 +225,10 @@ namespace DASY.UI.Blocks {
             }
             // Parameters that appear for the first time always go to the left list; the user can
             // drag them to the right afterwards.
-            leftParametersListView.Items.AddRange(addParameters.Select(p2 => {
-                ListViewItem lv = new ListViewItem(new string[] { p2.Name, p2.Units, p2.Description });
-                lv.Tag = p2;
-                lv.Checked = p2.ShowInBlock;
+            leftParametersListView.Items.AddRange(addParameters.Select(p => {
+                ListViewItem lv = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
+                lv.Tag = p;
+                lv.Checked = p.ShowInBlock;
                 return lv;
             }).ToArray());
             // Only equations that still have unknowns are returned; the solutions found are not
