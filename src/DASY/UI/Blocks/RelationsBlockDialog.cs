@@ -226,10 +226,10 @@ namespace DASY.UI.Blocks {
             // Parameters that appear for the first time always go to the left list; the user can
             // drag them to the right afterwards.
             leftParametersListView.Items.AddRange(addParameters.Select(p => {
-                ListViewItem lv = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
-                lv.Tag = p;
-                lv.Checked = p.ShowInBlock;
-                return lv;
+                ListViewItem lvi = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
+                lvi.Tag = p;
+                lvi.Checked = p.ShowInBlock;
+                return lvi;
             }).ToArray());
             // Only equations that still have unknowns are returned; the solutions found are not
             // kept.
@@ -259,17 +259,17 @@ namespace DASY.UI.Blocks {
             relationsTextBox.Lines = block.Relations.ToArray();
             leftParametersListView.Items.Clear();
             leftParametersListView.Items.AddRange(block.LeftParameters.Select(p => {
-                ListViewItem lv = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
-                lv.Tag = p;
-                lv.Checked = p.ShowInBlock;
-                return lv;
+                ListViewItem lvi = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
+                lvi.Tag = p;
+                lvi.Checked = p.ShowInBlock;
+                return lvi;
             }).ToArray());
             rightParametersListView.Items.Clear();
             rightParametersListView.Items.AddRange(block.RightParameters.Select(p => {
-                ListViewItem lv = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
-                lv.Tag = p;
-                lv.Checked = p.ShowInBlock;
-                return lv;
+                ListViewItem lvi = new ListViewItem(new string[] { p.Name, p.Units, p.Description });
+                lvi.Tag = p;
+                lvi.Checked = p.ShowInBlock;
+                return lvi;
             }).ToArray());
         }
 
