@@ -64,15 +64,12 @@ namespace DASY.UI.Blocks
         {
             // The tag holds a clone, so every edit made in this dialog goes to the copy and leaves
             // the step in block.Steps unchanged. The row text is read from the step passed in.
-            var s = step.Clone();
-            ListViewItem lvi;
-            lvi = new ListViewItem(new string[] { 
+            return new ListViewItem(new string[] { 
                     step.Method.Model.Name, 
                     step.WaitForUserConfirmation ? "Yes" : "No"})
             {
-                Tag = s,
+                Tag = step.Clone(),
             };
-            return lvi;
         }
 
         void UpdateBlocksTree()
