@@ -80,20 +80,20 @@ namespace DASY.UI.Blocks
             var types = Global.BlockTypes.Values;
             // The standard group is always added, even when empty. The plugin group is added only
             // when at least one plugin type exists.
-            var parent1 = blocksTreeView.Nodes.Add("Standart");
+            var standardNode = blocksTreeView.Nodes.Add("Standart");
             foreach (var t in types.Where(t => !t.IsPlugin))
             {
                 var node = new TreeNode(t.Name) { Tag = t.Type };
-                parent1.Nodes.Add(node);
+                standardNode.Nodes.Add(node);
             }
             var pluginTypes = types.Where(t => t.IsPlugin).ToArray();
             if (pluginTypes.Any())
             {
-                var parent2 = blocksTreeView.Nodes.Add("Plugins");
+                var pluginsNode = blocksTreeView.Nodes.Add("Plugins");
                 foreach (var t in pluginTypes)
                 {
                     var node = new TreeNode(t.Name) { Tag = t.Type };
-                    parent2.Nodes.Add(node);
+                    pluginsNode.Nodes.Add(node);
                 }
             }
 
@@ -111,16 +111,16 @@ namespace DASY.UI.Blocks
             // The library tree, model view and both step buttons need a selected step. With none,
             // they stay disabled, and the button handlers rely on this when they read
             // selectedStep.
-            var b = (selectedStep != null);
-            blocksTreeView.Enabled = b;
-            modelView.Enabled = b;
-            parametersManagerButton.Enabled = b;
-            inputOutputButton.Enabled = b;
+            var stepSelected = (selectedStep != null);
+            blocksTreeView.Enabled = stepSelected;
+            modelView.Enabled = stepSelected;
+            parametersManagerButton.Enabled = stepSelected;
+            inputOutputButton.Enabled = stepSelected;
 
             // The stack is reset to the selected step's top-level model, so switching steps never
             // keeps a nested model open from the previous one.
             modelView.ModelsStack.Clear();
-            if (b)
+            if (stepSelected)
             {
                 modelView.ModelsStack.Add(selectedStep.Method.Model);
             }
