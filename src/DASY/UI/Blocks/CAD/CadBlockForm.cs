@@ -166,14 +166,14 @@ namespace DASY.UI.Blocks.CAD
         /// </summary>
         List<Control> GetAllControls(Control parent)
         {
-            List<Control> r = parent.Controls.Cast<Control>().ToList();
-            List<Control> rr = new List<Control>();
-            foreach (Control c in r)
+            List<Control> controls = parent.Controls.Cast<Control>().ToList();
+            List<Control> descendants = new List<Control>();
+            foreach (Control c in controls)
             {
-                rr.AddRange(GetAllControls(c));
+                descendants.AddRange(GetAllControls(c));
             }
-            r.AddRange(rr);
-            return r;
+            controls.AddRange(descendants);
+            return controls;
         }
 
         private ListViewItem ListViewItemFromCadParameter(CadParameter parameter)
