@@ -521,8 +521,8 @@ namespace DASY.UI.Controls
 				{
 					// For a wire with a free far end, GetBlock(null) returns null, and the wire is
 					// still snapped.
-					Block block2 = connection.BeginParameter != parameter ? GetBlock(connection.BeginParameter) : GetBlock(connection.EndParameter);
-					if (selectedBlocks.Contains(block2))
+					Block otherBlock = connection.BeginParameter != parameter ? GetBlock(connection.BeginParameter) : GetBlock(connection.EndParameter);
+					if (selectedBlocks.Contains(otherBlock))
 						continue;
 					Point point = GetBlockDrawHelper(block).GetPortPosition(parameter);
 					if (connection.BeginParameter == parameter)
@@ -569,7 +569,7 @@ namespace DASY.UI.Controls
 			{
 				// On the first pass only the model's working directory is searched; later passes
 				// ask the user for directories.
-				bool first = false;
+				bool workingDirectorySearched = false;
 				while (notFoundFiles.Count > 0)
 				{
 					string text = String.Format("Following files were not found:\n\n{0}\n\nThis does not necessary mean that something is wrong. It is possible that these files will be automatically generated during computation. Do you want to relocate these files? First working directory will be chacked, then" +
@@ -578,22 +578,22 @@ namespace DASY.UI.Controls
 
 					if (Helper.YesNoQuestion("Some files were not found", text) == false)
 						return;
-					List<String> list;
-					if (!first)
+					List<String> directories;
+					if (!workingDirectorySearched)
 					{
-						list = new List<string> { Model.WorkingDirectory.GetFullPath() };
-						first = true;
+						directories = new List<string> { Model.WorkingDirectory.GetFullPath() };
+						workingDirectorySearched = true;
 					}
 					else
 					{
 						if (dlg.ShowDialog() != DialogResult.OK)
 							return;
-						list = dlg.GetDirectoriesList().ToList();
+						directories = dlg.GetDirectoriesList().ToList();
 					}
 
 					// Works on a copy so the list being iterated is not changed. Found files are
 					// dropped from the copy and first match wins.
-					List<BaseFile> notFoundFiles2 = new List<BaseFile>(notFoundFiles);
+					List<BaseFile> stillNotFoundFiles = new List<BaseFile>(notFoundFiles);
 					foreach (BaseFile file in notFoundFiles)
 					{
 
@@ -604,13 +604,13 @@ namespace DASY.UI.Controls
 							continue;
 						}
 
-						foreach (string directory in list)
+						foreach (string directory in directories)
 						{
 							string path = Path.Combine(directory, name);
 							if (File.Exists(path))
 							{
 								file.FullPath = path;
-								notFoundFiles2.Remove(file);
+								stillNotFoundFiles.Remove(file);
 								break;
 							}
 						}
@@ -618,13 +618,13 @@ namespace DASY.UI.Controls
 
 					// Set on every pass, even when nothing was found.
 					Model.Modified = true;
-					List<BaseFile> notFoundFilesUpdated = notFoundFiles.Where(f => notFoundFiles2.Contains(f) == false).ToList();
-					notFoundFiles = notFoundFiles2;
+					List<BaseFile> notFoundFilesUpdated = notFoundFiles.Where(f => stillNotFoundFiles.Contains(f) == false).ToList();
+					notFoundFiles = stillNotFoundFiles;
 
 					string updatedFilesList = notFoundFilesUpdated.Count > 0 ? notFoundFilesUpdated.Select(f => f.FullPath).Aggregate((w, n) => w + "\n" + n) : "no files";
-					string notFoundFilesList = notFoundFiles2.Count > 0 ? notFoundFiles2.Select(f => f.FullPath).Aggregate((w, n) => w + "\n" + n) : "no files";
+					string notFoundFilesList = stillNotFoundFiles.Count > 0 ? stillNotFoundFiles.Select(f => f.FullPath).Aggregate((w, n) => w + "\n" + n) : "no files";
 
-					text = notFoundFiles2.Count == 0
+					text = stillNotFoundFiles.Count == 0
 						? "Paths for all files were succesfully updated."
 						: String.Format("Paths for following files were succesfully updated:\n\n{0}\n\n\nFollowing files were not found in specified directories:\n\n{1}", updatedFilesList, notFoundFilesList);
 					Helper.Information("Paths update", text);
@@ -1221,10 +1221,10 @@ namespace DASY.UI.Controls
 				HorizontalScroll.Value -= Math.Min(InnerPadding, HorizontalScroll.Value);
 			}
 
-			int scrollRight2;
-			if (mouseLocation.Y > Height && (scrollRight2 = VerticalScroll.Maximum - VerticalScroll.Value) > 0)
+			int scrollDown;
+			if (mouseLocation.Y > Height && (scrollDown = VerticalScroll.Maximum - VerticalScroll.Value) > 0)
 			{
-				VerticalScroll.Value += Math.Min(InnerPadding, scrollRight2);
+				VerticalScroll.Value += Math.Min(InnerPadding, scrollDown);
 			}
 			if (mouseLocation.Y < 0 && VerticalScroll.Value > 0)
 			{
@@ -1419,12 +1419,12 @@ namespace DASY.UI.Controls
 					if (blockDrawHelper.RectangleInModel.IntersectsWith(selection))
 						selectedBlocks.Add(block);
 				}
-				IEnumerable<Parameter> params_;
+				IEnumerable<Parameter> parameters;
 				Connection connection;
 				foreach (Block block in selectedBlocks)
 				{
-					params_ = block.LeftParametersToShow.Concat(block.RightParametersToShow);
-					foreach (Parameter param in params_)
+					parameters = block.LeftParametersToShow.Concat(block.RightParametersToShow);
+					foreach (Parameter param in parameters)
 					{
 						connection = Model.GetConnection(param);
 						if (connection == null)
