@@ -1055,8 +1055,7 @@ namespace DASY.UI.Controls
 
 		private Block GetBlock(Parameter parameter)
 		{
-			Block block = Model.Blocks.FirstOrDefault(b => b.LeftParameters.Contains(parameter) || b.RightParameters.Contains(parameter));
-			return block;
+			return Model.Blocks.FirstOrDefault(b => b.LeftParameters.Contains(parameter) || b.RightParameters.Contains(parameter));
 		}
 
 		/// <summary>
