@@ -41,7 +41,7 @@ namespace DASY.UI.Controls
 		}
 
 		public ModelView()
-			: this((Model)null)
+			: this(null)
 		{
 		}
 
