@@ -80,12 +80,10 @@ namespace DASY.UI.Parameters
 
         private TreeNode GetBlockTreeNode(Block block)
         {
-            TreeNode result = new TreeNode(block.Name)
+            return new TreeNode(block.Name)
                 {
                     Tag = block
                 };
-
-            return result;
         }
 
         [SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes")]
