@@ -272,11 +272,10 @@ namespace DASY.UI.Parameters
             var allParameters = new Dictionary<Block, Tuple<List<Parameter>, List<Parameter>>>();
             foreach (Parameter parameter in parameters)
             {
-                Parameter p = parameter;
                 // A parameter is matched to the block that owns it directly, and failing that to
                 // the first block whose expressions use it.
-                Block block = modelCopy.Blocks.FirstOrDefault(b => b.Parameters.Contains(p))
-                              ?? modelCopy.Blocks.FirstOrDefault(b => b.Expressions.Any(ex => ex.GetParameters().SkipDummy().Contains(p)));
+                Block block = modelCopy.Blocks.FirstOrDefault(b => b.Parameters.Contains(parameter))
+                              ?? modelCopy.Blocks.FirstOrDefault(b => b.Expressions.Any(ex => ex.GetParameters().SkipDummy().Contains(parameter)));
 
                 if (block == null)
                 {
