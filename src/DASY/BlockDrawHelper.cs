@@ -98,26 +98,24 @@ namespace DASY
             UpdatePortsPositions();
 
             // Левые порты
-            Point blockLocationInModel;
+            Point portInWindow;
             if (leftPorts.Count > 0)
             {
                 foreach (var portLocationInModel in leftPorts)
                 {
-                    // Despite its name, this variable holds the port's window point, not the
-                    // block's.
-                    blockLocationInModel = modelView.ModelToWindowCoordinates(portLocationInModel);
+                    portInWindow = modelView.ModelToWindowCoordinates(portLocationInModel);
                     // Each left port is a ">" chevron pointing into the block: two lines meeting
                     // at X + 5 and opening toward X + 1 over a height of about ±4.
                     graphics.DrawLine((selected) ? LeftPortSelectedPen : LeftPortPen,
-                        blockLocationInModel.X + PortSize / 2,
-                        blockLocationInModel.Y,
-                        blockLocationInModel.X + 1,
-                        blockLocationInModel.Y - PortSize / 2 + 1);
+                        portInWindow.X + PortSize / 2,
+                        portInWindow.Y,
+                        portInWindow.X + 1,
+                        portInWindow.Y - PortSize / 2 + 1);
                     graphics.DrawLine((selected) ? LeftPortSelectedPen : LeftPortPen,
-                        blockLocationInModel.X + PortSize / 2,
-                        blockLocationInModel.Y,
-                        blockLocationInModel.X + 1,
-                        blockLocationInModel.Y + PortSize / 2 - 1);
+                        portInWindow.X + PortSize / 2,
+                        portInWindow.Y,
+                        portInWindow.X + 1,
+                        portInWindow.Y + PortSize / 2 - 1);
                 }
             }
 
@@ -126,19 +124,19 @@ namespace DASY
             {
                 foreach (var portLocationInModel in rightPorts)
                 {
-                    blockLocationInModel = modelView.ModelToWindowCoordinates(portLocationInModel);
+                    portInWindow = modelView.ModelToWindowCoordinates(portLocationInModel);
                     // Right ports are drawn the same way, mirrored: two strokes from X - 1 that
                     // meet at X - 5.
                     graphics.DrawLine((selected) ? RightPortSelectedPen : RightPortPen,
-                        blockLocationInModel.X - 1,
-                        blockLocationInModel.Y - PortSize / 2 + 1,
-                        blockLocationInModel.X - PortSize / 2,
-                        blockLocationInModel.Y);
+                        portInWindow.X - 1,
+                        portInWindow.Y - PortSize / 2 + 1,
+                        portInWindow.X - PortSize / 2,
+                        portInWindow.Y);
                     graphics.DrawLine((selected) ? RightPortSelectedPen : RightPortPen,
-                        blockLocationInModel.X - 1,
-                        blockLocationInModel.Y + PortSize / 2 - 1,
-                        blockLocationInModel.X - PortSize / 2,
-                        blockLocationInModel.Y);
+                        portInWindow.X - 1,
+                        portInWindow.Y + PortSize / 2 - 1,
+                        portInWindow.X - PortSize / 2,
+                        portInWindow.Y);
                 }
             }
 
@@ -147,7 +145,7 @@ namespace DASY
             {
                 // Ports are listed in display order, while leftParametersOrder maps each display
                 // slot to an index in LeftParametersToShow.
-                var portLocationInModel = modelView.ModelToWindowCoordinates(leftPorts[i]);
+                var portLocationInWindow = modelView.ModelToWindowCoordinates(leftPorts[i]);
 
                 int index = leftParametersOrder[i];
 
@@ -156,8 +154,8 @@ namespace DASY
                 graphics.DrawString(block.LeftParametersToShow[index].Name,
                     LeftParameterFont,
                     LeftParameterBrush,
-                    portLocationInModel.X + PortSize - (PortSize / 2) + ParameterNameMargin,
-                    portLocationInModel.Y,
+                    portLocationInWindow.X + PortSize - (PortSize / 2) + ParameterNameMargin,
+                    portLocationInWindow.Y,
                     LeftParameterFormat);
             }
 
@@ -165,7 +163,7 @@ namespace DASY
             for (int i = 0; i < block.RightParametersToShow.Count; i++)
             {
                 // Same mapping from display slot to parameter index as on the left.
-                var portLocationInModel = modelView.ModelToWindowCoordinates(rightPorts[i]);
+                var portLocationInWindow = modelView.ModelToWindowCoordinates(rightPorts[i]);
 
                 int index = rightParametersOrder[i];
 
@@ -173,8 +171,8 @@ namespace DASY
                 graphics.DrawString(block.RightParametersToShow[index].Name,
                     RightParameterFont,
                     RightParameterBrush,
-                    portLocationInModel.X - (PortSize / 2) - ParameterNameMargin,
-                    portLocationInModel.Y,
+                    portLocationInWindow.X - (PortSize / 2) - ParameterNameMargin,
+                    portLocationInWindow.Y,
                     RightParameterFormat);
             }
         }
