@@ -269,10 +269,10 @@ namespace DASY
             var nameSize = modelView.MeasureString(block.Name, NameFont, 1.1f, graphics);
 
             // Margins
-            int leftMargin = (block.LeftParametersToShow.Any()) ? 10 : 0;
+            int leftMargin = (block.LeftParametersToShow.Any()) ? PortsMinMargin : 0;
             // Reserves 10 px outside the body on each side that has ports, leaving room for the
             // protruding chevrons.
-            int rightMargin = (block.RightParametersToShow.Any()) ? 10 : 0;
+            int rightMargin = (block.RightParametersToShow.Any()) ? PortsMinMargin : 0;
 
             // Left parameter names size
             leftParametersWidth = block.LeftParametersToShow
