@@ -172,13 +172,13 @@ namespace DASY.UI.Optimization
             var parameters = new List<Parameter>();
             // Parameters already used as objectives are left out, so an objective can never be
             // ticked as a variable.
-            var objectiviesHash = new HashSet<Parameter>(objectives.Select(o => o.Parameter));
+            var objectiveParameters = new HashSet<Parameter>(objectives.Select(o => o.Parameter));
             foreach (Expression expression in this.modelHelper.BlocksExpressions)
             {
                 foreach (Parameter parameter in Global.SkipDummy(expression.GetParameters()))
                 {
                     // A parameter used by several block expressions is listed only once.
-                    if (!(parameters.Contains(parameter) || objectiviesHash.Contains(parameter)))
+                    if (!(parameters.Contains(parameter) || objectiveParameters.Contains(parameter)))
                         parameters.Add(parameter);
                 }
             }
@@ -304,8 +304,8 @@ namespace DASY.UI.Optimization
                     }
                     tag = objective.Parameter;
                 }
-                HashSet<Parameter> constrainsHash = new HashSet<Parameter>(this.constraints.Select(c => c.Parameter));
-                if (constrainsHash.Contains(tag))
+                HashSet<Parameter> constrainedParameters = new HashSet<Parameter>(this.constraints.Select(c => c.Parameter));
+                if (constrainedParameters.Contains(tag))
                 {
                     Global.Information("Duplicate constraint", $"Parameter {tag.Name} is already added to constraints.", false, true);
                     return;
