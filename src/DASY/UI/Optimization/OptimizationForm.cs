@@ -698,8 +698,8 @@ namespace DASY.UI.Optimization
         void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            ListViewGroup group = new ListViewGroup("Independent", HorizontalAlignment.Left);
-            ListViewGroup group2 = new ListViewGroup("Dependent", HorizontalAlignment.Left);
+            ListViewGroup independentListViewGroup = new ListViewGroup("Independent", HorizontalAlignment.Left);
+            ListViewGroup dependentListViewGroup = new ListViewGroup("Dependent", HorizontalAlignment.Left);
             this.optimizationObjectivesLabel = new Label();
             this.variablesLabel = new Label();
             this.splitContainer1 = new SplitContainer();
@@ -866,11 +866,11 @@ namespace DASY.UI.Optimization
             this.parametersListView.Columns.AddRange(new ColumnHeader[] { this.parameterColumnHeader, this.limitsColumnHeader, this.blockColumnHeader });
             this.parametersListView.EditInPlace = true;
             this.parametersListView.FullRowSelect = true;
-            group.Header = "Independent";
-            group.Name = "independentListViewGroup";
-            group2.Header = "Dependent";
-            group2.Name = "dependentListViewGroup";
-            this.parametersListView.Groups.AddRange(new ListViewGroup[] { group, group2 });
+            independentListViewGroup.Header = "Independent";
+            independentListViewGroup.Name = "independentListViewGroup";
+            dependentListViewGroup.Header = "Dependent";
+            dependentListViewGroup.Name = "dependentListViewGroup";
+            this.parametersListView.Groups.AddRange(new ListViewGroup[] { independentListViewGroup, dependentListViewGroup });
             this.parametersListView.Location = new Point(0, 0x10);
             this.parametersListView.Margin = new Padding(0, 3, 3, 3);
             this.parametersListView.MultiSelect = false;
