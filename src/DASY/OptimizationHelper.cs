@@ -220,8 +220,8 @@ namespace DASY
                 string text;
                 text = objectives.Select(o => string.Format("{0} = {1}", o.Parameter.Name, solution.Objectives[o.Parameter])).Aggregate((w, n) => w + "\n" + n);
                 bool
-                    question = Global.YesNoQuestion("Select solution", string.Format("Do you want to select this solution?\n\n{0}", text));
-                if (question)
+                    selected = Global.YesNoQuestion("Select solution", string.Format("Do you want to select this solution?\n\n{0}", text));
+                if (selected)
                 {
                     // Values are applied through TrySetParameterValue, so a parameter the model
                     // does not accept is skipped instead of stopping the loop.
