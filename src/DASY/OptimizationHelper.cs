@@ -259,22 +259,22 @@ namespace DASY
                     {
                         // Write header
                         Parameter[]
-                            o = solutions[0].Objectives.Keys.ToArray(),
-                            c = solutions[0].Constraints.Keys.ToArray(),
-                            v = solutions[0].Variables.Keys.ToArray();
+                            objectiveParameters = solutions[0].Objectives.Keys.ToArray(),
+                            constraintParameters = solutions[0].Constraints.Keys.ToArray(),
+                            variableParameters = solutions[0].Variables.Keys.ToArray();
                         // Header and rows use ';' as separator and values use invariant culture,
                         // so a decimal point is never confused with the separator, e.g.
                         // "1.5;0.25;3".
-                        writer.WriteLine((from p in o.Concat(c).Concat(v)
+                        writer.WriteLine((from p in objectiveParameters.Concat(constraintParameters).Concat(variableParameters)
                                           select p.Name).Aggregate((w,
                        n) => w + ";" + n));
                         foreach (OptimizationResult solution in solutions)
                         {
                             // Write values
-                            writer.WriteLine((from o1 in o
-                                              select solution.Objectives[o1].ToString(CultureInfo.InvariantCulture)).Concat(from c1 in c
-                                                               select solution.Constraints[c1].ToString(CultureInfo.InvariantCulture)).Concat(from v1 in v
-                                                                                select solution.Variables[v1].ToString(CultureInfo.InvariantCulture)).Aggregate((w, n) => w + ";" + n));
+                            writer.WriteLine((from objective in objectiveParameters
+                                              select solution.Objectives[objective].ToString(CultureInfo.InvariantCulture)).Concat(from constraint in constraintParameters
+                                                               select solution.Constraints[constraint].ToString(CultureInfo.InvariantCulture)).Concat(from variable in variableParameters
+                                                                                select solution.Variables[variable].ToString(CultureInfo.InvariantCulture)).Aggregate((w, n) => w + ";" + n));
                         }
                     }
                 }
