@@ -182,10 +182,8 @@ namespace DASY
         }
         public static DialogResult YesNoCancelQuestion(string title, string text)
         {
-            var result = MessageBox.Show(text, title,
+            return MessageBox.Show(text, title,
                 MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question);
-
-            return result;
         }
 
         public static bool YesNoQuestion(string title, string text)
@@ -199,9 +197,8 @@ namespace DASY
         {
             var currentDateTime = DateTime.Now;
             // Line breaks are turned into spaces so each entry fits on one line.
-            var entry = string.Format("[{0:dd-MM-yyyy H:mm:ss}] {1}",
+            return string.Format("[{0:dd-MM-yyyy H:mm:ss}] {1}",
                 currentDateTime, text.Replace("\r\n", " ").Replace('\n', ' '));
-            return entry;
         }
         private static void WriteToLogFile(string text)
         {
