@@ -95,8 +95,8 @@ namespace DASY.Library
                 using (Stream dataStream = request.GetRequestStream())
                     dataStream.Write(byteArray, 0, byteArray.Length);
 
-                using (HttpWebResponse response2 = (HttpWebResponse) request.GetResponse())
-                using (Stream responseStream = response2.GetResponseStream())
+                using (HttpWebResponse webResponse = (HttpWebResponse) request.GetResponse())
+                using (Stream responseStream = webResponse.GetResponseStream())
                 {
                     if (responseStream == null)
                         throw new NullReferenceException("Response stream is null.");
