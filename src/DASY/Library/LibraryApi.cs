@@ -139,7 +139,7 @@ namespace DASY.Library
                     {
                         errorMessage.Append(Environment.NewLine);
                         errorMessage.Append(Environment.NewLine);
-                        errorMessage.Append((string) message);
+                        errorMessage.Append(message);
                     }
 
                     string error = errorMessage.ToString();
