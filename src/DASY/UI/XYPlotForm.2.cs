@@ -254,7 +254,7 @@ namespace DASY.UI
             }
 
             var list = dataSets.ToList();
-			list.ForEach(kv => xComboBox.Items.Add( kv ) );
+			list.ForEach(ds => xComboBox.Items.Add( ds ) );
             xComboBox.SelectedIndex = 0;
 
             foreach( var ds in list ) {

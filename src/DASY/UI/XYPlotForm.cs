@@ -207,7 +207,7 @@ namespace DASY.UI
 
       var sets = _dataSets.ToList();
 
-      sets.ForEach(kv => xComboBox.Items.Add(kv));
+      sets.ForEach(ds => xComboBox.Items.Add(ds));
       xComboBox.SelectedIndex = 0;
 
       foreach (DataSet dataSet in sets)
