@@ -110,17 +110,17 @@ namespace DASY.UI
 
         for (int i = 0; i < dataSet.Points.Count; i++)
         {
-          // i walks plot order; newIndex is the original position, used both to read X and Y and
+          // i walks plot order; dataIndex is the original position, used both to read X and Y and
           // to report back through the tag, so events get the index in the unsorted data.
-          var newIndex = sortedIndexes[i];
+          var dataIndex = sortedIndexes[i];
 
           var tag = new DataPointInfo()
           {
             DataSet = dataSet,
-            Index = newIndex
+            Index = dataIndex
           };
 
-          series.Points.Add(new DataPoint(_dataSetX.Points[newIndex], dataSet.Points[newIndex]) {Tag = tag});
+          series.Points.Add(new DataPoint(_dataSetX.Points[dataIndex], dataSet.Points[dataIndex]) {Tag = tag});
         }
 
         series.BorderWidth = LineThickness;
