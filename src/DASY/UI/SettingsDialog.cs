@@ -22,30 +22,30 @@ namespace DASY.UI {
 
             // Init solver options
             foreach (Type s in Settings.SolversTypesList) {
-                List<Option> l = new List<Option>();
+                List<Option> clones = new List<Option>();
 
                 foreach (Option o in Settings.SolversOptionsList[s]) {
-                    Option c = (Option) o.Clone();
+                    Option clone = (Option) o.Clone();
 
-                    l.Add(c);
-                    options.Add(new Tuple<Option, Option>(c, o));
+                    clones.Add(clone);
+                    options.Add(new Tuple<Option, Option>(clone, o));
                 }
 
-                solversOptions.Add(l);
+                solversOptions.Add(clones);
             }
 
             // Init custom block options
             foreach (KeyValuePair<string, List<Option>> kv in Settings.CadSystemsOptionsList) {
-                List<Option> l = new List<Option>();
+                List<Option> clones = new List<Option>();
 
                 foreach (Option o in kv.Value) {
-                    Option c = (Option) o.Clone();
+                    Option clone = (Option) o.Clone();
 
-                    l.Add(c);
-                    options.Add(new Tuple<Option, Option>(c, o));
+                    clones.Add(clone);
+                    options.Add(new Tuple<Option, Option>(clone, o));
                 }
 
-                customBlocksOptions.Add(kv.Key, l);
+                customBlocksOptions.Add(kv.Key, clones);
             }
 
             // Fill controls
@@ -75,8 +75,8 @@ namespace DASY.UI {
         private void AfterOptionFieldEdit(object sender, AfterFieldEditEventArgs e) {
             // Only column 1 (the value) is stored. BeforeOptionFieldEdit blocks edits of column 0.
             if (e.Column == 1) {
-                Option v = (Option) e.Item.Tag;
-                v.Value = e.NewValue;
+                Option option = (Option) e.Item.Tag;
+                option.Value = e.NewValue;
             }
         }
 
@@ -119,8 +119,8 @@ namespace DASY.UI {
 
             // With no block selected, the options list stays empty.
             if (customBlocksListView.SelectedItems.Count > 0) {
-                IList<Option> o = (IList<Option>) customBlocksListView.SelectedItems[0].Tag;
-                customBlockOptionsListView.Items.AddRange(o.Select(q => new ListViewItem(new[] {q.Name, q.Value}) {Tag = q}).ToArray());
+                IList<Option> blockOptions = (IList<Option>) customBlocksListView.SelectedItems[0].Tag;
+                customBlockOptionsListView.Items.AddRange(blockOptions.Select(o => new ListViewItem(new[] {o.Name, o.Value}) {Tag = o}).ToArray());
             }
 
             customBlockOptionsListView.EndUpdate();
