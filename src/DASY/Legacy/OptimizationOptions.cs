@@ -115,7 +115,7 @@ namespace DASY.Legacy
             XElement varsXE = new XElement("variables");
             // Only the UID is stored, so loading needs a parameter with the same UID among those
             // passed to FromFile.
-            foreach (Parameter var in Variables) varsXE.Add(new XElement("optimizationVariable", new XAttribute("uid", var.UID)));
+            foreach (Parameter variable in Variables) varsXE.Add(new XElement("optimizationVariable", new XAttribute("uid", variable.UID)));
             rootXE.Add(varsXE);
 
             XElement optsXE = new XElement("options");
