@@ -405,10 +405,10 @@ namespace DASY.UI.Optimization
                 {
                     DialogResult result = dialog.ShowDialog();
                     dialog.Dispose();
-                    OptimizationObjective item = new OptimizationObjective(tag);
+                    OptimizationObjective objective = new OptimizationObjective(tag);
                     if (result == DialogResult.Yes)
                     {
-                        item.MinMax = 1;
+                        objective.MinMax = 1;
                     }
                     else
                     {
@@ -417,9 +417,9 @@ namespace DASY.UI.Optimization
                         {
                             return;
                         }
-                        item.MinMax = -1;
+                        objective.MinMax = -1;
                     }
-                    this.objectives.Add(item);
+                    this.objectives.Add(objective);
                 }
                 // Unchecking fires ItemCheck, which removes the parameter from the variables list.
                 // This has to happen before the rebuild, because the rebuild drops the row and its
