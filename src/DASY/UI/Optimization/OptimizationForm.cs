@@ -172,13 +172,13 @@ namespace DASY.UI.Optimization
             var parameters = new List<Parameter>();
             // Parameters already used as objectives are left out, so an objective can never be
             // ticked as a variable.
-            var objectiviesHash = new HashSet<Parameter>(objectives.Select(o => o.Parameter));
+            var objectiveParameters = new HashSet<Parameter>(objectives.Select(o => o.Parameter));
             foreach (Expression expression in this.modelHelper.BlocksExpressions)
             {
                 foreach (Parameter parameter in Global.SkipDummy(expression.GetParameters()))
                 {
                     // A parameter used by several block expressions is listed only once.
-                    if (!(parameters.Contains(parameter) || objectiviesHash.Contains(parameter)))
+                    if (!(parameters.Contains(parameter) || objectiveParameters.Contains(parameter)))
                         parameters.Add(parameter);
                 }
             }
@@ -304,8 +304,8 @@ namespace DASY.UI.Optimization
                     }
                     tag = objective.Parameter;
                 }
-                HashSet<Parameter> constrainsHash = new HashSet<Parameter>(this.constraints.Select(c => c.Parameter));
-                if (constrainsHash.Contains(tag))
+                HashSet<Parameter> constrainedParameters = new HashSet<Parameter>(this.constraints.Select(c => c.Parameter));
+                if (constrainedParameters.Contains(tag))
                 {
                     Global.Information("Duplicate constraint", $"Parameter {tag.Name} is already added to constraints.", false, true);
                     return;
@@ -405,10 +405,10 @@ namespace DASY.UI.Optimization
                 {
                     DialogResult result = dialog.ShowDialog();
                     dialog.Dispose();
-                    OptimizationObjective item = new OptimizationObjective(tag);
+                    OptimizationObjective objective = new OptimizationObjective(tag);
                     if (result == DialogResult.Yes)
                     {
-                        item.MinMax = 1;
+                        objective.MinMax = 1;
                     }
                     else
                     {
@@ -417,9 +417,9 @@ namespace DASY.UI.Optimization
                         {
                             return;
                         }
-                        item.MinMax = -1;
+                        objective.MinMax = -1;
                     }
-                    this.objectives.Add(item);
+                    this.objectives.Add(objective);
                 }
                 // Unchecking fires ItemCheck, which removes the parameter from the variables list.
                 // This has to happen before the rebuild, because the rebuild drops the row and its
@@ -698,8 +698,8 @@ namespace DASY.UI.Optimization
         void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            ListViewGroup group = new ListViewGroup("Independent", HorizontalAlignment.Left);
-            ListViewGroup group2 = new ListViewGroup("Dependent", HorizontalAlignment.Left);
+            ListViewGroup independentListViewGroup = new ListViewGroup("Independent", HorizontalAlignment.Left);
+            ListViewGroup dependentListViewGroup = new ListViewGroup("Dependent", HorizontalAlignment.Left);
             this.optimizationObjectivesLabel = new Label();
             this.variablesLabel = new Label();
             this.splitContainer1 = new SplitContainer();
@@ -866,11 +866,11 @@ namespace DASY.UI.Optimization
             this.parametersListView.Columns.AddRange(new ColumnHeader[] { this.parameterColumnHeader, this.limitsColumnHeader, this.blockColumnHeader });
             this.parametersListView.EditInPlace = true;
             this.parametersListView.FullRowSelect = true;
-            group.Header = "Independent";
-            group.Name = "independentListViewGroup";
-            group2.Header = "Dependent";
-            group2.Name = "dependentListViewGroup";
-            this.parametersListView.Groups.AddRange(new ListViewGroup[] { group, group2 });
+            independentListViewGroup.Header = "Independent";
+            independentListViewGroup.Name = "independentListViewGroup";
+            dependentListViewGroup.Header = "Dependent";
+            dependentListViewGroup.Name = "dependentListViewGroup";
+            this.parametersListView.Groups.AddRange(new ListViewGroup[] { independentListViewGroup, dependentListViewGroup });
             this.parametersListView.Location = new Point(0, 0x10);
             this.parametersListView.Margin = new Padding(0, 3, 3, 3);
             this.parametersListView.MultiSelect = false;
