@@ -237,27 +237,27 @@ namespace DASY.Blocks
 
             // Location and size are stored as "x, y". Exactly two comma-separated parts are
             // required, so "10, 20" is accepted and "10,20,30" or an empty element is rejected.
-            string[] srray = Xml.GetString(blockElement.Element("location"), string.Empty).Split(',');
-            if (srray.Length != 2)
+            string[] parts = Xml.GetString(blockElement.Element("location"), string.Empty).Split(',');
+            if (parts.Length != 2)
             {
                 Global.Error("Create Block from XML", "Block location has wrong format.", true, true);
                 return false;
             }
             int x, y;
-            if (!Global.TryParseInt(srray[0], out x) || !Global.TryParseInt(srray[1], out y))
+            if (!Global.TryParseInt(parts[0], out x) || !Global.TryParseInt(parts[1], out y))
             {
                 Global.Error("Create Block from XML", "Block location coordinates have wrong format.", true, true);
                 return false;
             }
             Location = new Point(x, y);
 
-            srray = Xml.GetString(blockElement.Element("size"), string.Empty).Split(',');
-            if (srray.Length != 2)
+            parts = Xml.GetString(blockElement.Element("size"), string.Empty).Split(',');
+            if (parts.Length != 2)
             {
                 Global.Error("Create Block from XML", "Block size has wrong format.", true, true);
                 return false;
             }
-            if (!Global.TryParseInt(srray[0], out x) || !Global.TryParseInt(srray[1], out y))
+            if (!Global.TryParseInt(parts[0], out x) || !Global.TryParseInt(parts[1], out y))
             {
                 Global.Error("Create Block from XML", "Block size has wrong format.", true, true);
                 return false;
@@ -372,11 +372,10 @@ namespace DASY.Blocks
             // The type attribute holds BlockTypeName, which CreateFromXml resolves back with
             // Global.GetBlockType. Location and size use the "x, y" form that FromXml splits on
             // commas.
-            var blockElement = new XElement("block", new XAttribute("name", Name), new XAttribute("uid", UID), new XAttribute("type", BlockTypeName), new XElement("text", Text),
+            return new XElement("block", new XAttribute("name", Name), new XAttribute("uid", UID), new XAttribute("type", BlockTypeName), new XElement("text", Text),
                                             new XElement("location", string.Format("{0}, {1}", Location.X, Location.Y)),
                                             new XElement("size", string.Format("{0}, {1}", Size.Width, Size.Height)),
                                             leftParametersElement, rightParametersElement, expressionsElement);
-            return blockElement;
         }
 
         #region Internal
