@@ -76,18 +76,18 @@ namespace DASY.Blocks.CAD
         {
             // The flag records a failure, so the method returns true only if every system finished
             // without an error or an exception.
-            bool finishResult = false;
-            foreach (CadSystem kv in CadSystemsList.Values)
+            bool failed = false;
+            foreach (CadSystem cadSystem in CadSystemsList.Values)
                 try
                 {
-                    if (!kv.Finish())
-                        finishResult = true;
+                    if (!cadSystem.Finish())
+                        failed = true;
                 }
                 catch 
                 {
-                    finishResult = true;
+                    failed = true;
                 }
-            if (finishResult)
+            if (failed)
                 return false;
             return true;
         }
