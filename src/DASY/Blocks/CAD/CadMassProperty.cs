@@ -82,10 +82,9 @@ namespace DASY.Blocks.CAD
 
         public X.XElement ToXml()
         {
-            var xResults = new X.XElement("property", 
+            return new X.XElement("property", 
                                           new X.XAttribute("enabled", Enabled),
                                           new X.XAttribute("parameter", Parameter ?? string.Empty));
-            return xResults;
         }
 
         #endregion xml serialization
