@@ -100,12 +100,10 @@ namespace DASY.Blocks.InputOutputFiles
                 parametersElement.Add(new XElement("parameter", param.UID));
             }
 
-            var inputFileElement = new XElement("inputFile",
+            return new XElement("inputFile",
                 new XElement("fullPath", FullPath),
                 new XElement("text", text),
                 parametersElement);
-
-            return inputFileElement;
         }
 
         public bool WriteFile(Dictionary<Parameter, double> variables)
