@@ -151,14 +151,12 @@ namespace DASY.Blocks.InputOutputFiles
 
                 if (!string.IsNullOrEmpty(error)) // error
                 {
-                    var str = error;
-
                     if (string.IsNullOrEmpty(commands))
                     {
-                        str += "\n\nThere are no commands specified. May be this is a problem?";
+                        error += "\n\nThere are no commands specified. May be this is a problem?";
                     }
 
-                    return str;
+                    return error;
                 }
             }
 
