@@ -102,10 +102,8 @@ namespace DASY.Blocks.InputOutputFiles {
                 string parameterValue = fileContent.Substring(start, length);
                 double value;
                 if (!Global.TryParseDouble(parameterValue, out value)) {
-                    string result =
-                        string.Format("Parameter value format error:\n\"{0}\" is not a number.\nIn file:\n{1}",
+                    return string.Format("Parameter value format error:\n\"{0}\" is not a number.\nIn file:\n{1}",
                             parameterValue, FullPath);
-                    return result;
                 }
                 // Dictionary.Add throws if two descriptions map to the same Parameter, or if
                 // results already holds it.
@@ -119,12 +117,11 @@ namespace DASY.Blocks.InputOutputFiles {
             foreach (OutputParameterDesc parameterDesc in Parameters) {
                 xmlParameters.Add(parameterDesc.ToXml());
             }
-            XElement result = new XElement("outputFile",
+            return new XElement("outputFile",
                 new XElement("fullPath", FullPath),
                 new XElement("text", Text),
                 new XElement("deleteBeforeEachIteration", DeleteBeforeEachIteration),
                 xmlParameters);
-            return result;
         }
 
         #region Nested type: OutputParameterDesc
@@ -203,9 +200,8 @@ namespace DASY.Blocks.InputOutputFiles {
                         int tmpStart = text.IndexOf(SearchString, searchStringStart + (i > 0 ? SearchString.Length : 0),
                             StringComparison.OrdinalIgnoreCase);
                         if (tmpStart == -1) {
-                            string error = string.Format("Can not find {0}th occurrence of string \"{1}\".", Occurrence,
+                            return string.Format("Can not find {0}th occurrence of string \"{1}\".", Occurrence,
                                 SearchString);
-                            return error;
                         }
                         searchStringStart = tmpStart;
                     }
@@ -221,27 +217,27 @@ namespace DASY.Blocks.InputOutputFiles {
 
                 // If there is no earlier line break, the match is on the first line, which starts
                 // at 0.
-                int start2 = nPos != -1 ? newLinePos : 0;
+                int position = nPos != -1 ? newLinePos : 0;
 
                 for (int i = 0; i < SkipLines; i++) {
-                    rnPos = text.IndexOf("\r\n", start2, StringComparison.Ordinal);
-                    nPos = text.IndexOf("\n", start2, StringComparison.Ordinal);
+                    rnPos = text.IndexOf("\r\n", position, StringComparison.Ordinal);
+                    nPos = text.IndexOf("\n", position, StringComparison.Ordinal);
                     // Takes the position just after the nearer line break, whether it is CRLF or
                     // bare LF.
-                    int maxPos = rnPos != -1 ? Math.Min(rnPos + 2, nPos + 1) : nPos + 1;
+                    int nextLineStart = rnPos != -1 ? Math.Min(rnPos + 2, nPos + 1) : nPos + 1;
                     if (nPos != -1) {
-                        start2 = maxPos;
+                        position = nextLineStart;
                     }
                     // Fails when there is no further break, or when the break is the last
                     // character, so that no line is left to read.
-                    if (nPos == -1 || text.Length < (start2) + 1) {
+                    if (nPos == -1 || text.Length < (position) + 1) {
                         return "Can not skip enough lines, text is too short.";
                     }
                 }
 
                 int[] tokenPos = new int[2];
-                rnPos = text.IndexOf("\r\n", start2, StringComparison.Ordinal);
-                nPos = text.IndexOf("\n", start2, StringComparison.Ordinal);
+                rnPos = text.IndexOf("\r\n", position, StringComparison.Ordinal);
+                nPos = text.IndexOf("\n", position, StringComparison.Ordinal);
                 // End of the current line, excluding its "\r\n" or "\n"; on the last line this is
                 // the end of the text.
                 newLinePos = nPos != -1 ? (rnPos != -1 ? Math.Min(rnPos, nPos) : nPos) : text.Length;
@@ -249,12 +245,11 @@ namespace DASY.Blocks.InputOutputFiles {
                 // the third space- or tab-separated word. With Token 0 the loop does not run and
                 // the span stays {0, 0}.
                 for (int tokenNum = 0; tokenNum < Token; tokenNum++) {
-                    tokenPos = GetToken(text, start2, newLinePos);
+                    tokenPos = GetToken(text, position, newLinePos);
                     if (tokenPos == null) {
-                        string error = string.Format("Can not get {0} token, line is too short.", Token);
-                        return error;
+                        return string.Format("Can not get {0} token, line is too short.", Token);
                     }
-                    start2 = tokenPos[0] + tokenPos[1];
+                    position = tokenPos[0] + tokenPos[1];
                 }
                 start = tokenPos[0];
                 length = tokenPos[1];
@@ -262,7 +257,7 @@ namespace DASY.Blocks.InputOutputFiles {
             }
 
             public XElement ToXml() {
-                XElement result = new XElement("outputParameter",
+                return new XElement("outputParameter",
                     new XElement("name", Name),
                     new XElement("occurrence", Occurrence),
                     new XElement("parameter", Parameter.UID),
@@ -270,7 +265,6 @@ namespace DASY.Blocks.InputOutputFiles {
                     new XElement("skipLines", SkipLines),
                     new XElement("token", Token)
                     );
-                return result;
             }
 
             #region Private methods
