@@ -127,7 +127,7 @@ namespace DASY.Blocks
             }
 
             var variables = new Parameter[variableCount];
-            var index = new int[variableCount];
+            var pointCounts = new int[variableCount];
             var minLimits = new double[variableCount];
             var maxLimits = new double[variableCount];
             foreach (var element in variableOrder.Elements("parameter"))
@@ -146,7 +146,7 @@ namespace DASY.Blocks
                 }
                 // This array holds the point count per variable, placed by the saved index, and is
                 // passed to the constructor as variablePoints.
-                index[i] = pointCount;
+                pointCounts[i] = pointCount;
                 double minLimit;
                 if (!Xml.TryGetDouble(element.Attribute("minLimit"), out minLimit))
                 {
@@ -212,15 +212,15 @@ namespace DASY.Blocks
                 return null;
             }
 
-            var responseSurface = new ResponseSurface(variables, results, index, algorithm);
+            var responseSurface = new ResponseSurface(variables, results, pointCounts, algorithm);
 
             // The constructor took limits from the parameters. These lines replace them with the
             // saved limits and recompute the steps, so the stored grid keeps the geometry it was
             // built with even if the parameter limits have since changed.
             Array.Copy(minLimits, responseSurface._minLimits, minLimits.Length);
             Array.Copy(maxLimits, responseSurface._maxLimits, minLimits.Length);
-            double[] diffs = index.Select((n, i) => maxLimits[i] - minLimits[i]).ToArray();
-            var steps = index.Select((n, i) => diffs[i] > 0 && n > 1 ? diffs[i] / (n - 1) : 0d).ToArray();
+            double[] diffs = pointCounts.Select((n, i) => maxLimits[i] - minLimits[i]).ToArray();
+            var steps = pointCounts.Select((n, i) => diffs[i] > 0 && n > 1 ? diffs[i] / (n - 1) : 0d).ToArray();
             Array.Copy(steps, responseSurface._steps, steps.Length);
 
             var pointsOrder = xml.Element("points");
@@ -454,13 +454,11 @@ namespace DASY.Blocks
                 // The bounds are inclusive, so a value equal to a limit is accepted.
                 if (variableValues[i] < _minLimits[i])
                 {
-                    var s = String.Format("Variable parameter \"{0}\" has value that is less than minimum allowed ({1} < {2}). Rebuild a response surface for block {3} with wider variable range.", _variables[i].Name, variableValues[i], _minLimits[i], _variables[i].Block.Name);
-                    return s;
+                    return String.Format("Variable parameter \"{0}\" has value that is less than minimum allowed ({1} < {2}). Rebuild a response surface for block {3} with wider variable range.", _variables[i].Name, variableValues[i], _minLimits[i], _variables[i].Block.Name);
                 }
                 if (variableValues[i] > _maxLimits[i])
                 {
-                    var s = String.Format("Variable parameter \"{0}\" has value that is greater than maximum allowed ({1} > {2}). Rebuild a response surface for block {3} with wider variable range.", _variables[i].Name, variableValues[i], _maxLimits[i], _variables[i].Block.Name);
-                    return s;
+                    return String.Format("Variable parameter \"{0}\" has value that is greater than maximum allowed ({1} > {2}). Rebuild a response surface for block {3} with wider variable range.", _variables[i].Name, variableValues[i], _maxLimits[i], _variables[i].Block.Name);
                 }
             }
 
