@@ -199,8 +199,7 @@ namespace DASY.Models
         {
             // Unlike UnknownParameters, this list is rebuilt on each call and keeps the dummy
             // parameter.
-            List<Parameter> unknownParameters = allParameters.Keys.Where(p => !knownParameters.Contains(p)).ToList();
-            return unknownParameters;
+            return allParameters.Keys.Where(p => !knownParameters.Contains(p)).ToList();
         }
     }
 }

@@ -21,13 +21,11 @@ namespace DASY.Models
         
         public static WorkingDirectory CreateFromXml(XElement xml)
         {
-            WorkingDirectory wd = new WorkingDirectory
+            return new WorkingDirectory
             {
                 Path = Xml.GetString(xml, string.Empty),
                 AbsolutePath = Xml.GetBool(xml.Attribute("absolutePath"), false)
             };
-
-            return wd;
         }
 
         public object Clone()
