@@ -50,7 +50,7 @@ namespace DASY.Parameters
                 return null;
             }
 
-            var constant = new Constant
+            return new Constant
                                    {
                                        UID = uid,
                                        Name = name,
@@ -58,8 +58,6 @@ namespace DASY.Parameters
                                        Units = Xml.GetString(xml.Element("units"), string.Empty),
                                        Description = Xml.GetString(xml.Element("description"), string.Empty),
                                    };
-
-            return constant;
         }
 
         #region ICloneable Members
@@ -77,14 +75,13 @@ namespace DASY.Parameters
 
         public XElement ToXml()
         {
-            var xml = new XElement("constant",
+            return new XElement("constant",
                                    new XAttribute("uid", UID),
                                    new XElement("name", Name),
                                    new XElement("value", Value),
                                    new XElement("units", Units),
                                    new XElement("description", Description)
                                    );
-            return xml;
         }
     }
 }

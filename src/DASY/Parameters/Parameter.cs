@@ -113,7 +113,7 @@ namespace DASY.Parameters
                 }
             }
             // When a limit element is missing it defaults to 0, so both bounds are 0.
-            var parameter = new Parameter(name)
+            return new Parameter(name)
                                 {
                                     UID = uid,
                                     Constant = linkedConstant,
@@ -125,7 +125,6 @@ namespace DASY.Parameters
                                     MinValue = Xml.GetDouble(parameterElement.Element("minValue"), 0),
                                     MaxValue = Xml.GetDouble(parameterElement.Element("maxValue"), 0),
                                 };
-            return parameter;
         }
 
         #region ICloneable Members
@@ -172,10 +171,10 @@ namespace DASY.Parameters
         /// </summary>
         public string GetPathWithName()
         {
-            string s = GetPathToBlock();
+            string blockPath = GetPathToBlock();
 
             // A block path "A\B" and the name "x" give "A\B\x".
-            if (!string.IsNullOrEmpty(s))
+            if (!string.IsNullOrEmpty(blockPath))
                 return string.Format("{0}\\{1}", GetPathToBlock(), Name);
             return Name;
         }
@@ -192,7 +191,7 @@ namespace DASY.Parameters
         /// </summary>
         public XElement ToXml()
         {
-            var xml = new XElement("parameter",
+            return new XElement("parameter",
                                    new XAttribute("name", Name),
                                    new XAttribute("uid", UID),
                                    new XElement("constant", Constant != null ? Constant.UID : string.Empty),
@@ -203,7 +202,6 @@ namespace DASY.Parameters
                                    new XElement("hasLimits", HasLimits),
                                    new XElement("minValue", MinValue),
                                    new XElement("maxValue", MaxValue));
-            return xml;
         }
     }
 }
