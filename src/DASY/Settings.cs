@@ -132,11 +132,11 @@ namespace DASY
                             // Names are matched without regard to case. A solver element that has
                             // no name attribute throws a NullReferenceException, and the rest of
                             // the file is then skipped.
-                            XElement s = solverList.FirstOrDefault(item => item.Attribute("name").Value.ToUpper().Equals(name.ToUpper()));
-                            if (s != null)
+                            XElement solverElement = solverList.FirstOrDefault(item => item.Attribute("name").Value.ToUpper().Equals(name.ToUpper()));
+                            if (solverElement != null)
                             {
                                 List<Option> solverOptions = Settings.SolversOptionsList[solver];
-                                foreach (XElement optionElement in s.Elements("option"))
+                                foreach (XElement optionElement in solverElement.Elements("option"))
                                 {
                                     String optName = optionElement.Attribute("name").Value;
                                     string optValue = optionElement.Attribute("value").Value;
@@ -167,7 +167,7 @@ namespace DASY
                         foreach (KeyValuePair<String, List<Option>> item in Settings.CadSystemsOptionsList)
                         {
                             String name = item.Key;
-                            XElement cadSystem = cadSystemList.FirstOrDefault(item2 => item2.Attribute("name").Value.ToUpper().Equals(name.ToUpper()));
+                            XElement cadSystem = cadSystemList.FirstOrDefault(element => element.Attribute("name").Value.ToUpper().Equals(name.ToUpper()));
                             if (cadSystem != null)
                             {
                                 List<Option> cadSystemOptions = item.Value;
