@@ -30,12 +30,12 @@ namespace DASY
 
         public T Execute()
         {
-            using (var p = new ProcessForm<T>(_execute, _stop, _getProgress, _getStatus, _initialStatus))
+            using (var form = new ProcessForm<T>(_execute, _stop, _getProgress, _getStatus, _initialStatus))
             {
                 // ShowDialog blocks the caller until the form closes. Result is read before the
                 // form is disposed.
-                p.ShowDialog();
-                return p.Result;
+                form.ShowDialog();
+                return form.Result;
             }
         }
     }
