@@ -51,7 +51,7 @@ namespace DASY.Blocks
         {
             // The model is loaded with a fixed format version of 2.2.
             Method method = new Method(false)
-                                { Model = Models.Model.CreateFromXml(xml.Element("model"), 2.2) };
+                                { Model = Models.Model.CreateFromXml(xml.Element("model"), Xml.CurrentFormat) };
             if (method.Model == null)
                 return null;
 

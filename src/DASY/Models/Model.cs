@@ -584,7 +584,7 @@ namespace DASY.Models
 		/// <param name="modelElement">Xml structure</param>
 		/// <param name="formatVersion"></param>
 		/// <returns>Model object</returns>
-		internal static Model CreateFromXml(XElement modelElement, double formatVersion = 2.2)
+		internal static Model CreateFromXml(XElement modelElement, double formatVersion = Xml.CurrentFormat)
 		{
 			if (modelElement == null)
 			{
