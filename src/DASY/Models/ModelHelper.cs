@@ -74,29 +74,29 @@ namespace DASY.Models
 
             foreach (Blocks.Block block in blocks)
             {
-                IList<Expression> knownEqs;
-                IList<Expression> unknownEqs;
+                IList<Expression> simplifiedEqs;
+                IList<Expression> restoreEqs;
 
                 if (!Expressions.ExpressionHelper.SimplifyExpressions(block.Expressions, modelParameters,
-                                                                           out knownEqs, out unknownEqs, false, false,
+                                                                           out simplifiedEqs, out restoreEqs, false, false,
                                                                            false))
                     return null;
 
                 // Add dummy block expressions from combiner
-                foreach (Expression expression in unknownEqs)
+                foreach (Expression expression in restoreEqs)
                 {
-                    // Equations that reference the dummy parameter are copied into the known list
-                    // but also stay in unknownEqs. Their parameters are therefore handled by both
+                    // Equations that reference the dummy parameter are copied into simplifiedEqs
+                    // but also stay in restoreEqs. Their parameters are therefore handled by both
                     // loops below and end up known and hidden.
                     if (expression.GetParameters().Any(p => p.UID.Equals(Global.DummyParameter.UID)))
-                        knownEqs.Add(expression);
+                        simplifiedEqs.Add(expression);
                 }
 
-                modelHelper.blocksExpressions.AddRange(knownEqs);
+                modelHelper.blocksExpressions.AddRange(simplifiedEqs);
 
-                foreach (Expression knownEq in knownEqs)
+                foreach (Expression simplifiedEq in simplifiedEqs)
                 {
-                    foreach (Parameter parameter in knownEq.GetParameters())
+                    foreach (Parameter parameter in simplifiedEq.GetParameters())
                     {
                         // Add new parameters to the dictionary
                         if (!modelHelper.allParameters.ContainsKey(parameter))
@@ -108,7 +108,7 @@ namespace DASY.Models
                             modelHelper.parameterStatus.Add(parameter, parameter.IsKnown);
                         }
 
-                        modelHelper.allParameters[parameter].Add(knownEq);
+                        modelHelper.allParameters[parameter].Add(simplifiedEq);
                     }
                 }
 
@@ -124,15 +124,15 @@ namespace DASY.Models
                     }
                 }
 
-                foreach (Expression unknownEq in unknownEqs)
+                foreach (Expression restoreEq in restoreEqs)
                 {
-                    foreach (Parameter parameter in unknownEq.GetParameters())
+                    foreach (Parameter parameter in restoreEq.GetParameters())
                     {
                         // Add new parameters to the dictionary
                         if (!modelHelper.allParameters.ContainsKey(parameter))
                         {
                             modelHelper.allParameters.Add(parameter, new List<Expression>());
-                            // Any parameter found in an unresolved equation is marked known and
+                            // Any parameter found in a restore equation is marked known and
                             // hidden, even if it was registered earlier as unknown.
                             modelHelper.parameterStatus.Add(parameter, true);
                         }
@@ -142,7 +142,7 @@ namespace DASY.Models
                         if (!modelHelper.hideParameters.Contains(parameter))
                             modelHelper.hideParameters.Add(parameter);
 
-                        modelHelper.allParameters[parameter].Add(unknownEq);
+                        modelHelper.allParameters[parameter].Add(restoreEq);
                     }
                 }
             }
