@@ -80,9 +80,9 @@ namespace DASY.Expressions.Functions
         /// </summary>
         private static ExpressionResult Frac(FunctionExpression function, IList<ExpressionResult> argResults)
         {
-            ExpressionResult resutl = new ExpressionResult();
-            resutl.Value = argResults[0].Value - (int)argResults[0].Value;
-            return resutl;
+            ExpressionResult result = new ExpressionResult();
+            result.Value = argResults[0].Value - (int)argResults[0].Value;
+            return result;
         }
 
         /// <summary>
@@ -91,18 +91,18 @@ namespace DASY.Expressions.Functions
         /// </summary>
         private static ExpressionResult Acos(FunctionExpression function, IList<ExpressionResult> argResults)
         {
-            ExpressionResult resutl = new ExpressionResult();
+            ExpressionResult result = new ExpressionResult();
             if (argResults[0].Value < -1 || argResults[0].Value > 1)
             {
-                resutl.ErrorMessage = string.Format("Can not compute acos, argument is out of range [-1; 1]: {0} = {1}.",
+                result.ErrorMessage = string.Format("Can not compute acos, argument is out of range [-1; 1]: {0} = {1}.",
                     function.Arguments[0].Text, argResults[0].Value);
             }
             else
             {
-                resutl.Value = Math.Acos(argResults[0].Value);
+                result.Value = Math.Acos(argResults[0].Value);
             }
 
-            return resutl;
+            return result;
         }
 
         /// <summary>
@@ -110,18 +110,18 @@ namespace DASY.Expressions.Functions
         /// </summary>
         private static ExpressionResult Asin(FunctionExpression function, IList<ExpressionResult> argResults)
         {
-            ExpressionResult resutl = new ExpressionResult();
+            ExpressionResult result = new ExpressionResult();
             if (argResults[0].Value < -1 || argResults[0].Value > 1)
             {
-                resutl.ErrorMessage = string.Format("Can not compute asin, argument is out of range [-1; 1]: {0} = {1}.",
+                result.ErrorMessage = string.Format("Can not compute asin, argument is out of range [-1; 1]: {0} = {1}.",
                     function.Arguments[0].Text, argResults[0].Value);
             }
             else
             {
-                resutl.Value = Math.Asin(argResults[0].Value);
+                result.Value = Math.Asin(argResults[0].Value);
             }
 
-            return resutl;
+            return result;
         }
 
         private static ExpressionResult Atan(FunctionExpression function, IList<ExpressionResult> argResults)
@@ -142,16 +142,16 @@ namespace DASY.Expressions.Functions
 
         private static ExpressionResult Max(FunctionExpression function, IList<ExpressionResult> argResults)
         {
-            ExpressionResult resutl = new ExpressionResult();
-            resutl.Value = Math.Max(argResults[0].Value, argResults[1].Value);
-            return resutl;
+            ExpressionResult result = new ExpressionResult();
+            result.Value = Math.Max(argResults[0].Value, argResults[1].Value);
+            return result;
         }
 
         private static ExpressionResult Min(FunctionExpression function, IList<ExpressionResult> argResults)
         {
-            ExpressionResult resutl = new ExpressionResult();
-            resutl.Value = Math.Min(argResults[0].Value, argResults[1].Value);
-            return resutl;
+            ExpressionResult result = new ExpressionResult();
+            result.Value = Math.Min(argResults[0].Value, argResults[1].Value);
+            return result;
         }
 
         /// <summary>
@@ -178,19 +178,19 @@ namespace DASY.Expressions.Functions
         /// </summary>
         private static ExpressionResult Sqrt(FunctionExpression function, IList<ExpressionResult> argResults)
         {
-            ExpressionResult resutl = new ExpressionResult();
+            ExpressionResult result = new ExpressionResult();
             double arg = argResults[0].Value;
             if (arg < 0)
             {
-                resutl.ErrorMessage = string.Format("Can not compute sqrt: argument {0} = {1} < 0.",
+                result.ErrorMessage = string.Format("Can not compute sqrt: argument {0} = {1} < 0.",
                     function.Arguments[0].Text, arg);
             }
             else
             {
-                resutl.Value = Math.Sqrt(arg);
+                result.Value = Math.Sqrt(arg);
             }
 
-            return resutl;
+            return result;
         }
 
         /// <summary>
@@ -205,15 +205,15 @@ namespace DASY.Expressions.Functions
             {
                 arg += 2*Math.PI;
             }
-            ExpressionResult resutl = new ExpressionResult();
+            ExpressionResult result = new ExpressionResult();
             if (Math.Abs(arg - Math.PI / 2) < 1e-20)
             {
-                resutl.ErrorMessage = string.Format(
+                result.ErrorMessage = string.Format(
                     "Can not compute tan: argument {0} = pi/2 => tangent is infinity.",
                     function.Arguments[0].Text);
             } else if (Math.Abs(arg - 3 * Math.PI/2) < 1e-20)
             {
-                resutl.ErrorMessage = string.Format(
+                result.ErrorMessage = string.Format(
                     "Can not compute tan: argument {0} = -pi/2 => tangent is infinity.",
                     function.Arguments[0].Text);
             }
@@ -221,9 +221,9 @@ namespace DASY.Expressions.Functions
             {
                 // The original argument is passed rather than the reduced one, so the reduction
                 // affects only the pole checks.
-                resutl.Value = Math.Tan(argResults[0].Value);
+                result.Value = Math.Tan(argResults[0].Value);
             }
-            return resutl;
+            return result;
         }
 
         [Serializable]
