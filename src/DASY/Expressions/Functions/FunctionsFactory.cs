@@ -346,8 +346,8 @@ namespace DASY.Expressions.Functions
                 for (int index = 0; index < newFunction.arguments.Count; index++)
                 {
                     Expression expression = newFunction.arguments[index];
-                    Expression s;
-                    string error = expression.Simplify(parameterValues, out s);
+                    Expression simplifiedArgument;
+                    string error = expression.Simplify(parameterValues, out simplifiedArgument);
                     // A failure in any argument stops simplification and returns the error text.
                     // simplifiedExpression then still points at the partly simplified copy.
                     if (!string.IsNullOrEmpty(error))
@@ -355,7 +355,7 @@ namespace DASY.Expressions.Functions
                         return string.Format("Function simplification ({0}): Can not simplify expression ({1}): {2}",
                                       newFunction.Info.Function, expression.Text, error);
                     }
-                    newFunction.arguments[index] = s;
+                    newFunction.arguments[index] = simplifiedArgument;
                 }
                 Expression simplified;
                 // Folds to a constant only when every simplified argument is a number. Otherwise
