@@ -357,7 +357,6 @@ namespace DASY.Expressions.Functions
                     }
                     newFunction.arguments[index] = simplifiedArgument;
                 }
-                Expression simplified;
                 // Folds to a constant only when every simplified argument is a number. Otherwise
                 // the function node stays with its simplified arguments.
                 if (newFunction.arguments.All(arg => arg is NumberExpression))
@@ -388,8 +387,7 @@ namespace DASY.Expressions.Functions
                     }
                     // The folded number keeps OriginalExpression so the source expression can
                     // still be traced.
-                    simplified = new NumberExpression(result.Value) { OriginalExpression = newFunction.OriginalExpression };
-                    simplifiedExpression = simplified;
+                    simplifiedExpression = new NumberExpression(result.Value) { OriginalExpression = newFunction.OriginalExpression };
                     return null;
                 }
                 simplifiedExpression = newFunction;
