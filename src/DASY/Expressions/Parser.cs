@@ -504,12 +504,12 @@ namespace DASY.Expressions
                         continue;
                     }
 
-                    var indexOf = ' ';
+                    var operatorChar = ' ';
                     foreach (var o in operators)
                     {
                         if (expression.IndexOf(o) == index)
                         {
-                            indexOf = o;
+                            operatorChar = o;
                             found = true;
                         }
                     }
@@ -541,10 +541,10 @@ namespace DASY.Expressions
                         return String.Format("Can not get expression with name {0}.", rightStr);
                     }
 
-                    var expr = OperationsFactory.CreateOperation(indexOf, left, right);
+                    var expr = OperationsFactory.CreateOperation(operatorChar, left, right);
                     if (expr == null)
                     {
-                        return String.Format("Unknown operator \"{0}\".", indexOf);
+                        return String.Format("Unknown operator \"{0}\".", operatorChar);
                     }
 
                     var r = GetNextExpressionReplacement();
