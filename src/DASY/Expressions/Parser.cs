@@ -339,13 +339,13 @@ namespace DASY.Expressions
                 {
                     if (c == '(')
                     {
-                        var end = FindClosingParenthesis(newExpression, @i);
+                        var end = FindClosingParenthesis(newExpression, i);
                         if(end == -1)
                         {
                             return "Parentheses mismatch.";
                         }
                         List<Expression> arguments;
-                        var errorMessage = GetArguments(newExpression, @i, end, out arguments);
+                        var errorMessage = GetArguments(newExpression, i, end, out arguments);
                         if(!String.IsNullOrEmpty(errorMessage))
                         {
                             return errorMessage;
