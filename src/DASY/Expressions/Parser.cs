@@ -177,10 +177,10 @@ namespace DASY.Expressions
             }
 
             negative = false;
-            var r = GetNextExpressionReplacement();
-            expression = expression.Remove(start - 1, 1).Insert(start - 1, r + "*");
-            expressions.Add(r, new NumberExpression(-1));
-            return r.Length;
+            var token = GetNextExpressionReplacement();
+            expression = expression.Remove(start - 1, 1).Insert(start - 1, token + "*");
+            expressions.Add(token, new NumberExpression(-1));
+            return token.Length;
         }
 
         /// <summary>
@@ -296,15 +296,15 @@ namespace DASY.Expressions
                     }
 
                     newExpression = newExpression.Remove(start, number.Length + (negativeNumber ? 1 : 0));
-                    var r = GetNextExpressionReplacement();
-                    newExpression = newExpression.Insert(start, r);
+                    var token = GetNextExpressionReplacement();
+                    newExpression = newExpression.Insert(start, token);
                     // Indices shift after the replacement, so scanning resumes at the last
                     // character of the inserted token.
-                    i = start + r.Length - 1;
+                    i = start + token.Length - 1;
                     start = -1;
                     number = String.Empty;
 
-                    expressions.Add(r, new NumberExpression(negativeNumber ? -constant : constant));
+                    expressions.Add(token, new NumberExpression(negativeNumber ? -constant : constant));
                 }
             }
             return null;
@@ -369,12 +369,12 @@ namespace DASY.Expressions
                         }
                         
                         newExpression = newExpression.Remove(start, end - start + 1);
-                        var r = GetNextExpressionReplacement();
-                        newExpression = newExpression.Insert(start, r);
-                        i = start + r.Length - 1;
+                        var token = GetNextExpressionReplacement();
+                        newExpression = newExpression.Insert(start, token);
+                        i = start + token.Length - 1;
 
                         var result = negativeNumber ? OperationsFactory.CreateOperation('*', new NumberExpression(-1), functionExpression) : functionExpression;
-                        expressions.Add(r, result);
+                        expressions.Add(token, result);
                     }
                     functionName = String.Empty;
                     start = -1;
@@ -428,14 +428,14 @@ namespace DASY.Expressions
                     }
 
                     newExpression = newExpression.Remove(start, parName.Length + (negativeNumber ? 1 : 0));
-                    var r = GetNextExpressionReplacement();
-                    newExpression = newExpression.Insert(start, r);
-                    i = start + r.Length - 1;
+                    var token = GetNextExpressionReplacement();
+                    newExpression = newExpression.Insert(start, token);
+                    i = start + token.Length - 1;
                     start = -1;
                     parName = String.Empty;
 
                     var result = negativeNumber ? OperationsFactory.CreateOperation('*', new NumberExpression(-1), pe) : pe;
-                    expressions.Add(r, result);
+                    expressions.Add(token, result);
                 }
             }
             return null;
@@ -486,10 +486,10 @@ namespace DASY.Expressions
                     realExpression = operationExpression;
                 }
 
-                var r = GetNextExpressionReplacement();
+                var token = GetNextExpressionReplacement();
                 expression = expression.Remove(start, end - start + 1);
-                expression = expression.Insert(start, r);
-                expressions.Add(r, realExpression);
+                expression = expression.Insert(start, token);
+                expressions.Add(token, realExpression);
             }
 
             var exit = false;
@@ -547,14 +547,14 @@ namespace DASY.Expressions
                         return String.Format("Unknown operator \"{0}\".", operatorChar);
                     }
 
-                    var r = GetNextExpressionReplacement();
+                    var token = GetNextExpressionReplacement();
                     // Consumed operand tokens are removed, so the final lookup matches only the
                     // fully reduced token.
                     expressions.Remove(leftStr);
                     expressions.Remove(rightStr);
-                    expressions.Add(r, expr);
+                    expressions.Add(token, expr);
                     expression = expression.Remove(index - leftStr.Length, leftStr.Length + rightStr.Length + 1);
-                    expression = expression.Insert(index - leftStr.Length, r);
+                    expression = expression.Insert(index - leftStr.Length, token);
                     // Restarts from the tightest precedence group after each reduction, so '^' is
                     // always reduced before '*' and '/', and those before '+' and '-'.
                     break;
