@@ -223,9 +223,8 @@ namespace DASY.Expressions
                   ExpressionResult result = secondExpression.Evaluate(parameterValues);
                   if (result.Error)
                   {
-                     string message = String.Format("Error while computing expression ({0}): {1}",
+                     return String.Format("Error while computing expression ({0}): {1}",
                         secondExpression.Text, result.ErrorMessage);
-                     return message;
                   }
 
                   parameterValues[parameter] = result.Value;

@@ -54,11 +54,10 @@ namespace DASY.Expressions
 
         internal override ExpressionResult Evaluate(Dictionary<Parameter, double> parameterValues)
         {
-            ExpressionResult result = new ExpressionResult
+            return new ExpressionResult
             {
                 Value = Value
             };
-            return result;
         }
 
         protected override bool FromXml(XElement expressionElement, IList<Parameter> parameters, Block parentBlock)
