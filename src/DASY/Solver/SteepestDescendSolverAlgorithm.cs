@@ -331,14 +331,14 @@ namespace DASY.Solver
                 ParameterValues[Variables[i]] = values[i];
             }
 
-            var expresionResults = Expressions.Select(e => e.Evaluate(ParameterValues)).ToList();
-            if (expresionResults.Any(r => r.Error))
+            var expressionResults = Expressions.Select(e => e.Evaluate(ParameterValues)).ToList();
+            if (expressionResults.Any(r => r.Error))
             {
                 return string.Format("Can not evaluate some expression(s):\n\n{0}",
-                                     expresionResults.First(r => r.Error).ErrorMessage);
+                                     expressionResults.First(r => r.Error).ErrorMessage);
             }
 
-            g = expresionResults.Select(r => r.Value*r.Value).Sum();
+            g = expressionResults.Select(r => r.Value*r.Value).Sum();
 
             return null;
         }
