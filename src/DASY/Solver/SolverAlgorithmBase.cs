@@ -108,19 +108,19 @@ namespace DASY.Solver
             solver.Expressions = expressionsToSolve;
             solver.restoreExpressions = restoreExpressions;
 
-            List<Parameter> left = new List<Parameter>();
+            List<Parameter> expressionParameters = new List<Parameter>();
             foreach (Expression e in solver.Expressions)
             {
-                left.AddRange(e.GetParameters());
+                expressionParameters.AddRange(e.GetParameters());
             }
             // Parameters that appear in the expressions left to solve. Only the unknown ones among
             // them become Variables.
-            solver.knownParametersAndVariables = left.Distinct().ToList();
+            solver.knownParametersAndVariables = expressionParameters.Distinct().ToList();
 
-            List<Parameter> right = new List<Parameter>();
+            List<Parameter> restoreParameters = new List<Parameter>();
             foreach (Expression e in solver.restoreExpressions)
             {
-                right.AddRange(e.GetParameters());
+                restoreParameters.AddRange(e.GetParameters());
             }
 
             solver.Parameters = new Dictionary<Parameter, List<double>>();
@@ -130,7 +130,7 @@ namespace DASY.Solver
             solver.Parameters.Add(solver.solutionError, new List<double>());
             // Unknowns that appear only in restore expressions are also given a history so their
             // restored values get recorded.
-            foreach (Parameter p in solver.knownParametersAndVariables.Concat(right).Distinct().Where(p => !p.IsKnown))
+            foreach (Parameter p in solver.knownParametersAndVariables.Concat(restoreParameters).Distinct().Where(p => !p.IsKnown))
             {
                 solver.Parameters.Add(p, new List<double>());
             }
