@@ -176,13 +176,13 @@ namespace DASY.Solver
                 // excluded so a single-step run does not trigger a retry.
                 if (result.Error || (this.MaxIterationsNumber > 1 && result.Iterations == this.MaxIterationsNumber))
                 {
-                    Random r = new Random();
+                    Random random = new Random();
                     double fuzz;
                     foreach (Parameter p in this.Variables)
                     {
                         // fuzz lies in [-0.5, 0.5). A variable with limits 2..6 restarts at 4 plus
                         // fuzz, and one without limits restarts at 1 plus fuzz.
-                        fuzz = r.NextDouble() - 0.5;
+                        fuzz = random.NextDouble() - 0.5;
                         if (p.HasLimits)
                         {
                             this.ParameterValues[p] = (p.MaxValue + p.MinValue) / 2.0 + fuzz;
