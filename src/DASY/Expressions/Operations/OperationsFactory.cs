@@ -82,7 +82,7 @@ namespace DASY.Expressions.Operations
             };
         }
 
-        private static ExpressionResult Substract(OperationExpression operation, ExpressionResult operandResult1,
+        private static ExpressionResult Subtract(OperationExpression operation, ExpressionResult operandResult1,
             ExpressionResult operandResult2)
         {
             return new ExpressionResult()
@@ -95,7 +95,7 @@ namespace DASY.Expressions.Operations
         {
             ListOfOperations = new Dictionary<char, OperationInfo>();
             ListOfOperations.Add('+', new OperationInfo() { Operation = '+', Execute = Add });
-            ListOfOperations.Add('-', new OperationInfo() { Operation = '-', Execute = Substract });
+            ListOfOperations.Add('-', new OperationInfo() { Operation = '-', Execute = Subtract });
             ListOfOperations.Add('*', new OperationInfo() { Operation = '*', Execute = Multiply });
             ListOfOperations.Add('/', new OperationInfo() { Operation = '/', Execute = Divide });
             ListOfOperations.Add('^', new OperationInfo() { Operation = '^', Execute = Exponentiate });
