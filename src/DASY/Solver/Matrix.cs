@@ -334,8 +334,8 @@ namespace DASY.Solver
                 for (int j = i + 1; j < tempMatrix.Rows; j++)
                 {
                     double m = tempMatrix[j, i] / tempMatrix[i, i];
-                    tempMatrix.SubstructRow(i, m, j);
-                    result.SubstructRow(i, m, j);
+                    tempMatrix.SubtractRow(i, m, j);
+                    result.SubtractRow(i, m, j);
                 }
             }
 
@@ -346,8 +346,8 @@ namespace DASY.Solver
                 for (int j = i - 1; j >= 0; j--)
                 {
                     double m = tempMatrix[j, i];
-                    tempMatrix.SubstructRow(i, m, j);
-                    result.SubstructRow(i, m, j);
+                    tempMatrix.SubtractRow(i, m, j);
+                    result.SubtractRow(i, m, j);
                 }
             }
 
@@ -447,14 +447,14 @@ namespace DASY.Solver
         }
 
         /// <summary>
-        /// Subtracts multiplier times row substructRow from row substructFromRow, across every
+        /// Subtracts multiplier times row subtractRow from row subtractFromRow, across every
         /// column.
         /// </summary>
-        private void SubstructRow(int substructRow, double multiplier, int substructFromRow)
+        private void SubtractRow(int subtractRow, double multiplier, int subtractFromRow)
         {
             for (int i = 0; i < Columns; i++)
             {
-                this[substructFromRow, i] -= this[substructRow, i] * multiplier;
+                this[subtractFromRow, i] -= this[subtractRow, i] * multiplier;
             }
         }
 
