@@ -108,19 +108,19 @@ namespace DASY.Solver
             solver.Expressions = expressionsToSolve;
             solver.restoreExpressions = restoreExpressions;
 
-            List<Parameter> left = new List<Parameter>();
+            List<Parameter> expressionParameters = new List<Parameter>();
             foreach (Expression e in solver.Expressions)
             {
-                left.AddRange(e.GetParameters());
+                expressionParameters.AddRange(e.GetParameters());
             }
             // Parameters that appear in the expressions left to solve. Only the unknown ones among
             // them become Variables.
-            solver.knownParametersAndVariables = left.Distinct().ToList();
+            solver.knownParametersAndVariables = expressionParameters.Distinct().ToList();
 
-            List<Parameter> right = new List<Parameter>();
+            List<Parameter> restoreParameters = new List<Parameter>();
             foreach (Expression e in solver.restoreExpressions)
             {
-                right.AddRange(e.GetParameters());
+                restoreParameters.AddRange(e.GetParameters());
             }
 
             solver.Parameters = new Dictionary<Parameter, List<double>>();
@@ -130,7 +130,7 @@ namespace DASY.Solver
             solver.Parameters.Add(solver.solutionError, new List<double>());
             // Unknowns that appear only in restore expressions are also given a history so their
             // restored values get recorded.
-            foreach (Parameter p in solver.knownParametersAndVariables.Concat(right).Distinct().Where(p => !p.IsKnown))
+            foreach (Parameter p in solver.knownParametersAndVariables.Concat(restoreParameters).Distinct().Where(p => !p.IsKnown))
             {
                 solver.Parameters.Add(p, new List<double>());
             }
@@ -176,13 +176,13 @@ namespace DASY.Solver
                 // excluded so a single-step run does not trigger a retry.
                 if (result.Error || (this.MaxIterationsNumber > 1 && result.Iterations == this.MaxIterationsNumber))
                 {
-                    Random r = new Random();
+                    Random random = new Random();
                     double fuzz;
                     foreach (Parameter p in this.Variables)
                     {
                         // fuzz lies in [-0.5, 0.5). A variable with limits 2..6 restarts at 4 plus
                         // fuzz, and one without limits restarts at 1 plus fuzz.
-                        fuzz = r.NextDouble() - 0.5;
+                        fuzz = random.NextDouble() - 0.5;
                         if (p.HasLimits)
                         {
                             this.ParameterValues[p] = (p.MaxValue + p.MinValue) / 2.0 + fuzz;
