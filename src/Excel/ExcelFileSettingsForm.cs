@@ -221,26 +221,26 @@ namespace Excel
 			{
 				return false;
 			}
-			bool flag = true;
-			bool flag2 = false;
+			bool valid = true;
+			bool digitSeen = false;
 			foreach (char c in cell)
 			{
 				if (!char.IsLetterOrDigit(c))
 				{
-					flag = false;
+					valid = false;
 					break;
 				}
-				if (flag2 && char.IsLetter(c))
+				if (digitSeen && char.IsLetter(c))
 				{
-					flag = false;
+					valid = false;
 					break;
 				}
-				if (!flag2 && char.IsDigit(c))
+				if (!digitSeen && char.IsDigit(c))
 				{
-					flag2 = true;
+					digitSeen = true;
 				}
 			}
-			return flag && flag2;
+			return valid && digitSeen;
 		}
 
 		/// <summary>
@@ -249,12 +249,12 @@ namespace Excel
 		/// </summary>
 		private bool IsValidParameter(string name)
 		{
-			bool flag = !string.IsNullOrEmpty(name) && !char.IsNumber(name[0]);
-			if (flag)
+			bool valid = !string.IsNullOrEmpty(name) && !char.IsNumber(name[0]);
+			if (valid)
 			{
-				flag = name.All((char c) => char.IsLetterOrDigit(c) || c == '_');
+				valid = name.All((char c) => char.IsLetterOrDigit(c) || c == '_');
 			}
-			return flag;
+			return valid;
 		}
 
 		private void addRangeToolStripMenuItem_Click(object sender, EventArgs e)
