@@ -266,27 +266,27 @@ namespace Excel
 			{
 				return;
 			}
-			string[] array = this.addRangeForm.Range.Split(new char[]
+			string[] rangeEnds = this.addRangeForm.Range.Split(new char[]
 			{
 				':'
 			});
-			if (array.Length != 2)
+			if (rangeEnds.Length != 2)
 			{
 				return;
 			}
 			// Finds the first digit of the start reference. For "B2:B10" this gives column text
 			// "B" and rows 2 to 10. The same offset is applied to the end reference, so only the
 			// start column is used. If the end row is below the start row, nothing is added.
-			int num = array[0].IndexOf(array[0].FirstOrDefault(new Func<char, bool>(char.IsNumber)));
-			if (num == -1)
+			int digitIndex = rangeEnds[0].IndexOf(rangeEnds[0].FirstOrDefault(new Func<char, bool>(char.IsNumber)));
+			if (digitIndex == -1)
 			{
 				return;
 			}
-			string text = array[0].Substring(0, num);
-			Dictionary<string, string> dictionary = new Dictionary<string, string>();
-			int num2;
-			int num3;
-			if (array[1].Length < num || !int.TryParse(array[0].Substring(num), out num2) || !int.TryParse(array[1].Substring(num), out num3))
+			string column = rangeEnds[0].Substring(0, digitIndex);
+			Dictionary<string, string> cellParameters = new Dictionary<string, string>();
+			int firstRow;
+			int lastRow;
+			if (rangeEnds[1].Length < digitIndex || !int.TryParse(rangeEnds[0].Substring(digitIndex), out firstRow) || !int.TryParse(rangeEnds[1].Substring(digitIndex), out lastRow))
 			{
 				return;
 			}
@@ -308,48 +308,48 @@ namespace Excel
 					sheets = workbook.Sheets;
 					// The Excel Sheets collection is 1-based, so Sheet 1 is the first worksheet.
 					worksheet = (ExcelInterop._Worksheet)sheets[this.addRangeForm.Sheet];
-					string text2 = this.addRangeForm.ParameterNamesColumn.ToUpper();
-					for (int i = num2; i <= num3; i++)
+					string namesColumn = this.addRangeForm.ParameterNamesColumn.ToUpper();
+					for (int row = firstRow; row <= lastRow; row++)
 					{
-						string arg = text + i.ToString(CultureInfo.InvariantCulture);
+						string address = column + row.ToString(CultureInfo.InvariantCulture);
 						// Range.Text is the displayed text. A row is added only if it parses as a
 						// double in the current culture. Rows that are blank or non-numeric are
 						// skipped entirely in this mode.
-						string text3 = worksheet.get_Range(arg, Missing.Value).Text;
-						double num5;
-						if (!string.IsNullOrEmpty(text3) && double.TryParse(text3, out num5))
+						string cellText = worksheet.get_Range(address, Missing.Value).Text;
+						double number;
+						if (!string.IsNullOrEmpty(cellText) && double.TryParse(cellText, out number))
 						{
-							arg = text2 + i.ToString(CultureInfo.InvariantCulture);
-							text3 = worksheet.get_Range(arg, Missing.Value).Text;
-							if (!string.IsNullOrEmpty(text3))
+							address = namesColumn + row.ToString(CultureInfo.InvariantCulture);
+							cellText = worksheet.get_Range(address, Missing.Value).Text;
+							if (!string.IsNullOrEmpty(cellText))
 							{
 								// Takes the first run of letters and digits from the name cell. "
 								// Length, mm" yields "Length" and "x_1" yields "x", because
 								// underscore ends the run.
-								int num6 = -1;
-								for (int j = 0; j < text3.Length; j++)
+								int nameStart = -1;
+								for (int j = 0; j < cellText.Length; j++)
 								{
-									if (char.IsLetterOrDigit(text3[j]))
+									if (char.IsLetterOrDigit(cellText[j]))
 									{
-										num6 = j;
+										nameStart = j;
 										break;
 									}
 								}
-								if (num6 != -1)
+								if (nameStart != -1)
 								{
-									int num7 = 0;
-									for (int k = num6; k < text3.Length; k++)
+									int nameLength = 0;
+									for (int k = nameStart; k < cellText.Length; k++)
 									{
-										if (!char.IsLetterOrDigit(text3[k]))
+										if (!char.IsLetterOrDigit(cellText[k]))
 										{
 											break;
 										}
-										num7++;
+										nameLength++;
 									}
-									if (num7 != 0)
+									if (nameLength != 0)
 									{
-										string value = text3.Substring(num6, num7);
-										dictionary.Add(text.ToUpper() + i.ToString(CultureInfo.InvariantCulture), value);
+										string value = cellText.Substring(nameStart, nameLength);
+										cellParameters.Add(column.ToUpper() + row.ToString(CultureInfo.InvariantCulture), value);
 									}
 								}
 							}
@@ -358,11 +358,11 @@ namespace Excel
 				}
 				catch (Exception ex)
 				{
-					string text4 = "Error: ";
-					text4 += ex.Message;
-					text4 += " Line: ";
-					text4 += ex.Source;
-					MessageBox.Show(text4, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					string message = "Error: ";
+					message += ex.Message;
+					message += " Line: ";
+					message += ex.Source;
+					MessageBox.Show(message, "Error", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 					return;
 				}
 				finally
@@ -392,14 +392,14 @@ namespace Excel
 			}
 			else
 			{
-				for (int l = num2; l <= num3; l++)
+				for (int row = firstRow; row <= lastRow; row++)
 				{
 					// Without autoresolving, every row in the range is added with an empty
 					// parameter. Validation on OK rejects these until names are filled in.
-					dictionary.Add(text.ToUpper() + l.ToString(CultureInfo.InvariantCulture), string.Empty);
+					cellParameters.Add(column.ToUpper() + row.ToString(CultureInfo.InvariantCulture), string.Empty);
 				}
 			}
-			foreach (KeyValuePair<string, string> keyValuePair in dictionary)
+			foreach (KeyValuePair<string, string> keyValuePair in cellParameters)
 			{
 				this.AddCell(this.addRangeForm.Sheet, keyValuePair.Key, keyValuePair.Value, this.addRangeForm.Type);
 			}
