@@ -477,8 +477,8 @@ namespace Excel
 			}
 			foreach (ListViewItem item in this.cellsListView.Items)
 			{
-				int num;
-				if (string.IsNullOrEmpty(item.SubItems[0].Text) || !int.TryParse(item.SubItems[0].Text, out num))
+				int sheet;
+				if (string.IsNullOrEmpty(item.SubItems[0].Text) || !int.TryParse(item.SubItems[0].Text, out sheet))
 				{
 					MessageBox.Show("Worksheet number is not correct!", "Invalid worksheet number", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					this.cellsListView.Select();
@@ -509,26 +509,26 @@ namespace Excel
 				ListViewItem current = item;
 				// A duplicate is the same cell name, ignoring case, on the same sheet. Sheets are
 				// compared as text, so "1" and "01" count as different.
-				ListViewItem listViewItem = (from c in this.cellsListView.Items.Cast<ListViewItem>()
+				ListViewItem duplicate = (from c in this.cellsListView.Items.Cast<ListViewItem>()
 				where string.Compare(c.SubItems[1].Text, current.SubItems[1].Text, StringComparison.InvariantCultureIgnoreCase) == 0 && c != current
 				select c).FirstOrDefault((ListViewItem c) => string.Compare(c.SubItems[0].Text, current.SubItems[0].Text, StringComparison.InvariantCultureIgnoreCase) == 0);
-				if (listViewItem != null)
+				if (duplicate != null)
 				{
-					MessageBox.Show("Cell " + listViewItem.SubItems[1].Text.ToUpper() + " on worksheet " + listViewItem.SubItems[0].Text + " already exists.", "Duplicate cell", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show("Cell " + duplicate.SubItems[1].Text.ToUpper() + " on worksheet " + duplicate.SubItems[0].Text + " already exists.", "Duplicate cell", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					this.cellsListView.Select();
-					listViewItem.Selected = true;
+					duplicate.Selected = true;
 					item.Selected = true;
 					return;
 				}
 				// Parameter names must be unique across all sheets, ignoring case.
-				listViewItem = (from c in this.cellsListView.Items.Cast<ListViewItem>()
+				duplicate = (from c in this.cellsListView.Items.Cast<ListViewItem>()
 				where string.Compare(c.SubItems[2].Text, current.SubItems[2].Text, StringComparison.InvariantCultureIgnoreCase) == 0 && c != current
 				select c).FirstOrDefault<ListViewItem>();
-				if (listViewItem != null)
+				if (duplicate != null)
 				{
-					MessageBox.Show("Parameter name " + listViewItem.SubItems[2].Text.ToUpper() + " is already used.", "Duplicate parameter name", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+					MessageBox.Show("Parameter name " + duplicate.SubItems[2].Text.ToUpper() + " is already used.", "Duplicate parameter name", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
 					this.cellsListView.Select();
-					listViewItem.Selected = true;
+					duplicate.Selected = true;
 					item.Selected = true;
 					return;
 				}
