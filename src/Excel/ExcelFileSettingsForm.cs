@@ -65,7 +65,7 @@ namespace Excel
 			{
 				// int.Parse throws on a non-integer sheet. okButton_Click rejects such rows before
 				// the dialog returns OK. Any type text other than "Write" maps to Read.
-				return (from ListViewItem lvi in this.cellsListView.Items.Cast<ListViewItem>()
+				return (from lvi in this.cellsListView.Items.Cast<ListViewItem>()
 				select new ExcelCell
 				{
 					Worksheet = int.Parse(lvi.SubItems[0].Text),
@@ -181,9 +181,8 @@ namespace Excel
 				(type == ExcelCellType.Write) ? "Write" : "Read"
 			});
 			listViewItem.Selected = true;
-			ListViewItem listViewItem2 = listViewItem;
 			this.cellsListView.BeginUpdate();
-            this.cellsListView.Items.Add(listViewItem2);
+            this.cellsListView.Items.Add(listViewItem);
 			this.cellsListView.EndUpdate();
 			this.numberOfCellsLabel.Text = string.Format("Cells: {0}", this.cellsListView.Items.Count);
 		}
@@ -506,12 +505,11 @@ namespace Excel
 					item.Selected = true;
 					return;
 				}
-				ListViewItem current = item;
 				// A duplicate is the same cell name, ignoring case, on the same sheet. Sheets are
 				// compared as text, so "1" and "01" count as different.
 				ListViewItem duplicate = (from c in this.cellsListView.Items.Cast<ListViewItem>()
-				where string.Compare(c.SubItems[1].Text, current.SubItems[1].Text, StringComparison.InvariantCultureIgnoreCase) == 0 && c != current
-				select c).FirstOrDefault((ListViewItem c) => string.Compare(c.SubItems[0].Text, current.SubItems[0].Text, StringComparison.InvariantCultureIgnoreCase) == 0);
+				where string.Compare(c.SubItems[1].Text, item.SubItems[1].Text, StringComparison.InvariantCultureIgnoreCase) == 0 && c != item
+				select c).FirstOrDefault((ListViewItem c) => string.Compare(c.SubItems[0].Text, item.SubItems[0].Text, StringComparison.InvariantCultureIgnoreCase) == 0);
 				if (duplicate != null)
 				{
 					MessageBox.Show("Cell " + duplicate.SubItems[1].Text.ToUpper() + " on worksheet " + duplicate.SubItems[0].Text + " already exists.", "Duplicate cell", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
@@ -522,7 +520,7 @@ namespace Excel
 				}
 				// Parameter names must be unique across all sheets, ignoring case.
 				duplicate = (from c in this.cellsListView.Items.Cast<ListViewItem>()
-				where string.Compare(c.SubItems[2].Text, current.SubItems[2].Text, StringComparison.InvariantCultureIgnoreCase) == 0 && c != current
+				where string.Compare(c.SubItems[2].Text, item.SubItems[2].Text, StringComparison.InvariantCultureIgnoreCase) == 0 && c != item
 				select c).FirstOrDefault<ListViewItem>();
 				if (duplicate != null)
 				{
