@@ -71,7 +71,7 @@ namespace Excel
                     // A workbook is saved with the calculation mode of the instance, so the mode
                     // read when the file was opened is put back while saving.
                     application.Calculation = calculation;
-                    ((_Workbook)this.wb).Save();
+                    this.wb.Save();
                     if (quitExcel)
                     {
                         application.Calculation = XlCalculation.xlCalculationManual;

@@ -237,7 +237,7 @@ namespace Excel
                         // the rest from being closed.
                         try
                         {
-                            ((_Workbook)workbook).Close(Missing.Value, Missing.Value, Missing.Value);
+                            workbook.Close(Missing.Value, Missing.Value, Missing.Value);
                             if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                         }
                         catch
@@ -382,7 +382,7 @@ namespace Excel
                         application.AskToUpdateLinks = originalAskToUpdateLinks;
                     }
                     OpenedWorkbooks.Add(this.wb);
-                    this.sheets = (Sheets)this.wb.Sheets;
+                    this.sheets = this.wb.Sheets;
                     // Cached sheets belong to the previously opened workbook. Clearing them keeps
                     // stale objects from being used with the new one.
                     this.sheetObjects.Clear();
