@@ -287,10 +287,9 @@ namespace Excel
         /// </summary>
         private IEnumerable<int> GetParametersOrderByCellName(IEnumerable<Parameter> parameters)
         {
-            var result = parameters.Select((p, i) => new { Parameter = p, Index = i })
+            return parameters.Select((p, i) => new { Parameter = p, Index = i })
                 .OrderBy(p => this.cells[p.Parameter.Name.ToUpper()].Cell, this.customComparer)
                 .Select(p => p.Index);
-            return result;
         }
 
         private string OpenExcelFile()
