@@ -86,8 +86,8 @@ namespace Excel
                 this.AllowNaN = form.AllowNaN;
                 // Type 0 marks an input and type 1 an output. A cell with any other type becomes
                 // neither.
-                var inputParameters = this.cells.Values.Where(c => c.Type == 0).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
-                var outputParameters = this.cells.Values.Where(c => c.Type == 1).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
+                var inputParameters = this.cells.Values.Where(c => c.Type == (int)ExcelCellType.Write).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
+                var outputParameters = this.cells.Values.Where(c => c.Type == (int)ExcelCellType.Read).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
                 this.UpdateParameters(inputParameters, outputParameters, true);
                 this.CustomGetParametersOrder = this.sortByCellName ? new Global.GetParametersOrderDelegate(this.GetParametersOrderByCellName) : null;
                 // The response surface stays off until a new one has been built. If building
