@@ -1,8 +1,4 @@
 using System;
-using Marshal = System.Runtime.InteropServices.Marshal;
-using COMException = System.Runtime.InteropServices.COMException;
-using CultureInfo = System.Globalization.CultureInfo;
-using ProductStructureTypeLib;
 
 namespace ProductStructureTypeLib
 {

@@ -1,10 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
-using Marshal = System.Runtime.InteropServices.Marshal;
-using COMException = System.Runtime.InteropServices.COMException;
-using CultureInfo = System.Globalization.CultureInfo;
-using SPATypeLib;
 
 namespace SPATypeLib
 {
