@@ -86,8 +86,8 @@ namespace Excel
                 this.AllowNaN = form.AllowNaN;
                 // Type 0 marks an input and type 1 an output. A cell with any other type becomes
                 // neither.
-                var inputParameters = this.cells.Values.Where(c => c.Type == 0).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
-                var outputParameters = this.cells.Values.Where(c => c.Type == 1).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
+                var inputParameters = this.cells.Values.Where(c => c.Type == (int)ExcelCellType.Write).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
+                var outputParameters = this.cells.Values.Where(c => c.Type == (int)ExcelCellType.Read).ToDictionary(c => new Parameter(c.Parameter), c => 0.0);
                 this.UpdateParameters(inputParameters, outputParameters, true);
                 this.CustomGetParametersOrder = this.sortByCellName ? new Global.GetParametersOrderDelegate(this.GetParametersOrderByCellName) : null;
                 // The response surface stays off until a new one has been built. If building
@@ -237,7 +237,7 @@ namespace Excel
                         // the rest from being closed.
                         try
                         {
-                            ((_Workbook)workbook).Close(Missing.Value, Missing.Value, Missing.Value);
+                            workbook.Close(Missing.Value, Missing.Value, Missing.Value);
                             if (Marshal.IsComObject(workbook)) Marshal.ReleaseComObject(workbook);
                         }
                         catch
@@ -287,10 +287,9 @@ namespace Excel
         /// </summary>
         private IEnumerable<int> GetParametersOrderByCellName(IEnumerable<Parameter> parameters)
         {
-            var result = parameters.Select((p, i) => new { Parameter = p, Index = i })
+            return parameters.Select((p, i) => new { Parameter = p, Index = i })
                 .OrderBy(p => this.cells[p.Parameter.Name.ToUpper()].Cell, this.customComparer)
                 .Select(p => p.Index);
-            return result;
         }
 
         private string OpenExcelFile()
@@ -382,7 +381,7 @@ namespace Excel
                         application.AskToUpdateLinks = originalAskToUpdateLinks;
                     }
                     OpenedWorkbooks.Add(this.wb);
-                    this.sheets = (Sheets)this.wb.Sheets;
+                    this.sheets = this.wb.Sheets;
                     // Cached sheets belong to the previously opened workbook. Clearing them keeps
                     // stale objects from being used with the new one.
                     this.sheetObjects.Clear();
