@@ -291,20 +291,20 @@ namespace DASY.Optimization.GeneticAlgorithm
             // value always means genome1 is better in that objective.
             List<double> diffs = Objectives.Select((g, i) => (genome1.Objectives[i] - genome2.Objectives[i]) * g.MinMax).ToList();
 
-            // gtZero holds when genome1 is strictly better somewhere, ltZero when it is strictly
+            // anyBetter holds when genome1 is strictly better somewhere, anyWorse when it is strictly
             // worse somewhere.
-            bool gtZero = diffs.Any(diff => diff < 0);
-            bool ltZero = diffs.Any(diff => diff > 0);
+            bool anyBetter = diffs.Any(diff => diff < 0);
+            bool anyWorse = diffs.Any(diff => diff > 0);
             
-            if (gtZero)
+            if (anyBetter)
             {
                 // Returns 1 only when genome1 is strictly better in at least one objective and not
                 // worse in any; identical objectives return 0.
-                bool anyLessEq = diffs.All(diff => diff <= 0);
-                if (anyLessEq) return 1;
+                bool allLessEq = diffs.All(diff => diff <= 0);
+                if (allLessEq) return 1;
             }
 
-            if (ltZero)
+            if (anyWorse)
             {
                 bool allMoreEq = diffs.All(diff => diff >= 0);
                 if (allMoreEq) return -1;
