@@ -447,13 +447,13 @@ namespace DASY.Optimization.GeneticAlgorithm
         private int Dominates(Genome genome1, Genome genome2)
         {
             var diffs = Objectives.Select((g, i) => (genome1.Objectives[i] - genome2.Objectives[i]) * g.MinMax).ToList();
-            var one = diffs.Any(diff => diff < 0);
-            var two = diffs.Any(diff => diff > 0);
+            var anyBetter = diffs.Any(diff => diff < 0);
+            var anyWorse = diffs.Any(diff => diff > 0);
 
-            if (one && diffs.All(diff => diff <= 0))
+            if (anyBetter && diffs.All(diff => diff <= 0))
                 return 1;
 
-            if (two && diffs.All(diff => diff >= 0))
+            if (anyWorse && diffs.All(diff => diff >= 0))
                 return -1;
 
             return 0;
