@@ -359,9 +359,9 @@ namespace DASY.Optimization.GeneticAlgorithm
         private bool CreateNextGeneration()
         {
             var triesNum = 0;
-            var certainGeneration = new List<Genome>(PopulationSize);
+            var nextGeneration = new List<Genome>(PopulationSize);
 
-            while(certainGeneration.Count < PopulationSize)
+            while(nextGeneration.Count < PopulationSize)
             {
                 if (triesNum == 10)
                     return false;
@@ -379,10 +379,10 @@ namespace DASY.Optimization.GeneticAlgorithm
                 {
                     // The single cut point lies in 1..GenomeLength-1, so each child takes at least
                     // one bit from each parent.
-                    var bordBitNum = Random.Next(1, GenomeLength);
+                    var cutPoint = Random.Next(1, GenomeLength);
 
-                    Array.Copy(parentOne.Genes, childOne.Genes, bordBitNum);
-                    Array.Copy(parentTwo.Genes, bordBitNum, childOne.Genes, bordBitNum, GenomeLength - bordBitNum);
+                    Array.Copy(parentOne.Genes, childOne.Genes, cutPoint);
+                    Array.Copy(parentTwo.Genes, cutPoint, childOne.Genes, cutPoint, GenomeLength - cutPoint);
 
                     var variableValues = childOne.GetVariableValues(Variables); 
                     // Recombined bits can decode outside a variable's limits. The pair is
@@ -393,8 +393,8 @@ namespace DASY.Optimization.GeneticAlgorithm
                         continue; 
                     }
 
-                    Array.Copy(parentTwo.Genes, childTwo.Genes, bordBitNum);
-                    Array.Copy(parentOne.Genes, bordBitNum, childTwo.Genes, bordBitNum, GenomeLength - bordBitNum);
+                    Array.Copy(parentTwo.Genes, childTwo.Genes, cutPoint);
+                    Array.Copy(parentOne.Genes, cutPoint, childTwo.Genes, cutPoint, GenomeLength - cutPoint);
 
                     variableValues = childTwo.GetVariableValues(Variables); 
                     if (Variables.Where((v, i) => variableValues[i] < v.MinValue || variableValues[i] > v.MaxValue).Any())
@@ -424,17 +424,17 @@ namespace DASY.Optimization.GeneticAlgorithm
                         childTwo.Genes[i] = !childTwo.Genes[i];
                 }
 
-                certainGeneration.Add(childOne);
-                certainGeneration.Add(childTwo);
+                nextGeneration.Add(childOne);
+                nextGeneration.Add(childTwo);
                 triesNum = 0;
             }
 
             // Children are added in pairs, so an odd PopulationSize overshoots by one. For
             // example, with 101 the list reaches 102 and one child is dropped.
-            if (certainGeneration.Count > PopulationSize)
-                certainGeneration.Remove(certainGeneration.Last());
+            if (nextGeneration.Count > PopulationSize)
+                nextGeneration.Remove(nextGeneration.Last());
 
-            Generations.Add(certainGeneration);
+            Generations.Add(nextGeneration);
             return true;
         }
 
