@@ -230,12 +230,12 @@ namespace DASY.Optimization.GeneticAlgorithm
                 {
 					// The cut point lies in [1, GenomeLength - 1], so each offspring always takes
 					// at least one bit from each parent.
-					int p = Random.Next(1, GenomeLength);
-					Array.Copy(parent1.Genes, offspring1.Genes, p);
-					Array.Copy(parent2.Genes, p, offspring1.Genes, p, GenomeLength - p);
+					int cutPoint = Random.Next(1, GenomeLength);
+					Array.Copy(parent1.Genes, offspring1.Genes, cutPoint);
+					Array.Copy(parent2.Genes, cutPoint, offspring1.Genes, cutPoint, GenomeLength - cutPoint);
 
-					Array.Copy(parent2.Genes, offspring2.Genes, p);
-					Array.Copy(parent1.Genes, p, offspring2.Genes, p, GenomeLength - p);
+					Array.Copy(parent2.Genes, offspring2.Genes, cutPoint);
+					Array.Copy(parent1.Genes, cutPoint, offspring2.Genes, cutPoint, GenomeLength - cutPoint);
 				}
 				else
 				{
