@@ -366,8 +366,8 @@ namespace DASY.Optimization.GeneticAlgorithm
                             // removal also deletes that index from every list.
                             for (int i = 0; i < distances.Count - 1; ++i)
                             {
-                                KeyValuePair<int, double> diff = distances[remove][i];
-                                double valDiff = diff.Value - distances[index][i].Value;
+                                KeyValuePair<int, double> removeNeighbour = distances[remove][i];
+                                double valDiff = removeNeighbour.Value - distances[index][i].Value;
                                 if (Math.Abs(valDiff) < 1E-20)
                                     continue;
                                 else if (valDiff > 0)
@@ -457,8 +457,8 @@ namespace DASY.Optimization.GeneticAlgorithm
                         {
                             for (int i = 0; i < distances.Count - 1; ++i)
                             {
-                                KeyValuePair<int, double> diff = distances[remove][i];
-                                double valDiff = diff.Value - distances[index][i].Value;
+                                KeyValuePair<int, double> removeNeighbour = distances[remove][i];
+                                double valDiff = removeNeighbour.Value - distances[index][i].Value;
                                 if (Math.Abs(valDiff) < 1E-20)
                                     continue;
                                 else if (valDiff > 0)
