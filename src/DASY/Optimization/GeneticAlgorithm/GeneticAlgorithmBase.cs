@@ -169,7 +169,7 @@ namespace DASY.Optimization.GeneticAlgorithm
 
 			// One 64-bit scratch buffer is reused for every gene, since CopyTo overwrites all 64
 			// entries each time.
-			var bArr = new bool[64];
+			var bitBuffer = new bool[64];
 			for (var j = 0; j < Variables.Count; j++)
 			{
 				// NextDouble is below 1, so the product stays under _pow2 and the cast truncates
@@ -178,10 +178,10 @@ namespace DASY.Optimization.GeneticAlgorithm
 				// GetBytes gives 8 bytes, so the BitArray always holds 64 bits, with the least
 				// significant bit first.
 				var bits = new BitArray(BitConverter.GetBytes(rnd));
-				bits.CopyTo(bArr, 0);
+				bits.CopyTo(bitBuffer, 0);
 				// Only the low BitsPerGene bits are copied, least significant first, into this
 				// gene's slot. Genome.GetVariableValues reads them back in that same order.
-				Array.Copy(bArr, 0, result.Genes, j * BitsPerGene, BitsPerGene);
+				Array.Copy(bitBuffer, 0, result.Genes, j * BitsPerGene, BitsPerGene);
 			}
 
 			return result;
