@@ -97,7 +97,7 @@ namespace DASY.Optimization
 
             if (LimitMin && value < Parameter.MinValue)
             {
-                return (Parameter.MinValue - value) / minScale; ;
+                return (Parameter.MinValue - value) / minScale;
             }
 
             return 0;
