@@ -82,10 +82,10 @@ namespace DASY.Optimization.GeneticAlgorithm
             for (int index = 0; index < possibleResults.Count; index++)
             {
                 Genome result = possibleResults[index];
-                var vv = result.GetVariableValues(Variables).Select((v, i) => new Tuple<Parameter, double>(Variables[i], v)).ToArray();
+                var resVars = result.GetVariableValues(Variables).Select((v, i) => new Tuple<Parameter, double>(Variables[i], v)).ToArray();
                 var resObjs = result.Objectives.Select((v, i) => new Tuple<Parameter, double>(Objectives[i].Parameter, v)).ToArray();
                 var resConstrs = result.Constraints.Select((v, i) => new Tuple<Parameter, double>(Constraints[i].Parameter, v)).ToArray();
-                Results[index] = new OptimizationResult(vv, resObjs, resConstrs, result.Parameters);
+                Results[index] = new OptimizationResult(resVars, resObjs, resConstrs, result.Parameters);
             }
             return Results;
         }
