@@ -82,10 +82,10 @@ namespace DASY.Optimization.GeneticAlgorithm
             for (int index = 0; index < possibleResults.Count; index++)
             {
                 Genome result = possibleResults[index];
-                var vv = result.GetVariableValues(Variables).Select((v, i) => new Tuple<Parameter, double>(Variables[i], v)).ToArray();
+                var resVars = result.GetVariableValues(Variables).Select((v, i) => new Tuple<Parameter, double>(Variables[i], v)).ToArray();
                 var resObjs = result.Objectives.Select((v, i) => new Tuple<Parameter, double>(Objectives[i].Parameter, v)).ToArray();
                 var resConstrs = result.Constraints.Select((v, i) => new Tuple<Parameter, double>(Constraints[i].Parameter, v)).ToArray();
-                Results[index] = new OptimizationResult(vv, resObjs, resConstrs, result.Parameters);
+                Results[index] = new OptimizationResult(resVars, resObjs, resConstrs, result.Parameters);
             }
             return Results;
         }
@@ -230,12 +230,12 @@ namespace DASY.Optimization.GeneticAlgorithm
                 {
 					// The cut point lies in [1, GenomeLength - 1], so each offspring always takes
 					// at least one bit from each parent.
-					int p = Random.Next(1, GenomeLength);
-					Array.Copy(parent1.Genes, offspring1.Genes, p);
-					Array.Copy(parent2.Genes, p, offspring1.Genes, p, GenomeLength - p);
+					int cutPoint = Random.Next(1, GenomeLength);
+					Array.Copy(parent1.Genes, offspring1.Genes, cutPoint);
+					Array.Copy(parent2.Genes, cutPoint, offspring1.Genes, cutPoint, GenomeLength - cutPoint);
 
-					Array.Copy(parent2.Genes, offspring2.Genes, p);
-					Array.Copy(parent1.Genes, p, offspring2.Genes, p, GenomeLength - p);
+					Array.Copy(parent2.Genes, offspring2.Genes, cutPoint);
+					Array.Copy(parent1.Genes, cutPoint, offspring2.Genes, cutPoint, GenomeLength - cutPoint);
 				}
 				else
 				{
@@ -291,20 +291,20 @@ namespace DASY.Optimization.GeneticAlgorithm
             // value always means genome1 is better in that objective.
             List<double> diffs = Objectives.Select((g, i) => (genome1.Objectives[i] - genome2.Objectives[i]) * g.MinMax).ToList();
 
-            // gtZero holds when genome1 is strictly better somewhere, ltZero when it is strictly
+            // anyBetter holds when genome1 is strictly better somewhere, anyWorse when it is strictly
             // worse somewhere.
-            bool gtZero = diffs.Any(diff => diff < 0);
-            bool ltZero = diffs.Any(diff => diff > 0);
+            bool anyBetter = diffs.Any(diff => diff < 0);
+            bool anyWorse = diffs.Any(diff => diff > 0);
             
-            if (gtZero)
+            if (anyBetter)
             {
                 // Returns 1 only when genome1 is strictly better in at least one objective and not
                 // worse in any; identical objectives return 0.
-                bool anyLessEq = diffs.All(diff => diff <= 0);
-                if (anyLessEq) return 1;
+                bool allLessEq = diffs.All(diff => diff <= 0);
+                if (allLessEq) return 1;
             }
 
-            if (ltZero)
+            if (anyWorse)
             {
                 bool allMoreEq = diffs.All(diff => diff >= 0);
                 if (allMoreEq) return -1;
@@ -366,8 +366,8 @@ namespace DASY.Optimization.GeneticAlgorithm
                             // removal also deletes that index from every list.
                             for (int i = 0; i < distances.Count - 1; ++i)
                             {
-                                KeyValuePair<int, double> diff = distances[remove][i];
-                                double valDiff = diff.Value - distances[index][i].Value;
+                                KeyValuePair<int, double> removeNeighbour = distances[remove][i];
+                                double valDiff = removeNeighbour.Value - distances[index][i].Value;
                                 if (Math.Abs(valDiff) < 1E-20)
                                     continue;
                                 else if (valDiff > 0)
@@ -457,8 +457,8 @@ namespace DASY.Optimization.GeneticAlgorithm
                         {
                             for (int i = 0; i < distances.Count - 1; ++i)
                             {
-                                KeyValuePair<int, double> diff = distances[remove][i];
-                                double valDiff = diff.Value - distances[index][i].Value;
+                                KeyValuePair<int, double> removeNeighbour = distances[remove][i];
+                                double valDiff = removeNeighbour.Value - distances[index][i].Value;
                                 if (Math.Abs(valDiff) < 1E-20)
                                     continue;
                                 else if (valDiff > 0)
