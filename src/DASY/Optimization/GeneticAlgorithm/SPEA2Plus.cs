@@ -78,16 +78,16 @@ namespace DASY.Optimization.GeneticAlgorithm
             // Only solutions with fitness below 1 are returned; with the fitness scheme in
             // UpdateFitness that means feasible and non-dominated.
             List<Genome> possibleResults = archive.Where(s => s.Fitness < 1).ToList();
-            OptimizationResult[] Results = new OptimizationResult[possibleResults.Count];
+            OptimizationResult[] results = new OptimizationResult[possibleResults.Count];
             for (int index = 0; index < possibleResults.Count; index++)
             {
                 Genome result = possibleResults[index];
                 var resVars = result.GetVariableValues(Variables).Select((v, i) => new Tuple<Parameter, double>(Variables[i], v)).ToArray();
                 var resObjs = result.Objectives.Select((v, i) => new Tuple<Parameter, double>(Objectives[i].Parameter, v)).ToArray();
                 var resConstrs = result.Constraints.Select((v, i) => new Tuple<Parameter, double>(Constraints[i].Parameter, v)).ToArray();
-                Results[index] = new OptimizationResult(resVars, resObjs, resConstrs, result.Parameters);
+                results[index] = new OptimizationResult(resVars, resObjs, resConstrs, result.Parameters);
             }
-            return Results;
+            return results;
         }
 
         protected override bool DoOptimize()
@@ -592,11 +592,11 @@ namespace DASY.Optimization.GeneticAlgorithm
                 // The k-th nearest neighbour sits in column k-1 after the partial sort. Adding 2
                 // keeps the density term below 0.5, so it only breaks ties between equal raw
                 // fitness values and never outweighs one unit of raw fitness.
-                double[] densityEstimaters = feasible.Select((g, i) => 1.0 / (feasibleDistances[i, k - 1] + 2)).ToArray();
+                double[] densityEstimators = feasible.Select((g, i) => 1.0 / (feasibleDistances[i, k - 1] + 2)).ToArray();
 
                 for (int i = 0; i < feasible.Length; ++i)
                 {
-                    feasible[i].Fitness = rawFitness[i] + densityEstimaters[i];
+                    feasible[i].Fitness = rawFitness[i] + densityEstimators[i];
                 }
             }
             
